@@ -1246,7 +1246,7 @@ public class ApiHelper
             types.Remove(detType);
         }
         //赋值技能数量
-        int talentCount = RandomHelper.RandomRange(0, curMating.MaxTelentCount);
+        int talentCount = RandomHelper.RandomRange(0, curMating.MaxTelentCount + 1);
         List<CockTalentInfo> telents = new List<CockTalentInfo>();
         for (int i = 0; i < UserModel.Instance.mCocks[cockUID1].talents.Count; i++)
         {
@@ -1281,10 +1281,8 @@ public class ApiHelper
             // Picks are removed from the pool, so a child never gets the same talent twice.
             CockTalentInfo telent = RandomHelper.RandomItem<CockTalentInfo>(telents);
             bool isExclusive = StaticDataInterface.Cocks.IsExclusiveTalent(newCockInfo.ID, telent.talentID);
-            // The picked CockTalentInfo is modified in place and is not copied here, so a parent's
-            // talentStar can change with it.
-            telent.talentStar = isExclusive ? 3 : 1;
-            newCockInfo.talents.Add(telent);
+            // The child gets its own copy, so the parents' talents keep their stars.
+            newCockInfo.talents.Add(new CockTalentInfo { talentID = telent.talentID, talentStar = isExclusive ? 3 : 1 });
             telents.Remove(telent);
         }
         //随机抽星
@@ -1478,7 +1476,7 @@ public class ApiHelper
         {
             detCockUID = UserModel.Instance.mTrainCocks[index].cockUID;
             ReceiveTrainCockExp(detCockUID, null);
-            UserModel.Instance.PutOffTrainCock(index);
+            UserModel.Instance.PutOffTrainCock(detCockUID);
         }
         UserModel.Instance.PutOnTrainCock(index, cockUID);
         if (callBack != null)

@@ -295,7 +295,7 @@ public class BattleDialog : BaseDialog, IReuseScrollRect
             aiCocks.talents.Add(talentInfo3);
         }
         // Derived stats feed the shown enemy power, while the battle receives the raw CockInfo.
-        FightCockInfo aiCockInfo = aiCocks.GetRealData();
+        CockProperty aiCockInfo = aiCocks.GetRealData();
         BattleManager.Instance.CreateEnemyCock(aiCocks);
         GameFunction.SetCockInfo(aiCocks.ID, null, null, mEnemyCockName);
         for (int i = 0; i < mEnemyCockTalents.Length; i++)

@@ -13,7 +13,7 @@ public class CatchCockInfoDialog : BaseDialog
     public Image mUIBg;
     public CanvasGroup mBgTittleCanvas;
     public CanvasGroup mButtonOkCanvas;
-    public SampleCockItem[] mSampleCockItems;
+    public CockSampleWidget[] mSampleCockItems;
     public Image mCatchEggIcon;
     public CatchEggAnim mCatchEggAnim;
 

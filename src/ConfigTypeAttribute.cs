@@ -3,11 +3,11 @@ using System;
 /// <summary>
 /// Force setting type name for Scriptable Instance.
 /// </summary>
-[AttributeUsage(AttributeTargets.Struct, AllowMultiple = false, Inherited = false)]
+[AttributeUsage(AttributeTargets.Struct | AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
 internal sealed class ConfigTypeAttribute : Attribute
 {
     /// <summary>
-    /// Only structs may carry this attribute, at most once each, and derived types do not inherit
+    /// Structs and classes may carry this attribute, at most once each, and derived types do not inherit
     /// it.
     /// </summary>
     public ConfigTypeAttribute(string typeName)

@@ -78,7 +78,7 @@ public class CustomBehaviour : MonoBehaviour
     /// </summary>
     /// <param name="intervalTime">定时器间隔时间</param>
     /// <param name="loopTimes">-1一直循环; 0执行一次; 大于0定时循环几次返回循环Id</param>
-    protected long StartScheduler(Action callback, float intervalTime, int loopTimes = -1)
+    protected long StartScheduler(Action callback, float intervalTime = 0, int loopTimes = -1)
     {
         mSchedulerList.Add(++UniqueID, new SchedulerItem(intervalTime, loopTimes, callback));
         return UniqueID;

@@ -111,7 +111,7 @@ public class GameFunction
     }
 
     //设置公鸡信息
-    public static void SetCockInfo(int cockID, Image cockBg, Image cockIcon, Text cockName, Image cockQuality)
+    public static void SetCockInfo(int cockID, Image cockBg, Image cockIcon, Text cockName = null, Image cockQuality = null)
     {
         Static_Cock_t vCock = StaticDataInterface.Cocks.GetCock(cockID);
         if(vCock == null)

@@ -64,7 +64,7 @@ public class MainDialog : BaseDialog
 
     void UpdateSignInRed()
     {
-        Static_Signin_t signInfo = StaticDataInterface.SignIn.GetSignInInfo(UserModel.Instance.mSignInDayIndex);
+        Static_SignIn_t signInfo = StaticDataInterface.SignIn.GetSignInInfo(UserModel.Instance.mSignInDayIndex);
         if (signInfo != null)
         {
             mSignInRed.gameObject.SetActive(!UserModel.Instance.mIsSignIn);

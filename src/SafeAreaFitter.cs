@@ -14,9 +14,8 @@ public class SafeAreaFitter : MonoBehaviour
             Vector2 tMin = tRreTrans.offsetMin;
             Vector2 tMax = tRreTrans.offsetMax;
 
-            // Lowers the top edge by 70 on notched devices; x of offsetMax is taken from
-            // offsetMin.
-            tRreTrans.offsetMax = new Vector2(tMin.x, tMax.y - 70);
+            // Lowers the top edge by 70 on notched devices.
+            tRreTrans.offsetMax = new Vector2(tMax.x, tMax.y - 70);
         }
     }
 

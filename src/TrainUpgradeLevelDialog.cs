@@ -44,7 +44,7 @@ public class TrainUpgradeLevelDialog : BaseDialog
 
         // At the top level there is no next row, so the next column, the cost and the upgrade
         // button are hidden and nothing else is filled.
-        if (StaticDataInterface.Mating.IsMaxLevel(curLevel))
+        if (StaticDataInterface.Train.GetTrain(curLevel + 1) == null)
         {
             mNextLevel.transform.parent.gameObject.SetActive(false);
             mNextLimitLevel.transform.parent.gameObject.SetActive(false);

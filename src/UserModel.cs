@@ -1099,31 +1099,18 @@ public class UserModel : DataModel, IMessageHandler
 			return;
 		}
 		var maxTime = StaticDataInterface.Configs.GetIntDataById("TrainCockMaxTotalTime");
+		// The shared double-speed time counts for every cock, as in TrainDownTime; the rest of the
+		// gap is normal time.
+		long doubleTime = System.Math.Min(mTrainDoubleDownTime, offTime);
 		foreach (var trainCockInfo in mTrainCocks)
 		{
-			if (mTrainDoubleDownTime > 0)
-			{
-				// The double-speed timer is shared but subtracted inside the loop, so only the
-				// first cock in iteration order gets the double time while the others get nothing.
-				if (mTrainDoubleDownTime > offTime)
-				{
-					trainCockInfo.Value.doubleSpeedTime += offTime;
-					mTrainDoubleDownTime -= (int)offTime;
-				}
-				else
-				{
-					trainCockInfo.Value.doubleSpeedTime += mTrainDoubleDownTime;
-					mTrainDoubleDownTime = 0;
-				}
-			}
-			else
-			{
-				// Normal training time is capped at TrainCockMaxTotalTime, matching the per-tick
-				// limit in TrainDownTime.
-				trainCockInfo.Value.normalSpeedTime = MathHelper.CompareNumber(
-					trainCockInfo.Value.normalSpeedTime, maxTime, trainCockInfo.Value.normalSpeedTime + offTime);
-			}
+			trainCockInfo.Value.doubleSpeedTime += doubleTime;
+			// Normal training time is capped at TrainCockMaxTotalTime, matching the per-tick
+			// limit in TrainDownTime.
+			trainCockInfo.Value.normalSpeedTime = MathHelper.CompareNumber(
+				trainCockInfo.Value.normalSpeedTime, maxTime, trainCockInfo.Value.normalSpeedTime + offTime - doubleTime);
 		}
+		mTrainDoubleDownTime -= (int)doubleTime;
 		mDataIsChanged = true;
 	}
 

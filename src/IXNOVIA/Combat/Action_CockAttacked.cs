@@ -19,11 +19,12 @@ namespace IXNOVIA.Combat
         /// <summary>
         /// 伤害类型
         /// </summary>
-        public AttackType mAttackType;
+        public AttackType mAttackType = AttackType.NormalAttack;
         /// <summary>
         /// 暴击
         /// </summary>
         public bool mIsCrit;
+        public bool mIsPeel;
         /// <summary>
         /// hp血量百分比
         /// </summary>

@@ -122,6 +122,8 @@ namespace IXNOVIA.Combat
         Event,
         HpP,
         DelayTime,
+        None = Now,
+        Immediately = Now,
     }
     
     /// <summary>
@@ -163,6 +165,7 @@ namespace IXNOVIA.Combat
 
     public enum DamageRangeType
     {
+        None = -1,
         Single,// 单体
         Circle,// 圆形
         Sector,// 扇形

@@ -63,7 +63,7 @@ namespace IXNOVIA.Combat
                 return;
             }
         }
-        public void TriggerEvent(EventTriggerType eventTrigger, TriggerDataBase triggerData)
+        public void TriggerEvent(EventTriggerType eventTrigger, TriggerDataBase triggerData = null)
         {
             this.TriggerEvent(eventTrigger.ToString(), triggerData);
         }

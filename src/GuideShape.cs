@@ -1,0 +1,5 @@
+public enum GuideShape
+{
+    Rect = 0,
+    Circle = 1,
+}

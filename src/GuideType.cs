@@ -1,0 +1,6 @@
+public enum GuideType
+{
+    Click = 0,
+    Dialogue = 1,
+    Draw = 2,
+}

@@ -1,0 +1,12 @@
+// Namespaces that src names only in using directives.
+namespace TB.OwnCreate
+{
+}
+
+namespace EL
+{
+}
+
+namespace EK
+{
+}

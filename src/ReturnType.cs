@@ -1,0 +1,7 @@
+/// <summary>
+/// Error codes of the ApiHelper callbacks; 0 is success.
+/// </summary>
+public enum ReturnType
+{
+    SUCCESS = 0,
+}

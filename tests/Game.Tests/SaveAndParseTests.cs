@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.IO;
+using Serialization;
+using Xunit;
+
+// The first commit's code that needs no data: the save format, CSVReader's layout, expressions.
+public class SaveAndParseTests
+{
+    [Fact]
+    public void UserModelWithCocksSurvivesTheSaveFormat()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "save-" + Path.GetRandomFileName());
+        StandIn.Engine.Reset(dir);
+        var model = new UserModel();
+        model.mGold = 1234;
+        var cock = new MyCockInfo { UID = 77, ID = 3, level = 5, curExp = 12.5f };
+        cock.propertyGrowingUp = new SerializableDictionary<CockPropertyType, float> { { CockPropertyType.Hp, 0.7f } };
+        cock.talents = new List<CockTalentInfo> { new CockTalentInfo { talentID = "T1", talentStar = 2 } };
+        model.mCocks.Add(cock.UID, cock);
+
+        PlayerPrefsEx.SetObject("save", model);
+        UserModel loaded = PlayerPrefsEx.GetObject<UserModel>("save");
+
+        Assert.Equal(1234, loaded.mGold);
+        MyCockInfo back = loaded.mCocks[77];
+        Assert.Equal(5, back.level);
+        Assert.Equal(0.7f, back.propertyGrowingUp[CockPropertyType.Hp]);
+        Assert.Equal("T1", back.talents[0].talentID);
+    }
+
+    [Fact]
+    public void CsvReaderTakesColumnsFromLineTwoAndRowsFromLineFour()
+    {
+        var reader = new CSVReader();
+        string text = "description\r\nID,Name\r\nint,string\r\n1,One\r\n2\r\n\r\n3,Three\r\n";
+
+        Assert.True(reader.LoadCSVFile(text));
+
+        Assert.Equal(2, reader.GetRowCount());
+        Assert.Equal("One", reader.GetRow(0)["Name"]);
+        Assert.Equal("3", reader.GetRow(1)["ID"]);
+        Assert.False(reader.LoadCSVFile(""));
+    }
+
+    [Fact]
+    public void ExpressionHelperEvaluatesAndRefusesBadInput()
+    {
+        Assert.Equal(7, ExpressionHelper.TryEvaluate("1+2*3").Value);
+        Assert.Null(ExpressionHelper.TryEvaluate("1+*)"));
+    }
+}
