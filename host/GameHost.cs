@@ -42,20 +42,31 @@ public class GameHost
         List<MethodInfo> afterLoad = new List<MethodInfo>();
         foreach (MethodInfo method in RuntimeInitializeMethods())
         {
-            string loadType = method.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>().loadType.ToString();
-            if (loadType == "AfterSceneLoad")
+            if (method.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>().loadType == RuntimeInitializeLoadType.AfterSceneLoad)
             {
                 afterLoad.Add(method);
             }
             else
             {
-                method.Invoke(null, null);
+                RunInitializer(method);
             }
         }
         StandIn.Engine.LoadScene(scene);
         foreach (MethodInfo method in afterLoad)
         {
+            RunInitializer(method);
+        }
+    }
+
+    static void RunInitializer(MethodInfo method)
+    {
+        try
+        {
             method.Invoke(null, null);
+        }
+        catch (TargetInvocationException e)
+        {
+            Debug.LogException(e.InnerException);
         }
     }
 
@@ -146,7 +157,7 @@ public class GameHost
         Component component = found[index];
         List<MethodInfo> methods = component.GetType()
             .GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .Where(m => m.Name == methodName)
+            .Where(m => m.Name == methodName || m.Name.EndsWith("." + methodName))
             .OrderBy(m => Math.Abs(m.GetParameters().Length - (argument == null ? 0 : 1)))
             .ToList();
         if (methods.Count == 0)

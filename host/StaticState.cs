@@ -1,4 +1,6 @@
-// The game's static state (its singletons and counters), put back as a fresh process would have it.
+// The game's static state (its singletons, counters and loaded tables), put back as a fresh process
+// would have it. Static fields left alone hold only constants, or state no code changes at run time
+// (RandomData.random, ExpressionHelper.ExpressionParser).
 using System;
 using System.Reflection;
 
@@ -36,6 +38,8 @@ public static class StaticState
         Set(typeof(MessageManager), "_instance", null);
         Set(typeof(ResourceManager), "_inanager", null);
         Set(typeof(CustomBehaviour), "UniqueID", 1L);
+        Set(typeof(IXNOVIA.Combat.Entity), "UniqueID", 1L);
+        Set(typeof(IXNOVIA.Combat.ActionBase), "UniqueID", 0L);
         Set(typeof(MelravanHelper), "DeviceId", "");
         Set(typeof(MelravanHelper), "mIsInited", false);
         Set(typeof(StartScene), "EnterScene", "");

@@ -352,9 +352,8 @@ public class ApiHelper
     /// <param name="callBack"></param>
     public static void EntryBattle(int groupID, int levelID, System.Action<int> callBack = null)
     {
-        // Entry is refused only when the target is past both the reached group and the reached
-        // level together.
-        if (UserModel.Instance.mGameGroupID <= groupID && UserModel.Instance.mGameLevelID < levelID)
+        // Entry is refused for a later group, or a later level of the reached group (as EndBattle).
+        if (UserModel.Instance.mGameGroupID < groupID || UserModel.Instance.mGameGroupID == groupID && UserModel.Instance.mGameLevelID < levelID)
         {
             DialogManager.Instance.AddTipDialog("请先通关前面关卡");
             if (callBack != null)
@@ -525,7 +524,7 @@ public class ApiHelper
         {
             // Each item is rolled on its own against DropProbability, so more than one, or none,
             // can drop. RewardPropsCount must have an entry for each item ID.
-            if (UnityHelper.RandomRange(0, 1) > staticData.DropProbability)
+            if (UnityHelper.RandomRange(0f, 1f) > staticData.DropProbability)
             {
                 continue;
             }
@@ -867,7 +866,7 @@ public class ApiHelper
             }
             if (callBack != null)
             {
-                callBack(0, cockUID);
+                callBack(errCode, cockUID);
             }
         });
     }
@@ -959,10 +958,6 @@ public class ApiHelper
             }
             UserModel.Instance.GainNewTalent(info.UID);
         }
-
-        // This also records the daily catch task, and CatchEgg records it again after success, so
-        // an egg catch counts twice.
-        UserModel.Instance.UpdateDailyTask(TaskType.CatchCockOnce);
 
         if (callBack != null)
         {

@@ -306,12 +306,13 @@ public class BattleManager : CustomBehaviour
             return 0;
         }
 
-        if (BattleContext.Instance.mPlayerUnit.mSkillList.Count == 0)
+        SkillAbilityEntity skill = (BattleContext.Instance.mPlayerUnit.mBehaviorComponent as CustomBehaviorComponent).mSkill;
+        if (skill == null)
         {
             return 0;
         }
 
-        return BattleContext.Instance.mPlayerUnit.mSkillList[0].mCooldownTime;
+        return skill.mCooldownTime;
     }
 
     public float GetSkillTotalCoolDown()
@@ -326,12 +327,13 @@ public class BattleManager : CustomBehaviour
             return 100;
         }
 
-        if (BattleContext.Instance.mPlayerUnit.mSkillList.Count == 0)
+        SkillAbilityEntity skill = (BattleContext.Instance.mPlayerUnit.mBehaviorComponent as CustomBehaviorComponent).mSkill;
+        if (skill == null)
         {
             return 100;
         }
 
-        return BattleContext.Instance.mPlayerUnit.mSkillList[0].mSkillData.ColdTime;
+        return skill.mSkillData.ColdTime;
     }
     #endregion
 }

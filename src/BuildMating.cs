@@ -53,7 +53,7 @@ public class BuildMating : MonoBehaviour, IMessageHandler
 
         // Progress is encoded as group times 1000 plus level, so group 3 level 12 is 3012.
         int sxLevel = UserModel.Instance.mGameGroupID * 1000 + UserModel.Instance.mGameLevelID;
-        mBgName.gameObject.SetActive(sxLevel >= mUnlockLevel);
+        mBgName.gameObject.SetActive(sxLevel > mUnlockLevel);
 	}
 
     public void InitItem()

@@ -64,8 +64,8 @@ public class BuildTrain : MonoBehaviour , IMessageHandler
         // compares higher.
         int curGameLevel = UserModel.Instance.mGameGroupID * 1000 + UserModel.Instance.mGameLevelID;
 
-        // Stays hidden until the player's stage is at least the unlock stage.
-        mBgName.gameObject.SetActive(curGameLevel >= mUnlockLevel);
+        // Stays hidden until the player's stage is past the unlock stage, as ButtonClick checks.
+        mBgName.gameObject.SetActive(curGameLevel > mUnlockLevel);
     }
 
     void ShowTrainRed()
@@ -96,8 +96,7 @@ public class BuildTrain : MonoBehaviour , IMessageHandler
         
         int curGameLevel = UserModel.Instance.mGameGroupID * 1000 + UserModel.Instance.mGameLevelID;
 
-        // Unlike UnlockTrain, this blocks entry when the stage is equal to the unlock stage too,
-        // not only below it.
+        // Blocks entry up to and including the unlock stage, which must be passed.
         if (curGameLevel <= mUnlockLevel)
         {
             string name = StaticDataInterface.GameLevel.GetUnlockModuelName(OpenModuleType.Train);

@@ -134,17 +134,19 @@ public class CatchCockItem : BaseDialog, IMessageHandler
     {
         InitItem(pointRoot, cockRoot, bornMinY, bornMaxY);
 
-        List<int> cockEggs = StaticDataInterface.Catch.GetCatchEggs(UserModel.Instance.mCatchLevel);
+        List<int> cockEggs = new List<int>();
         List<int> eggWeight = new List<int>();
-        for (int i = 0; i < cockEggs.Count; i++)
+        foreach (int eggID in StaticDataInterface.Catch.GetCatchEggs(UserModel.Instance.mCatchLevel))
         {
-            Static_Egg_t eggData = StaticDataInterface.Egg.GetEgg(cockEggs[i]);
+            Static_Egg_t eggData = StaticDataInterface.Egg.GetEgg(eggID);
             if (eggData != null)
+            {
+                cockEggs.Add(eggID);
                 eggWeight.Add(eggData.Weight);
+            }
         }
 
-        // Weights are added only for eggs with data, so a missing entry leaves the two lists out
-        // of step.
+        // Only eggs with data are kept, each id beside its weight.
         EggID = RandomHelper.RandomItemByWeights(cockEggs, eggWeight);
 
         // With no egg data no egg or animator is made, so the chicken never runs.
@@ -208,8 +210,8 @@ public class CatchCockItem : BaseDialog, IMessageHandler
             }
         }
 
-        // The upper bound is Count - 1; whether it is included depends on RandomRange.
-        TargetPoint = endPointList[UnityHelper.RandomRange(0, endPointList.Count - 1)];
+        // RandomRange excludes its upper bound, so every free end point can be picked.
+        TargetPoint = endPointList[UnityHelper.RandomRange(0, endPointList.Count)];
 
         StartExecAi();
     }

@@ -20,10 +20,9 @@ public class DialogActionComponent : MonoBehaviour {
             Vector2 tMin = tRreTrans.offsetMin;
             Vector2 tMax = tRreTrans.offsetMax;
 
-            // On notched devices the mask is stretched 50 below and 70 above to cover the cut-out;
-            // offsetMax takes x from offsetMin.
+            // On notched devices the mask is stretched 50 below and 70 above to cover the cut-out.
             tRreTrans.offsetMin = new Vector2(tMin.x, tMin.y - 50);
-            tRreTrans.offsetMax = new Vector2(tMin.x, tMax.y + 70);
+            tRreTrans.offsetMax = new Vector2(tMax.x, tMax.y + 70);
         }
         DialogIn();
     }

@@ -42,8 +42,10 @@ public class DialyTaskRewardItem : MonoBehaviour
         this.mPointNumber.text = string.Format("{0}", needPointNumber);
         if (index == 0)
         {
-            // Only the first prop id is parsed for the icon, with a display count of 0.
-            this.mPropsWidget.ShowPropNumber(Utils.IntParseByString(this.mDailyTaskReward.PropsIds), 0);
+            // The first prop id of the list is shown, with a display count of 0.
+            List<int> propsIDs = new List<int>();
+            Utils.ParseStrings(this.mDailyTaskReward.PropsIds, ref propsIDs, ';');
+            this.mPropsWidget.ShowPropNumber(propsIDs.Count > 0 ? propsIDs[0] : 0, 0);
         }
         else if (index == 1)
         {

@@ -99,12 +99,12 @@ public class FeedingCockDialog : BaseDialog
 		//计算当前的属性
 		float cockGrowingUpCoefficient = StaticDataInterface.Configs.GetFloatDataById("CockGrowingUpCoefficient");
 		Static_Cock_t cockInfoData = StaticDataInterface.Cocks.GetCock(cockInfo.ID);
-		// A stat is base * (1 + growth * level * coefficient). For example, base 100, growth 2,
-		// level 3 and coefficient 0.05 give 100 + 100*2*3*0.05 = 130, truncated to an int.
-		int curAttack = (int)(cockInfoData.Attack + cockInfoData.Attack * cockInfo.propertyGrowingUp[CockPropertyType.Attack] * curLevel * cockGrowingUpCoefficient);
-		int curDefense = (int)(cockInfoData.Defense + cockInfoData.Defense * cockInfo.propertyGrowingUp[CockPropertyType.Defense] * curLevel * cockGrowingUpCoefficient);
-		int curHp = (int)(cockInfoData.Hp + cockInfoData.Hp * cockInfo.propertyGrowingUp[CockPropertyType.Hp] * curLevel * cockGrowingUpCoefficient);
-		int curMomentum = (int)(cockInfoData.Momentum + cockInfoData.Momentum * cockInfo.propertyGrowingUp[CockPropertyType.Momentum] * curLevel * cockGrowingUpCoefficient);
+		// The stats the rest of the game uses (CockInfo.GetRealData): base * (growth * coefficient + 1)^level.
+		CockProperty cockProperty = cockInfo.GetRealData();
+		int curAttack = (int)cockProperty.attack;
+		int curDefense = (int)cockProperty.defense;
+		int curHp = (int)cockProperty.hp;
+		int curMomentum = (int)cockProperty.momentum;
 
 
 		//设置显示
@@ -160,13 +160,12 @@ public class FeedingCockDialog : BaseDialog
 		//设置显示
 		if (!isMaxLevel)
 		{
-			// Same formula as the current stats with level + 1. In the example above, level 4
-			// gives 140.
+			// Same formula as the current stats with level + 1.
 			int nextLevel = curLevel + 1;
-			int nextAttack = (int)(cockInfoData.Attack + cockInfoData.Attack * cockInfo.propertyGrowingUp[CockPropertyType.Attack] * nextLevel * cockGrowingUpCoefficient);
-			int nextDefense = (int)(cockInfoData.Defense + cockInfoData.Defense * cockInfo.propertyGrowingUp[CockPropertyType.Defense] * nextLevel * cockGrowingUpCoefficient);
-			int nextHp = (int)(cockInfoData.Hp + cockInfoData.Hp * cockInfo.propertyGrowingUp[CockPropertyType.Hp] * nextLevel * cockGrowingUpCoefficient);
-			int nextMomentum = (int)(cockInfoData.Momentum + cockInfoData.Momentum * cockInfo.propertyGrowingUp[CockPropertyType.Momentum] * nextLevel * cockGrowingUpCoefficient);
+			int nextAttack = (int)(System.Math.Pow(cockInfo.propertyGrowingUp[CockPropertyType.Attack] * cockGrowingUpCoefficient + 1, nextLevel) * cockInfoData.Attack);
+			int nextDefense = (int)(System.Math.Pow(cockInfo.propertyGrowingUp[CockPropertyType.Defense] * cockGrowingUpCoefficient + 1, nextLevel) * cockInfoData.Defense);
+			int nextHp = (int)(System.Math.Pow(cockInfo.propertyGrowingUp[CockPropertyType.Hp] * cockGrowingUpCoefficient + 1, nextLevel) * cockInfoData.Hp);
+			int nextMomentum = (int)(System.Math.Pow(cockInfo.propertyGrowingUp[CockPropertyType.Momentum] * cockGrowingUpCoefficient + 1, nextLevel) * cockInfoData.Momentum);
 			mNextAttack.text = string.Format("{0}", nextAttack);
 			mNextDefense.text = string.Format("{0}", nextDefense);
 			mNextHp.text = string.Format("{0}", nextHp);

@@ -38,16 +38,14 @@ public class GameLevelDialog : BaseDialog
         List<int> levelIds = StaticDataInterface.GameLevel.GetAllLevelIDs(groupID);
         for (int i = 0; i < levelIds.Count; i++)
         {
-            // This only checks i against the slot count. The mapped index 2i+1 can still go past
-            // the slots, since i=3 with 5 slots gives 7.
-            if (i >= levelRoot.Count)
+            // Levels take map slots 0, 3, 5, 7... For i=1 the slot is 3, and for i=2 it is 5.
+            int index = i > 0 ? i * 2 + 1 : 0;
+            if (index >= levelRoot.Count)
             {
                 break;
             }
             GameObject levelObj = Instantiate(this.mLevelItem);
 
-            // Levels take map slots 0, 3, 5, 7... For i=1 the slot is 3, and for i=2 it is 5.
-            int index = i > 0 ? i * 2 + 1 : 0;
             levelObj.transform.SetParent(levelRoot[index]);
             levelObj.transform.localScale = Vector3.one;
             levelObj.transform.localPosition = Vector3.zero;

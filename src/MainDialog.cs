@@ -37,16 +37,16 @@ public class MainDialog : BaseDialog
         mGMButton.SetActive(false);
         UpdateAdsBox();
         InitBuilding();
-        UpdateDailyTaskRed();
         UpdateDailyTaskLock();
+        UpdateDailyTaskRed();
         // Runs every second so countdowns and badges follow model changes made by other dialogs
         // without messages.
         StartScheduler(delegate ()
         {
             UpdateAdsBox();
             UpdateSignInRed();
-            UpdateDailyTaskRed();
             UpdateDailyTaskLock();
+            UpdateDailyTaskRed();
         }, 1);
 
         AudioManager.Instance.PlayBgMusic("Sound/mainBgm", true);

@@ -605,8 +605,8 @@ public class MyCocksDialog : BaseDialog, IReuseScrollRect, IMessageHandler
 		string tip = string.Format("确定要以{0}铜币出售该斗鸡吗？", cockInfo.Price);
 		DialogManager.Instance.AddPopDialog(tip, () =>
 		{
-			// The sold UID is removed from mCocks, and InitUI then reselects the first remaining
-			// cock or hides the info panel when none remain.
+			// The sold UID is removed from mCocks, the list is reloaded (InitComponent only once), and
+			// the first remaining cock is selected, or none and the info panel hidden.
 			ApiHelper.SellCock(mSelectCockUID, (int errCode) =>
 			{
 				if (errCode != (int)ReturnType.SUCCESS)
@@ -623,7 +623,11 @@ public class MyCocksDialog : BaseDialog, IReuseScrollRect, IMessageHandler
 				}
 
 				//重新设置ui
-				InitUI();
+				mReuseScrollRectCtrl.ReloadScroll();
+				mSelectCockUID = 0;
+				if (mCocks.Count > 0)
+					UpdateSelectItem(mCocks[0].UID, 0);
+				mCockInfoRoot.SetActive(mCocks.Count > 0);
 
 			});
 		}, () =>

@@ -142,6 +142,7 @@ public class PlayerController : CustomBehaviour
             // Touching the joystick pauses auto-attack until the finger is lifted.
             mIsAutoAttack = false;
             mIsPress = true;
+            mPressTime = 0;
         });
         mJoystickCtrl.OnPointDrag.AddListener((Vector2 v) =>
         {
@@ -188,8 +189,6 @@ public class PlayerController : CustomBehaviour
         base.Update();
         if (mIsPress)
         {
-            // mPressTime is never reset in this class, so it keeps adding up across separate
-            // presses.
             mPressTime += Time.deltaTime;
         }
         if (BattleContext.Instance == null || BattleContext.Instance.mPlayerUnit == null)

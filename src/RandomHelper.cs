@@ -46,13 +46,13 @@ public static class RandomHelper
             totalWeights += weights;
         }
 
-        // ran runs from 0 to total inclusive; with weights [2,3], 0-2 picks the first and 3-5 the
+        // ran runs from 0 to total - 1; with weights [2,3], 0-1 picks the first and 2-4 the
         // second.
-        int ran = Random.Range(0, totalWeights + 1); // 总数为500 + 1 = 501的，对应值的索引
+        int ran = Random.Range(0, totalWeights);
 
         for (int i = 0; i < list.Count; i++)
         {
-            if (ran <= weightsList[i])
+            if (ran < weightsList[i])
             {
                 return list[i];
             }

@@ -25,13 +25,13 @@ public class TestSkill : CustomBehaviour
 
     void Start()
     {
+        // Subscribed once here: Reset reruns InitTestScene only.
+        BattleManager.Instance.InitBattle();
         InitTestScene();
     }
 
     void InitTestScene ()
     {
-        BattleManager.Instance.InitBattle();
-
         var context = BattleContext.Instance;
 
         // AI is off so the enemy only acts when driven by hand.
@@ -263,6 +263,7 @@ public class TestSkill : CustomBehaviour
                 
                 // Picking a skill replaces the player's current skill with the newly attached one.
                 com.mSkill = BattleContext.Instance.mPlayerUnit.AttachSkillAbility(skillData);
+                com.mSkill.ActivateAbility();
             });
 
             skillitem.transform.SetParent(mSkillRoot.transform);

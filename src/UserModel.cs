@@ -432,7 +432,7 @@ public class UserModel : DataModel, IMessageHandler
 				StaticDataInterface.Configs.GetLongDataById("RecoverPhysicalPowerInterval");
 			// Recovery count: one point for finishing the running countdown, plus one per full
 			// interval after it. Example: remaining 30, offTime 250, interval 100 gives 1 +
-			// 220/100 = 3 points and a new countdown of 20.
+			// 220/100 = 3 points and a new countdown of 100 - 20 = 80.
 			offTime -= mPhysicalPowerDownTime;
 			var recoverPhysicalPowerNumber = 1L;
 			recoverPhysicalPowerNumber += offTime / recoverPhysicalPowerInterval;
@@ -441,9 +441,8 @@ public class UserModel : DataModel, IMessageHandler
 			// goes past the cap.
 			mPhysicalPower = MathHelper.CompareNumber(0, startPhysicalPower,
 				mPhysicalPower + recoverPhysicalPowerNumber);
-			// The countdown is set to the leftover seconds, which count time already spent toward
-			// the next point and not time still to wait.
-			mPhysicalPowerDownTime = offTime % recoverPhysicalPowerInterval;
+			// The countdown is the time still to wait for the next point.
+			mPhysicalPowerDownTime = recoverPhysicalPowerInterval - offTime % recoverPhysicalPowerInterval;
 			MessageManager.Instance.EmitMessage(Constant.MSG_UPDATE_PHYSCAL_POWER);
 		}
 		mDataIsChanged = true;
@@ -601,10 +600,10 @@ public class UserModel : DataModel, IMessageHandler
 			var catchEnergyDownTime = StaticDataInterface.Configs.GetIntDataById("CatchEnergyRecoverDownTime");
 			var catchEnergy = 1L;
 			// This uses the same count as offline stamina: one point for the running countdown
-			// plus one per full recover interval, with the remainder kept as the countdown.
+			// plus one per full recover interval; the countdown is the time still to wait.
 			offTime -= mCatchEnergyDownTime;
 			catchEnergy += offTime / catchEnergyDownTime;
-			mCatchEnergyDownTime = offTime % catchEnergyDownTime;
+			mCatchEnergyDownTime = catchEnergyDownTime - offTime % catchEnergyDownTime;
 			// If the catch level has no data, the countdown has already been changed but energy
 			// gains nothing and the data is not marked changed.
 			var catchData = StaticDataInterface.Catch.GetCatch(mCatchLevel);
@@ -735,13 +734,13 @@ public class UserModel : DataModel, IMessageHandler
 				{
 					// 如果鸡身上还有其他3星以下的天赋则随机升级这些3星以下天赋，随机至某条3星以下天赋为止，如果其他天赋为3星则不做节奏
 					var talents = RandomHelper.RandomSortList(mCocks[cockUID].talents);
-					var talentStar = talents[0].talentStar;
 					var talentID = talents[0].talentID;
 					for (var i = 0; i < talents.Count; i++)
 					{
-						if (talents[i].talentStar <= talentStar)
+						if (talents[i].talentStar < 3)
 						{
 							talentID = talents[i].talentID;
+							break;
 						}
 					}
 					CockUpStar(cockUID, talentID);
@@ -806,6 +805,7 @@ public class UserModel : DataModel, IMessageHandler
 		}
 		else
 		{
+			randomTalents.RemoveAll(id => IsIncludeTalent(cockInfo.talents, id));
 			var talentID = RandomHelper.RandomItem(randomTalents);
 			var talent = new CockTalentInfo();
 			talent.talentID = talentID;

@@ -38,7 +38,7 @@ public static partial class SceneBuilders
         MainDialog main = Node<MainDialog>("MainDialog", canvasObject.transform);
         Transform t = main.transform;
         HeadWidget head = Node<HeadWidget>("HeadWidget", t);
-        head.mLevel = Digits("Level", head.transform);
+        head.mLevel = MainDigits("Level", head.transform);
         head.mGold = Label("Gold", head.transform);
         head.mDiamond = Label("Diamond", head.transform);
         head.mPhysicalPower = Label("PhysicalPower", head.transform);
@@ -60,7 +60,7 @@ public static partial class SceneBuilders
         main.mGMButton = ButtonNode("GMButton", t, null, () => main.ButtonClick("GMShop")).gameObject;
     }
 
-    static Sprite[] Sprites(string name, int count)
+    static Sprite[] MainSprites(string name, int count)
     {
         Sprite[] sprites = new Sprite[count];
         for (int i = 0; i < count; i++)
@@ -70,7 +70,7 @@ public static partial class SceneBuilders
         return sprites;
     }
 
-    static Image[] Images(string name, Transform parent, int count)
+    static Image[] MainImages(string name, Transform parent, int count)
     {
         Image[] images = new Image[count];
         for (int i = 0; i < count; i++)
@@ -80,39 +80,39 @@ public static partial class SceneBuilders
         return images;
     }
 
-    static NumberWidget Digits(string name, Transform parent)
+    static NumberWidget MainDigits(string name, Transform parent)
     {
         NumberWidget number = Node<NumberWidget>(name, parent);
-        number.mNumbers = Images("Digit", number.transform, 5);
-        number.mNumberSprites = Sprites("number_", 10);
+        number.mNumbers = MainImages("Digit", number.transform, 5);
+        number.mNumberSprites = MainSprites("number_", 10);
         return number;
     }
 
     /// <summary>
     /// A component on its own node under a wrapper node, for fields whose parent the code switches.
     /// </summary>
-    static T Wrapped<T>(string name, Transform parent) where T : Component
+    static T MainWrapped<T>(string name, Transform parent) where T : Component
     {
         return Node<T>(name, Node(name + "Row", parent).transform);
     }
 
-    static TalentWidget Talent(string name, Transform parent)
+    static TalentWidget MainTalent(string name, Transform parent)
     {
         TalentWidget talent = Node<TalentWidget>(name, parent);
-        talent.mTalentBgSprites = Sprites("talentBg_", 4);
+        talent.mTalentBgSprites = MainSprites("talentBg_", 4);
         talent.mInfoRoot = Node("InfoRoot", talent.transform);
         talent.mTalentName = Label("mTalentName", talent.mInfoRoot.transform);
-        talent.mStars = Images("Star", talent.mInfoRoot.transform, 3);
+        talent.mStars = MainImages("Star", talent.mInfoRoot.transform, 3);
         talent.mLockRoot = Node("LockRoot", talent.transform, false);
         return talent;
     }
 
-    static List<TalentWidget> Talents(Transform parent)
+    static List<TalentWidget> MainTalents(Transform parent)
     {
         List<TalentWidget> talents = new List<TalentWidget>();
         for (int i = 0; i < 3; i++)
         {
-            talents.Add(Talent("Talent" + i, parent));
+            talents.Add(MainTalent("Talent" + i, parent));
         }
         return talents;
     }
@@ -120,7 +120,7 @@ public static partial class SceneBuilders
     /// <summary>
     /// A vertical ScrollRect with its content, carrying the ReuseScrollRectCtrl.
     /// </summary>
-    static ReuseScrollRectCtrl Scroll(Transform parent, Vector2 size, out Transform content)
+    static ReuseScrollRectCtrl MainScroll(Transform parent, Vector2 size, out Transform content)
     {
         GameObject view = Node("ScrollView", parent);
         ScrollRect scroll = view.AddComponent<ScrollRect>();
@@ -135,7 +135,7 @@ public static partial class SceneBuilders
     /// <summary>
     /// A cell template: a prefab of its own, outside the dialog's tree.
     /// </summary>
-    static T Template<T>(string name, Vector2 size) where T : Component
+    static T MainTemplate<T>(string name, Vector2 size) where T : Component
     {
         T cell = Node<T>(name, null);
         ((RectTransform)cell.transform).sizeDelta = size;
@@ -145,7 +145,7 @@ public static partial class SceneBuilders
     /// <summary>
     /// The open dialog of type T: view listeners go to the live copy, as Unity's serialized calls do.
     /// </summary>
-    static T Live<T>() where T : Component
+    static T MainLive<T>() where T : Component
     {
         return DialogManager.Instance.GetComponentInChildren<T>();
     }
@@ -155,15 +155,15 @@ public static partial class SceneBuilders
         MyCocksDialog dialog = Node<MyCocksDialog>("MyCocksDialog", null);
         Transform t = dialog.transform;
         dialog.mCockItem = MakeCockItem().gameObject;
-        dialog.mReuseScrollRectCtrl = Scroll(t, new Vector2(600, 800), out dialog.mScrollRoot);
+        dialog.mReuseScrollRectCtrl = MainScroll(t, new Vector2(600, 800), out dialog.mScrollRoot);
         dialog.mCockInfoRoot = Node("mCockInfoRoot", t);
         Transform info = dialog.mCockInfoRoot.transform;
         dialog.mCockName = Label("mCockName", info);
-        dialog.mCockLevel = Digits("mCockLevel", info);
-        dialog.mCockFightPower = Digits("mCockFightPower", info);
-        dialog.mCockAllGrowing = Digits("mCockAllGrowing", info);
+        dialog.mCockLevel = MainDigits("mCockLevel", info);
+        dialog.mCockFightPower = MainDigits("mCockFightPower", info);
+        dialog.mCockAllGrowing = MainDigits("mCockAllGrowing", info);
         dialog.mCockChildIndex = Node<CockChildItem>("mCockChildIndex", info);
-        dialog.mCockChildIndex.mChildIndxSprites = Sprites("child_", 5);
+        dialog.mCockChildIndex.mChildIndxSprites = MainSprites("child_", 5);
         dialog.mCockPropertyRoot = Node("mCockPropertyRoot", info);
         Transform property = dialog.mCockPropertyRoot.transform;
         dialog.mCockHp = Label("mCockHp", property);
@@ -176,12 +176,12 @@ public static partial class SceneBuilders
         dialog.mCockAttckGrowing = Label("mCockAttckGrowing", growing);
         dialog.mCockDefenseGrowing = Label("mCockDefenseGrowing", growing);
         dialog.mCockMomentumGrowing = Label("mCockMomentumGrowing", growing);
-        dialog.mCockTalentInfos = Talents(info);
-        dialog.mCockGrowingQualitySprites = Sprites("growQuality_", 4);
-        dialog.mSkillSprites = Sprites("attack_", 3);
-        dialog.mPageButtonSprites = Sprites("page_", 2);
-        dialog.mPropertySprites = Sprites("property_", 2);
-        dialog.mGrowingSprites = Sprites("growing_", 2);
+        dialog.mCockTalentInfos = MainTalents(info);
+        dialog.mCockGrowingQualitySprites = MainSprites("growQuality_", 4);
+        dialog.mSkillSprites = MainSprites("attack_", 3);
+        dialog.mPageButtonSprites = MainSprites("page_", 2);
+        dialog.mPropertySprites = MainSprites("property_", 2);
+        dialog.mGrowingSprites = MainSprites("growing_", 2);
         dialog.mFeedRoot = Node("mFeedRoot", t, false);
         dialog.mSellRoot = Node("mSellRoot", t, false);
         dialog.mOnTrainRoot = Node("mOnTrainRoot", t, false);
@@ -191,7 +191,7 @@ public static partial class SceneBuilders
 
     static CockItem MakeCockItem()
     {
-        CockItem cell = Template<CockItem>("CockItem", new Vector2(180, 200));
+        CockItem cell = MainTemplate<CockItem>("CockItem", new Vector2(180, 200));
         Transform t = cell.transform;
         cell.mSelectFrame = Node<Image>("mSelectFrame", t, false);
         cell.mCockBg = Node<Image>("mCockBg", t);
@@ -199,10 +199,10 @@ public static partial class SceneBuilders
         Transform cock = cell.mCockRoot.transform;
         cell.mCockIcon = Node<Image>("mCockIcon", cock);
         cell.mCockQuality = Node<Image>("mCockQuality", cock);
-        cell.mCockFightPower = Wrapped<Text>("mCockFightPower", cock);
-        cell.mMatingCoolTime = Wrapped<Text>("mMatingCoolTime", cock);
+        cell.mCockFightPower = MainWrapped<Text>("mCockFightPower", cock);
+        cell.mMatingCoolTime = MainWrapped<Text>("mMatingCoolTime", cock);
         cell.mCockChildItem = Node<CockChildItem>("mCockChildItem", cock);
-        cell.mCockChildItem.mChildIndxSprites = Sprites("child_", 5);
+        cell.mCockChildItem.mChildIndxSprites = MainSprites("child_", 5);
         cell.mTrainRoot = Node("mTrainRoot", cock, false);
         Label("Text", cell.mTrainRoot.transform, "训练中");
         cell.mMatingRoot = Node("mMatingRoot", cock, false);
@@ -216,14 +216,14 @@ public static partial class SceneBuilders
     {
         FeedingCockDialog dialog = Node<FeedingCockDialog>("FeedingCockDialog", null);
         Transform t = dialog.transform;
-        dialog.mNormalAttackSprites = Sprites("attack_", 3);
-        dialog.mCockLevel = Digits("mCockLevel", t);
-        dialog.mFightPower = Digits("mFightPower", t);
-        dialog.mNextAttack = Wrapped<Text>("mNextAttack", t);
-        dialog.mNextDefense = Wrapped<Text>("mNextDefense", t);
-        dialog.mNextHp = Wrapped<Text>("mNextHp", t);
-        dialog.mNextMomentum = Wrapped<Text>("mNextMomentum", t);
-        dialog.mCockTalentInfos = Talents(t);
+        dialog.mNormalAttackSprites = MainSprites("attack_", 3);
+        dialog.mCockLevel = MainDigits("mCockLevel", t);
+        dialog.mFightPower = MainDigits("mFightPower", t);
+        dialog.mNextAttack = MainWrapped<Text>("mNextAttack", t);
+        dialog.mNextDefense = MainWrapped<Text>("mNextDefense", t);
+        dialog.mNextHp = MainWrapped<Text>("mNextHp", t);
+        dialog.mNextMomentum = MainWrapped<Text>("mNextMomentum", t);
+        dialog.mCockTalentInfos = MainTalents(t);
         dialog.mPropsWidgets = new PropsWidget[3];
         for (int i = 0; i < dialog.mPropsWidgets.Length; i++)
         {
@@ -235,7 +235,7 @@ public static partial class SceneBuilders
     static GameObject MakeCockTalentTipDialog()
     {
         CockTalentTipDialog dialog = Node<CockTalentTipDialog>("CockTalentTipDialog", null);
-        dialog.mTalentWidget = Talent("mTalentWidget", dialog.transform);
+        dialog.mTalentWidget = MainTalent("mTalentWidget", dialog.transform);
         return dialog.gameObject;
     }
 
@@ -243,11 +243,11 @@ public static partial class SceneBuilders
     {
         AccountDialog dialog = Node<AccountDialog>("AccountDialog", null);
         Transform t = dialog.transform;
-        dialog.mLevelCtrl = Digits("mLevelCtrl", t);
+        dialog.mLevelCtrl = MainDigits("mLevelCtrl", t);
         dialog.mSound = Node<Toggle>("mSound", t);
-        dialog.mSound.onValueChanged.AddPersistentListener(isOn => Live<AccountDialog>().SoundEvent(isOn));
+        dialog.mSound.onValueChanged.AddPersistentListener(isOn => MainLive<AccountDialog>().SoundEvent(isOn));
         dialog.mMusic = Node<Toggle>("mMusic", t);
-        dialog.mMusic.onValueChanged.AddPersistentListener(isOn => Live<AccountDialog>().MusicEvent(isOn));
+        dialog.mMusic.onValueChanged.AddPersistentListener(isOn => MainLive<AccountDialog>().MusicEvent(isOn));
         return dialog.gameObject;
     }
 
@@ -255,7 +255,7 @@ public static partial class SceneBuilders
     {
         DailyTaskDialog dialog = Node<DailyTaskDialog>("DailyTaskDialog", null);
         Transform t = dialog.transform;
-        DailyTaskItem item = Template<DailyTaskItem>("DailyTaskItem", new Vector2(600, 100));
+        DailyTaskItem item = MainTemplate<DailyTaskItem>("DailyTaskItem", new Vector2(600, 100));
         item.mTaskDes = Label("mTaskDes", item.transform);
         item.mProgress = Label("mProgress", item.transform);
         item.mRewardPoint = Label("mRewardPoint", item.transform);
@@ -289,7 +289,7 @@ public static partial class SceneBuilders
         {
             dialog.mPropsWidget[i] = Node<PropsWidget>("Props" + i, t);
         }
-        dialog.mCockIcon = Wrapped<Image>("mCockIcon", t);
+        dialog.mCockIcon = MainWrapped<Image>("mCockIcon", t);
         dialog.mCockName = Label("mCockName", dialog.mCockIcon.transform.parent);
         return dialog.gameObject;
     }
@@ -312,16 +312,16 @@ public static partial class SceneBuilders
     {
         SampleDialog dialog = Node<SampleDialog>("SampleDialog", null);
         Transform t = dialog.transform;
-        dialog.mCockItem = Template<SampleCockItem>("SampleCockItem", new Vector2(180, 200)).gameObject;
-        dialog.mReuseScrollRectCtrl = Scroll(t, new Vector2(600, 800), out dialog.mScrollRoot);
-        dialog.mAttackSprites = Sprites("attack_", 3);
+        dialog.mCockItem = MainTemplate<SampleCockItem>("SampleCockItem", new Vector2(180, 200)).gameObject;
+        dialog.mReuseScrollRectCtrl = MainScroll(t, new Vector2(600, 800), out dialog.mScrollRoot);
+        dialog.mAttackSprites = MainSprites("attack_", 3);
         return dialog.gameObject;
     }
 
     static GameObject MakeGMShopDialog()
     {
         GMShopDialog dialog = Node<GMShopDialog>("GMShopDialog", null);
-        dialog.mPropsItem = Template<PropsWidget>("PropsItem", new Vector2(120, 120)).gameObject;
+        dialog.mPropsItem = MainTemplate<PropsWidget>("PropsItem", new Vector2(120, 120)).gameObject;
         dialog.mScrollRoot = Node("mScrollRoot", dialog.transform).transform;
         return dialog.gameObject;
     }

@@ -31,7 +31,15 @@ namespace DG.Tweening
                     tween.Kill(false);
                     continue;
                 }
-                tween.Advance(tween.mIndependentUpdate ? Time.unscaledDeltaTime : deltaTime);
+                try
+                {
+                    tween.Advance(tween.mIndependentUpdate ? Time.unscaledDeltaTime : deltaTime);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError("DOTween: " + e);
+                    tween.Kill(false);
+                }
             }
             sTweens.RemoveAll(t => !t.mActive || t.mParent != null);
         }
@@ -43,7 +51,7 @@ namespace DG.Tweening
             int count = 0;
             foreach (Tween tween in sTweens.ToArray())
             {
-                if (tween.mActive && tween.mParent == null && (tween == targetOrId || Equals(tween.target, targetOrId) || Equals(tween.id, targetOrId)))
+                if (tween.mActive && tween.mParent == null && (ReferenceEquals(tween, targetOrId) || Equals(tween.target, targetOrId) || Equals(tween.id, targetOrId)))
                 {
                     tween.Kill(complete);
                     count++;

@@ -325,6 +325,7 @@ namespace UnityEngine
         static JsonSerializerSettings AssetSettings => sSettings ??= new JsonSerializerSettings
         {
             TypeNameHandling = TypeNameHandling.Auto,
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
             ContractResolver = new AssetResolver(),
             Converters = { new AssetReferenceConverter() },
         };

@@ -27,12 +27,12 @@ namespace IXNOVIA.Combat
 
         protected override void Executing()
         {
-            // With no actions the behavior ends at once. WaitEnd is still started below, and here
-            // mCurExecutionEntity is null.
+            // With no actions the behavior ends at once.
             if (mBehaviorData.mEventData.ActionList.Count == 0)
             {
                 Debug.LogWarning("执行行为：未设置动作");
                 this.EndExecute();
+                return;
             }else if (mBehaviorData.mEventData.ActionList.Count == 1)
             {
                 // A single action runs directly, without an EventExecution around it.
@@ -43,7 +43,7 @@ namespace IXNOVIA.Combat
             {
                 // Two or more actions are run through an EventExecution, which is parented to the
                 // executor rather than to this behavior.
-                mCurExecutionEntity = Entity.CreateWithParent<EventExecution>(this.mExecutor, mBehaviorData.mEventData);
+                mCurExecutionEntity = Entity.CreateWithParent<EventExecution>(this.mExecutor, new ExecutionIncomingData { mIncomingData = mBehaviorData.mEventData, mExecData = mExecData });
             }
 
             WaitEnd().Coroutine();

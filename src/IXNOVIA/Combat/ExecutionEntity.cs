@@ -68,6 +68,11 @@ namespace IXNOVIA.Combat
         /// </summary>
         public virtual async ETTask<bool> BeginExecute()
         {
+            // A second call while running waits for the same run instead of starting another.
+            if (mIsInited && mCompletionTask != null)
+            {
+                return await mCompletionTask.Task;
+            }
             // Set before the deferred start, so an EndExecute that arrives before the first frame
             // clears it and cancels the start below.
             mIsInited = true;

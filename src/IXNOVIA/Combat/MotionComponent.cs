@@ -30,11 +30,12 @@ namespace IXNOVIA.Combat
         {
 
             // Any running move execution is ended before a new move is accepted.
-            if (mCurMoveExecution != null)
+            if (mCurMoveExecution != null && mCurMoveExecution != execution)
             {
                 Debug.LogWarning("正在执行其他移动操作");
                 mCurMoveExecution.EndExecute();
             }
+            mCurMoveExecution = execution;
             return true;
         }
         public void UnApplyMove()

@@ -53,8 +53,7 @@ namespace IXNOVIA.Combat
                 {
                     if (mSkillConfig.mIsSelfAddBuff)
                     {
-                        // The self-buff is applied once here; the same buff data is also handed to
-                        // every damage action below.
+                        // The self-buff is applied once here; a target buff goes to each unit hit below.
                         BuffAbilityEntity buffAbilityEntity = mExecutor.AttachBuffAbility(mSkillConfig.mAddBuffData);
                         buffAbilityEntity.mCasterUnit = mExecutor;
                         buffAbilityEntity.mLifeTime = mSkillConfig.mBuffDuration;
@@ -133,7 +132,7 @@ namespace IXNOVIA.Combat
 
             if (mSkillConfig.mIsAddBuff)
             {
-                if (mSkillConfig.mIsSelfAddBuff)
+                if (!mSkillConfig.mIsSelfAddBuff)
                 {
                     action.mAddBuffData = mSkillConfig.mAddBuffData;
                     action.mBuffDuration = mSkillConfig.mBuffDuration;

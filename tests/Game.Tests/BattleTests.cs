@@ -1,0 +1,216 @@
+using System.Collections.Generic;
+using System.Linq;
+using IXNOVIA.Combat;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+// Battles: the level map, entering a level, the fight in BattleScene, its result and rewards, and the
+// TestSkill scene.
+public class BattleTests
+{
+    readonly ITestOutputHelper mOutput;
+
+    public BattleTests(ITestOutputHelper output)
+    {
+        mOutput = output;
+    }
+
+    /// <summary>
+    /// A player past the tutorial (catch and battle guide groups done) who owns the given cocks, saved
+    /// and restarted into MainScene, as the game leaves such a player.
+    /// </summary>
+    static GameHost StartVeteran(string dir, params int[] cockIDs)
+    {
+        GameHost host = TestGame.Start(dir);
+        host.Execute("wait 1");
+        host.Execute("click LoadingComponent.ButtonClickEvent enterGame");
+        host.Execute("wait 2");
+        foreach (int group in new[] { 1, 8, 2, 10 })
+        {
+            ApiHelper.AddFinishedGuideGroupID(group);
+        }
+        foreach (int id in cockIDs)
+        {
+            ApiHelper.ReceiveCatchCock(id, 4);
+        }
+        host.Quit();
+        host = TestGame.Start(dir);
+        host.Execute("wait 1");
+        host.Execute("click LoadingComponent.ButtonClickEvent enterGame");
+        host.Execute("wait 2");
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        return host;
+    }
+
+    static T Live<T>() where T : UnityEngine.Component
+    {
+        return GameHost.ActiveComponents().OfType<T>().FirstOrDefault();
+    }
+
+    static void OpenLevel(GameHost host, int group, int level)
+    {
+        DialogManager.Instance.CreateDialog(Constant.GameLevelDialog, new Dictionary<string, object> { { "groupID", group }, { "levelID", level } });
+        host.Execute("wait 0.1");
+    }
+
+    string Run(GameHost host, string commands)
+    {
+        string output = "";
+        foreach (string line in commands.Split('\n'))
+        {
+            output += host.Execute(line);
+        }
+        mOutput.WriteLine(output);
+        return output;
+    }
+
+    [Fact]
+    public void WinningTheFirstLevelPaysStaminaUnlocksTheNextAndPaysItsReward()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1301);
+        UserModel user = UserModel.Instance;
+        long stamina = user.mPhysicalPower;
+        long gold = user.mGold;
+        Run(host, "click MainDialog.ButtonClick gameLevel\nwait 0.5\nshow");
+        Assert.NotNull(Live<GameLevelDialog>());
+
+        string screen = Run(host, "click GameLevelDialog.ButtonClick fighting\nwait 2\nshow\nclick BattleDialog.ButtonClick startMatch");
+        Assert.Equal(Constant.BattleScene, host.SceneName);
+        Assert.Equal(stamina - 5, user.mPhysicalPower);
+        screen = Run(host, "wait 3\nshow");
+        Assert.True(BattleContext.Instance.mIsRunning);
+
+        for (int i = 0; i < 60 && Live<GameOverDialog>() == null; i++)
+        {
+            host.Execute("wait 1");
+        }
+        screen = Run(host, "show");
+        Assert.Equal((1, 2), (user.mGameGroupID, user.mGameLevelID));
+        Assert.Contains("胜利", screen);
+
+        screen = Run(host, "click GameOverDialog.ButtonClick oneGold\nwait 3\nshow");
+        Assert.Equal(gold + 100, user.mGold);
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        Assert.Contains("GameLevelDialog", screen);
+    }
+
+    static void EnterBattle(GameHost host, int group, int level)
+    {
+        OpenLevel(host, group, level);
+        host.Execute("click GameLevelDialog.ButtonClick fighting");
+        host.Execute("wait 2");
+        Assert.Equal(Constant.BattleScene, host.SceneName);
+    }
+
+    [Fact]
+    public void ALostRoundByTimeoutUnlocksAndPaysNothing()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1501);
+        long gold = UserModel.Instance.mGold;
+        EnterBattle(host, 1, 1);
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        // Neither side acts while the AI is off (the player's auto attack follows it too).
+        BattleContext.Instance.mIsAIEnable = false;
+        string screen = Run(host, "wait 91\nshow");
+
+        Assert.Contains("失败", screen);
+        Assert.DoesNotContain("胜利", screen);
+        Assert.Equal((1, 1), (UserModel.Instance.mGameGroupID, UserModel.Instance.mGameLevelID));
+        Run(host, "click GameOverDialog.ButtonClick back\nwait 3");
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        Assert.Equal(gold, UserModel.Instance.mGold);
+    }
+
+    [Fact]
+    public void EnteringALevelNotYetReachedIsRefused()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1501);
+        long stamina = UserModel.Instance.mPhysicalPower;
+        OpenLevel(host, 1, 2);
+        Run(host, "click GameLevelDialog.ButtonClick fighting\nwait 1");
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        Assert.Equal(stamina, UserModel.Instance.mPhysicalPower);
+
+        // At 1-3, a later group is refused as well (EndBattle would not count it either).
+        UserModel.Instance.PassGameLevel(1, 1);
+        UserModel.Instance.PassGameLevel(1, 2);
+        int code = -1;
+        ApiHelper.EntryBattle(2, 1, c => code = c);
+        Assert.Equal(10, code);
+        ApiHelper.EntryBattle(1, 2, c => code = c);
+        Assert.Equal(0, code);
+    }
+
+    [Fact]
+    public void TheSkillKeepsItsCooldownAndTheEnemyTalentActsInAFight()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1301);
+        foreach (var stage in new[] { (1, 1), (1, 2), (1, 3) })
+        {
+            UserModel.Instance.PassGameLevel(stage.Item1, stage.Item2);
+        }
+        EnterBattle(host, 2, 1);
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        UnitEntity enemy = BattleContext.Instance.mEnemyTeamList[0];
+        // 2-1's enemy carries TieYu at 1 star: defense +5 %.
+        int baseDefense = enemy.mAttributeComponent[AttributeType.DefenseBase];
+        Assert.Equal(baseDefense * 105 / 100, enemy.mAttributeComponent[AttributeType.Defense]);
+
+        var behavior = (CustomBehaviorComponent)BattleContext.Instance.mPlayerUnit.mBehaviorComponent;
+        Assert.Equal("FeiYu", behavior.mSkill.mSkillData.Id);
+        Assert.True(behavior.mSkill.mCooldownTime <= 0);
+        Run(host, "click BattleDialog.ButtonClick ReleaseSkill\nwait 0.2");
+        float cooldown = behavior.mSkill.mCooldownTime;
+        Assert.InRange(cooldown, 7f, 8f);
+        Assert.Equal(cooldown, BattleManager.Instance.GetSkillCoolDown());
+        Run(host, "wait 1\nclick BattleDialog.ButtonClick ReleaseSkill\nwait 0.2");
+        Assert.True(behavior.mSkill.mCooldownTime < cooldown - 1);
+    }
+
+    [Fact]
+    public void ARewardItemDropsAlwaysAtProbabilityOneAndNeverAtZero()
+    {
+        StartVeteran(TestGame.NewDataDir(), 1501);
+        Static_Gamelevel_t level = StaticDataInterface.GameLevel.GetGameLevel(1, 1);
+        var props = UserModel.Instance.mProps;
+        level.DropProbability = 0;
+        for (int i = 0; i < 20; i++)
+        {
+            ApiHelper.ReciveGameLevelReward(1, 1, false);
+        }
+        Assert.False(props.ContainsKey(201) && props[201] > 0);
+        level.DropProbability = 1;
+        for (int i = 0; i < 20; i++)
+        {
+            ApiHelper.ReciveGameLevelReward(1, 1, false);
+        }
+        Assert.Equal(40, props[201]);
+    }
+
+    [Fact]
+    public void TestSkillStartsFromStartSceneAndItsKeysAct()
+    {
+        string dir = TestGame.NewDataDir();
+        StartVeteran(dir).Quit();
+        GameHost host = TestGame.Start(dir, "TestSkill");
+        Run(host, "wait 1\nclick LoadingComponent.ButtonClickEvent enterGame\nwait 3");
+        Assert.Equal("TestSkill", host.SceneName);
+        UnitEntity self = BattleContext.Instance.mPlayerUnit;
+        Assert.False(BattleContext.Instance.mIsRunning);
+
+        Run(host, "key G\nkey V\nwait 0.5");
+        Assert.True(BattleContext.Instance.mIsRunning);
+        Assert.True(self.mAttributeComponent[AttributeType.Hp] < self.mAttributeComponent[AttributeType.MaxHP]);
+
+        float x = self.mPosition.x;
+        Run(host, "wait 1\nkey D 0.5");
+        Assert.True(self.mPosition.x > x);
+
+        // The skill picker attaches and activates the chosen skill (its awake cooldown applies).
+        Run(host, "click TestSkill.OnClick Skill\nclick TestSkillItem.2.OnClick");
+        var behavior = (CustomBehaviorComponent)self.mBehaviorComponent;
+        Assert.Equal("ZhenChi", behavior.mSkill.mSkillData.Id);
+        Assert.True(behavior.mSkill.mCooldownTime > 0);
+    }
+}

@@ -1,0 +1,199 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// The catch scene: the first-run tutorial, a paid round, energy, the ground's upgrade, and the rules under them.
+public class CatchTests
+{
+    // Guide eggs stand at (0,1.6): a pouch at screen y 256 aims there; at y 115 it aims at the gold egg (0,2.72).
+    static readonly string[] Tutorial =
+    {
+        "wait 3", "click LoadingComponent.ButtonClickEvent enterGame", "wait 3",
+        "click GuideManager.DialogClickEvent", "wait 0.5",
+        "click ShootController.OnPointerDown 540,256", "click ShootController.OnDrag 540,256",
+        "click GuideManager.DialogClickEvent", "wait 6",
+        "click GuideManager.DialogClickEvent", "wait 0.5", "click GuideManager.DialogClickEvent", "wait 0.5",
+        "click CatchCockInfoDialog.ButtonClick ok", "wait 1",
+        "click ShootController.OnPointerDown 540,256", "click ShootController.OnDrag 540,256",
+        "click GuideManager.DialogClickEvent", "wait 6",
+        "click GuideManager.DialogClickEvent", "wait 0.5", "click GuideManager.DialogClickEvent", "wait 0.5",
+        "click CatchCockInfoDialog.ButtonClick ok", "wait 1",
+        "click CatchDialog.ButtonClick adsEgg", "click GuideManager.DialogClickEvent", "wait 0.5",
+        "click ShootController.OnPointerDown 540,115", "click ShootController.OnDrag 540,115",
+        "click GuideManager.DialogClickEvent", "wait 6",
+        "click GuideManager.DialogClickEvent", "wait 0.5", "click GuideManager.DialogClickEvent", "wait 0.5",
+        "click CatchCockInfoDialog.ButtonClick ok", "wait 1", "click CatchCockInfoDialog.ButtonClick ok", "wait 3"
+    };
+
+    static void Run(GameHost host, params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            string output = host.Execute(command);
+            Assert.False(output.StartsWith("error"), command + ": " + output);
+        }
+    }
+
+    /// <summary>
+    /// A player past the tutorial (start groups finished, as the guide leaves them, and saved) in the catch hub.
+    /// </summary>
+    static GameHost PastTutorialInHub(string dir)
+    {
+        GameHost host = TestGame.Start(dir);
+        Run(host, "wait 3", "click LoadingComponent.ButtonClickEvent enterGame", "wait 3");
+        ApiHelper.AddFinishedGuideGroupID(1);
+        ApiHelper.AddFinishedGuideGroupID(8);
+        ApiHelper.RefreshGuide(0, 0);
+        MessageManager.Instance.EmitMessage(Constant.MSG_SAVE_DATA);
+        host.Quit();
+        host = TestGame.Start(dir);
+        Run(host, "wait 3", "click LoadingComponent.ButtonClickEvent enterGame", "wait 3");
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        UnityHelper.LoadSceneAsync(Constant.CatchScene);
+        Run(host, "wait 2");
+        Assert.Equal(Constant.CatchScene, host.SceneName);
+        return host;
+    }
+
+    [Fact]
+    public void TutorialCatchesThreeCocksFinishesTheStartGroupAndSaves()
+    {
+        string dir = TestGame.NewDataDir();
+        GameHost host = TestGame.Start(dir);
+        Run(host, Tutorial);
+
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        Assert.Contains(1, UserModel.Instance.mFinishedGuideGroupList);
+        Assert.Contains(8, UserModel.Instance.mFinishedGuideGroupList);
+        Assert.Equal(new[] { 1301, 1401, 1501 }, UserModel.Instance.mCocks.Values.Select(c => c.ID).OrderBy(id => id));
+        host.Quit();
+        Assert.Contains("KEY_USER_SAVE_DATA", File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
+
+        host = TestGame.Start(dir);
+        Run(host, "wait 3", "click LoadingComponent.ButtonClickEvent enterGame", "wait 3");
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        Assert.Equal(3, UserModel.Instance.mCocks.Count);
+    }
+
+    [Fact]
+    public void PaidRoundCatchesTheGoldEggAndAddsACock()
+    {
+        GameHost host = PastTutorialInHub(TestGame.NewDataDir());
+        Assert.Contains("Energy: 30/30", host.Show());
+
+        Run(host, "click CatchMainUI.ButtonClick startCatch", "wait 6");
+        UnityEngine.Transform runners = UnityEngine.GameObject.Find("CockItems").transform;
+        Assert.True(runners.childCount > 0);
+        Assert.Equal(1, runners.GetChild(0).Find("EggRoot").childCount);
+
+        Run(host, "click CatchDialog.ButtonClick adsEgg", "wait 1",
+            "click ShootController.OnPointerDown 540,115", "click ShootController.OnDrag 540,115",
+            "click ShootController.OnPointerUp 540,115", "wait 6");
+
+        Assert.Equal(25, UserModel.Instance.mCatchEnergy);
+        Assert.Single(UserModel.Instance.mCocks);
+        Assert.Contains(UserModel.Instance.mCocks.Values.First().ID, new[] { 1401, 1402 });
+        Assert.Contains("dialogs: CatchCockInfoDialog", host.Show());
+        Run(host, "click CatchCockInfoDialog.ButtonClick ok", "wait 1");
+        Assert.Contains("dialogs: -", host.Show());
+    }
+
+    [Fact]
+    public void EntryIsRefusedWithoutEnergyOrPenRoomAndChangesNothing()
+    {
+        GameHost host = PastTutorialInHub(TestGame.NewDataDir());
+        UserModel.Instance.UpdateCatchEnergy(-27);
+        Run(host, "click CatchMainUI.ButtonClick startCatch", "wait 1");
+        Assert.Equal(3, UserModel.Instance.mCatchEnergy);
+        Assert.Contains("dialogs: CatchEnergyNotEnoughDialog", host.Show());
+        Assert.Contains("Energy: 3/30", host.Show());
+        Assert.NotEqual(CatchProgressType.Playing, RunningManager.Instance.mCatchProgressType);
+
+        Run(host, "click CatchEnergyNotEnoughDialog.ButtonClick close", "wait 1");
+        UserModel.Instance.UpdateCatchEnergy(30);
+        for (int i = 0; i < 4; i++)
+        {
+            ApiHelper.ReceiveCatchCock(1501, 0);
+        }
+        Run(host, "click CatchMainUI.ButtonClick startCatch", "wait 1");
+        Assert.Equal(30, UserModel.Instance.mCatchEnergy);
+        Assert.NotEqual(CatchProgressType.Playing, RunningManager.Instance.mCatchProgressType);
+    }
+
+    [Fact]
+    public void EnergyRefillsWithTimeByAnItemOrByAnAd()
+    {
+        GameHost host = PastTutorialInHub(TestGame.NewDataDir());
+        UserModel.Instance.UpdateCatchEnergy(-28);
+        UserModel.Instance.mCatchEnergyDownTime = 60;
+        Run(host, "wait 55");
+        Assert.Equal(2, UserModel.Instance.mCatchEnergy);
+        Run(host, "wait 10");
+        Assert.Equal(3, UserModel.Instance.mCatchEnergy);
+        Run(host, "wait 125");
+        Assert.Equal(4, UserModel.Instance.mCatchEnergy);
+
+        Run(host, "click CatchMainUI.ButtonClick startCatch", "wait 1", "click CatchEnergyNotEnoughDialog.ButtonClick useProps");
+        Assert.Equal(4, UserModel.Instance.mCatchEnergy);
+        ApiHelper.UpdateProps(301, 1);
+        Run(host, "click CatchEnergyNotEnoughDialog.ButtonClick useProps", "wait 1");
+        Assert.Equal(30, UserModel.Instance.mCatchEnergy);
+        Assert.Equal(0, UserModel.Instance.mProps[301]);
+
+        UserModel.Instance.UpdateCatchEnergy(-30);
+        Run(host, "click CatchMainUI.ButtonClick startCatch", "wait 1", "click CatchEnergyNotEnoughDialog.ButtonClick ads", "wait 2");
+        Assert.Equal(30, UserModel.Instance.mCatchEnergy);
+        Assert.Contains("dialogs: -", host.Show());
+    }
+
+    [Fact]
+    public void UpgradePaysItsCostAndRaisesTheLevelUntilGoldRunsShort()
+    {
+        GameHost host = PastTutorialInHub(TestGame.NewDataDir());
+        Run(host, "click CatchMainUI.ButtonClick upgradeLevelCatch", "wait 1", "click CacthUpgradeLevelDialog.ButtonClick upgradeLevelCatch");
+        Assert.Equal(2, UserModel.Instance.mCatchLevel);
+        Assert.Equal(500, UserModel.Instance.mGold);
+        Assert.Contains("Energy: 30/35", host.Show());
+
+        Run(host, "click CacthUpgradeLevelDialog.ButtonClick upgradeLevelCatch");
+        Assert.Equal(2, UserModel.Instance.mCatchLevel);
+        Assert.Equal(500, UserModel.Instance.mGold);
+    }
+
+    [Fact]
+    public void CatchEggReportsAFailedCatchAndCountsASuccessOnceForTheDailyTask()
+    {
+        PastTutorialInHub(TestGame.NewDataDir());
+        ApiHelper.EndBattle(1, 1, true);
+        ApiHelper.EndBattle(1, 2, true);
+        var results = new List<int>();
+        ApiHelper.CatchEgg(99, false, (err, uid) => results.Add(err));
+        ApiHelper.CatchEgg(15, false, (err, uid) => results.Add(err));
+
+        Assert.Equal(new[] { 10, 0 }, results);
+        Assert.Single(UserModel.Instance.mCocks);
+        Assert.Equal(1, UserModel.Instance.mDailyTasks[TaskType.CatchCockOnce]);
+    }
+
+    [Fact]
+    public void WeightedPickNeverTakesAZeroWeight()
+    {
+        for (int i = 0; i < 200; i++)
+        {
+            Assert.Equal("b", RandomHelper.RandomItemByWeights(new List<string> { "a", "b" }, new List<int> { 0, 3 }));
+        }
+    }
+
+    [Fact]
+    public void OfflineCatchUpWaitsOnlyTheTimeLeftForTheNextPoint()
+    {
+        PastTutorialInHub(TestGame.NewDataDir());
+        UserModel model = UserModel.Instance;
+        model.UpdateCatchEnergy(-20);
+        model.mCatchEnergyDownTime = 30;
+        model.OffLineCtach(250);
+        Assert.Equal(12, model.mCatchEnergy);
+        Assert.Equal(20, model.mCatchEnergyDownTime);
+    }
+}

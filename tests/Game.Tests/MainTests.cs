@@ -1,0 +1,344 @@
+using System;
+using System.Linq;
+using Xunit;
+using Xunit.Abstractions;
+
+// The main scene and its dialogs, driven as the start joins them.
+public class MainTests
+{
+    readonly ITestOutputHelper mOutput;
+
+    public MainTests(ITestOutputHelper output)
+    {
+        mOutput = output;
+    }
+
+    /// <summary>
+    /// A player past the tutorial: the game's own calls finish the start guide and give cocks, the
+    /// save is written, and the game starts again into MainScene.
+    /// </summary>
+    public static GameHost StartInMain(string dataDir = null, Action setup = null, int cocks = 2, float settle = 2)
+    {
+        dataDir ??= TestGame.NewDataDir();
+        GameHost host = TestGame.Start(dataDir);
+        host.Execute("wait 2");
+        ApiHelper.AddFinishedGuideGroupID(StaticDataInterface.Guide.GetStartGuideGroupID());
+        for (int i = 0; i < cocks; i++)
+        {
+            ApiHelper.ReceiveCatchCock(1501, 0);
+        }
+        setup?.Invoke();
+        host.Quit();
+        return Enter(dataDir, settle);
+    }
+
+    /// <summary>
+    /// Starts the game on a saved player and enters MainScene, then plays settle seconds in it.
+    /// </summary>
+    public static GameHost Enter(string dataDir, float settle = 2)
+    {
+        GameHost host = TestGame.Start(dataDir);
+        host.Execute("wait 2");
+        host.Execute("click LoadingComponent.ButtonClickEvent enterGame");
+        for (int i = 0; i < 300 && host.SceneName != Constant.MainScene; i++)
+        {
+            host.Execute("wait 0.02");
+        }
+        host.Execute("wait " + settle.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        return host;
+    }
+
+    string Show(GameHost host)
+    {
+        string screen = host.Show();
+        mOutput.WriteLine(screen);
+        return screen;
+    }
+
+    /// <summary>
+    /// Passes the stages up to (not including) group/level, as battle wins would.
+    /// </summary>
+    static void PassStagesTo(int group, int level)
+    {
+        while (UserModel.Instance.mGameGroupID * 1000 + UserModel.Instance.mGameLevelID < group * 1000 + level)
+        {
+            ApiHelper.EndBattle(UserModel.Instance.mGameGroupID, UserModel.Instance.mGameLevelID, true);
+        }
+    }
+
+    static MyCockInfo Cock(int index) => UserModel.Instance.mCocks.Values.ElementAt(index);
+
+    [Fact]
+    public void FeedingLevelsUpTheCockAndStopsAtThePlayerLevel()
+    {
+        GameHost host = StartInMain(setup: () =>
+        {
+            PassStagesTo(1, 2);
+            ApiHelper.AddUserExp(20);
+            ApiHelper.UpdateProps(201, 3);
+        }, cocks: 1);
+        MyCockInfo cock = Cock(0);
+        host.Execute("click MainDialog.ButtonClick myCocks");
+        Assert.Equal("", host.Execute("click MyCocksDialog.ButtonClick feedingCock"));
+        host.Execute("wait 1");
+        host.Execute("click FeedingCockDialog.ButtonClick feedCock");
+        Assert.Equal(1, cock.level);
+        Assert.Equal(10f, cock.curExp);
+        host.Execute("click FeedingCockDialog.ButtonClick feedCock");
+        string screen = Show(host);
+
+        Assert.Equal(2, cock.level);
+        Assert.Equal(0f, cock.curExp);
+        Assert.Equal(1, UserModel.Instance.mProps[201]);
+        Assert.Contains("斗鸡升到2级了", screen);
+        CockProperty real = cock.GetRealData();
+        Assert.Contains("mCurAttack: " + (int)real.attack + "\n", screen);
+        Assert.Contains("mCurHp: " + (int)real.hp + "\n", screen);
+        Assert.Contains("mCockHp: " + (int)real.hp + "\n", screen);
+
+        host.Execute("click FeedingCockDialog.ButtonClick feedCock");
+        Assert.Contains("斗鸡等级不能超过玩家等级", Show(host));
+        Assert.Equal(2, cock.level);
+        Assert.Equal(1, UserModel.Instance.mProps[201]);
+    }
+
+    [Fact]
+    public void SellingACockPaysItsPriceAndSelectsTheNext()
+    {
+        GameHost host = StartInMain();
+        host.Execute("click MainDialog.ButtonClick myCocks");
+        long first = UserModel.Instance.mCocks.Keys.First();
+        host.Execute("click CockItem.0.ButtonClick");
+        host.Execute("click MyCocksDialog.ButtonClick sellCock");
+        Assert.Contains("确定要以100铜币出售该斗鸡吗？", Show(host));
+        host.Execute("click PopComponent.ButtonEvent ok");
+        host.Execute("wait 1");
+        string screen = Show(host);
+
+        Assert.Equal(1100, UserModel.Instance.mGold);
+        Assert.Single(UserModel.Instance.mCocks);
+        Assert.Contains("Gold: 1100", screen);
+        Assert.Single(GameHost.ActiveComponents().OfType<CockItem>(), c => c.UID != 0);
+        Assert.Contains("mCockName: 芦花鸡", screen);
+
+        host.Execute("click MyCocksDialog.ButtonClick sellCock");
+        host.Execute("click PopComponent.ButtonEvent ok");
+        host.Execute("wait 1");
+        Assert.Empty(UserModel.Instance.mCocks);
+        Assert.Equal(1200, UserModel.Instance.mGold);
+        Assert.DoesNotContain("mCockName", Show(host));
+        host.Execute("click MyCocksDialog.ButtonClick sellCock");
+        Assert.Contains("请先选择需要出售的斗鸡", Show(host));
+        Assert.Equal(1200, UserModel.Instance.mGold);
+    }
+
+    [Fact]
+    public void BuyingAPenSlotCostsDiamondsAndIsRefusedWithoutThem()
+    {
+        GameHost host = StartInMain(setup: () => ApiHelper.UpdateDiamond(150));
+        int slots = UserModel.Instance.mCockSlotNumber;
+        host.Execute("click MainDialog.ButtonClick myCocks");
+        Assert.Equal(slots + 1, GameHost.ActiveComponents().OfType<CockItem>().Count());
+        host.Execute("click CockItem." + slots + ".ButtonClick");
+        Assert.Contains("是否要花费100钻石解锁改槽位？", Show(host));
+        host.Execute("click PopComponent.ButtonEvent ok");
+        string screen = Show(host);
+
+        Assert.Equal(slots + 1, UserModel.Instance.mCockSlotNumber);
+        Assert.Equal(50, UserModel.Instance.mDiamond);
+        Assert.Contains("已解锁该槽位", screen);
+        Assert.Equal(slots + 2, GameHost.ActiveComponents().OfType<CockItem>().Count());
+
+        host.Execute("click CockItem." + (slots + 1) + ".ButtonClick");
+        host.Execute("click PopComponent.ButtonEvent ok");
+        Assert.Equal(slots + 1, UserModel.Instance.mCockSlotNumber);
+        Assert.Equal(50, UserModel.Instance.mDiamond);
+    }
+
+    [Fact]
+    public void SigningInPaysTheDayOnceADayAcrossRestarts()
+    {
+        string dir = TestGame.NewDataDir();
+        GameHost host = StartInMain(dir);
+        host.Execute("click MainDialog.ButtonClick signIn");
+        host.Execute("click SignInDayItem.0.ButtonClick");
+        host.Execute("wait 1");
+        string screen = Show(host);
+
+        Assert.Equal(1500, UserModel.Instance.mGold);
+        Assert.Equal(2, UserModel.Instance.mSignInDayIndex);
+        Assert.True(UserModel.Instance.mIsSignIn);
+        Assert.Contains("Text: 已领取", screen);
+
+        host.Execute("click SignInDialog.ButtonClick close");
+        host.Execute("wait 1");
+        host.Quit();
+        host = Enter(dir);
+        host.Execute("click MainDialog.ButtonClick signIn");
+        host.Execute("click SignInDayItem.1.ButtonClick");
+        host.Execute("wait 1");
+        Assert.True(UserModel.Instance.mIsSignIn);
+        Assert.Equal(2, UserModel.Instance.mSignInDayIndex);
+        Assert.Equal(1500, UserModel.Instance.mGold);
+        Assert.False(GameHost.ActiveComponents().OfType<MainDialog>().Single().mSignInRed.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DailyTaskRewardsPayOncePointsAreEarned()
+    {
+        GameHost host = StartInMain(setup: () =>
+        {
+            PassStagesTo(1, 3);
+            UserModel.Instance.UpdateDailyTask(TaskType.FeedingCookOnce);
+            UserModel.Instance.UpdateDailyTask(TaskType.FeedingCookOnce);
+            UserModel.Instance.UpdateDailyTask(TaskType.TrainCockOnce);
+        }, settle: 0.1f);
+        MainDialog main = GameHost.ActiveComponents().OfType<MainDialog>().Single();
+        Assert.False(main.mDailyTaskLocked.activeSelf);
+        Assert.True(main.mDailyTaskRed.gameObject.activeSelf);
+        host.Execute("click MainDialog.ButtonClick task");
+        host.Execute("wait 1");
+        Assert.Contains("mMyPoint: 30", Show(host));
+        DialyTaskRewardItem props = GameHost.ActiveComponents().OfType<DialyTaskRewardItem>().First();
+        Assert.Equal(201, props.mPropsWidget.GetPropID());
+        host.Execute("click DialyTaskRewardItem.0.ButtonClick");
+        host.Execute("wait 1");
+        string screen = Show(host);
+
+        Assert.Equal(2, UserModel.Instance.mProps[201]);
+        Assert.Equal(1, UserModel.Instance.mProps[301]);
+        Assert.StartsWith("scene: MainScene\ndialogs: ReceiveRewardDialog, DailyTaskDialog", screen);
+        Assert.True(props.mCompleteRoot.activeSelf);
+
+        host.Execute("click DialyTaskRewardItem.1.ButtonClick");
+        Assert.Contains("未达到奖励条件", Show(host));
+        Assert.Equal(1000, UserModel.Instance.mGold);
+        Assert.False(UserModel.Instance.mDailyTaskRewards.ContainsKey(1));
+        host.Execute("wait 1");
+        Assert.False(main.mDailyTaskRed.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LockedModulesSaySoUntilTheirStageIsPassed()
+    {
+        GameHost host = StartInMain(setup: () => PassStagesTo(2, 1));
+        MainDialog main = GameHost.ActiveComponents().OfType<MainDialog>().Single();
+        Assert.False(main.mBuildMating.mBgName.gameObject.activeSelf);
+        Assert.False(main.mBuildTrain.mBgName.gameObject.activeSelf);
+        host.Execute("click BuildMating.ButtonClick");
+        host.Execute("click BuildTrain.ButtonClick");
+        host.Execute("click BuildNone.ButtonClick");
+        string screen = Show(host);
+        Assert.Contains("需通过" + StaticDataInterface.GameLevel.GetUnlockModuelName(OpenModuleType.Mating) + "关", screen);
+        Assert.Contains("需通过" + StaticDataInterface.GameLevel.GetUnlockModuelName(OpenModuleType.Train) + "关", screen);
+        Assert.Contains("暂未开启", screen);
+        Assert.False(main.mDailyTaskLocked.activeSelf);
+        host.Execute("wait 1");
+        Assert.Equal("MainScene", host.SceneName);
+    }
+
+    [Fact]
+    public void AdsBoxPaysGoldAfterTheAd()
+    {
+        GameHost host = StartInMain();
+        host.Execute("click MainDialog.ButtonClick receiveAdsGold");
+        host.Execute("wait 1");
+        Assert.Contains("mAddGold: 100", Show(host));
+        host.Execute("click AdsRewardDialog.ButtonClick getGold");
+        host.Execute("wait 2");
+        string screen = Show(host);
+
+        Assert.Equal(1100, UserModel.Instance.mGold);
+        Assert.Equal(1, UserModel.Instance.mAdsBoxNumber);
+        Assert.Equal(0, UserModel.Instance.mAdsBoxStayTime);
+        Assert.DoesNotContain("AdsRewardDialog", screen);
+        Assert.DoesNotContain("AdsBoxDownTime", screen);
+    }
+
+    [Fact]
+    public void MusicToggleIsKeptAfterARestart()
+    {
+        string dir = TestGame.NewDataDir();
+        GameHost host = StartInMain(dir);
+        host.Execute("click HeadWidget.ButtonClick head");
+        Assert.Contains("mUserExp: 0/20", Show(host));
+        host.Execute("click Toggle.1.set_isOn False");
+        Assert.False(AudioManager.Instance.mBgmEnable);
+        host.Execute("click AccountDialog.ButtonClick close");
+        host.Quit();
+
+        host = Enter(dir);
+        Assert.False(AudioManager.Instance.mBgmEnable);
+        Assert.True(AudioManager.Instance.mSoundEnable);
+        host.Execute("click HeadWidget.ButtonClick head");
+        AccountDialog account = GameHost.ActiveComponents().OfType<AccountDialog>().Single();
+        Assert.False(account.mMusic.isOn);
+        Assert.True(account.mSound.isOn);
+    }
+
+    [Fact]
+    public void GMShopGrantsAndExpRaisesThePlayerLevel()
+    {
+        GameHost host = StartInMain();
+        host.Execute("click MainDialog.ButtonClick GMShop");
+        PropsWidget[] props = GameHost.ActiveComponents().OfType<PropsWidget>().ToArray();
+        props.Single(p => p.GetPropID() == 103).ButtonClick();
+        props.Single(p => p.GetPropID() == 101).ButtonClick();
+        props.Single(p => p.GetPropID() == 201).ButtonClick();
+        host.Execute("wait 1");
+
+        Assert.Equal(3, UserModel.Instance.mUserLevel);
+        Assert.Equal(40, UserModel.Instance.mUserExp);
+        Assert.Equal(11000, UserModel.Instance.mGold);
+        Assert.Equal(10, UserModel.Instance.mProps[201]);
+        Assert.Equal(3, GameHost.ActiveComponents().OfType<HeadWidget>().Single().mLevel.GetNumber());
+    }
+
+    [Fact]
+    public void InfoDialogsOpenAndClose()
+    {
+        GameHost host = StartInMain(cocks: 1);
+        host.Execute("click MainDialog.ButtonClick sample");
+        host.Execute("click MainDialog.ButtonClick myCocks");
+        host.Execute("click MyCocksDialog.ButtonClick skill");
+        host.Execute("click MyCocksDialog.PropertyClick attack");
+        host.Execute("click TalentWidget.0.ButtonClick");
+        host.Execute("click LoadingComponent.ButtonClickEvent ageTip");
+        host.Execute("click LoadingComponent.ButtonClickEvent questionTip");
+        string screen = Show(host);
+        Assert.Contains("dialogs: FeedBackQuestionDialog, SuitableAgeDialog, CockTalentTipDialog, CockPropertyTipDialog, CockSkillTipDialog, MyCocksDialog, SampleDialog", screen);
+        Assert.Contains("mSkillName: 冲撞", screen);
+        Assert.Contains("攻击越高", screen);
+        Assert.Contains("mCockName: 芦花鸡", screen);
+        foreach (string close in new[] { "FeedBackQuestionDialog.ButtonClick", "SuitableAgeDialog.ButtonClick", "CockTalentTipDialog.ButtonClick",
+            "CockPropertyTipDialog.ButtonClick", "CockSkillTipDialog.ButtonClick", "MyCocksDialog.ButtonClick close", "SampleDialog.ButtonClick close" })
+        {
+            Assert.Equal("", host.Execute("click " + close));
+        }
+        host.Execute("wait 1");
+        Assert.Contains("dialogs: -", Show(host));
+    }
+
+    [Fact]
+    public void NewTalentsAreFreshAndUpStarsGoToTalentsBelowThreeStars()
+    {
+        StartInMain(cocks: 4);
+        foreach (MyCockInfo cock in UserModel.Instance.mCocks.Values)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                UserModel.Instance.GainNewTalent(cock.UID);
+            }
+            Assert.Equal(4, cock.talents.Select(t => t.talentID).Distinct().Count());
+
+            cock.talents.RemoveAt(3);
+            for (int i = 0; i < 4; i++)
+            {
+                UserModel.Instance.CockUpStar(cock.UID, cock.talents[i / 2].talentID);
+            }
+            UserModel.Instance.AddCockExp(cock.UID, 200, 10);
+            Assert.Equal(5, cock.level);
+            Assert.Equal(new[] { 3, 3, 2 }, cock.talents.Select(t => t.talentStar));
+        }
+    }
+}
