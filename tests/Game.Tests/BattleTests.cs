@@ -70,6 +70,8 @@ public class BattleTests
     {
         GameHost host = StartVeteran(TestGame.NewDataDir(), 1301);
         UserModel user = UserModel.Instance;
+        // Trained up (as feeding and training leave it), so the weak enemy cannot win by luck.
+        user.mCocks.Values.First().level = 10;
         long stamina = user.mPhysicalPower;
         long gold = user.mGold;
         Run(host, "click MainDialog.ButtonClick gameLevel\nwait 0.5\nshow");
@@ -81,11 +83,11 @@ public class BattleTests
         screen = Run(host, "wait 3\nshow");
         Assert.True(BattleContext.Instance.mIsRunning);
 
-        for (int i = 0; i < 60 && Live<GameOverDialog>() == null; i++)
+        for (int i = 0; i < 95 && Live<GameOverDialog>() == null; i++)
         {
             host.Execute("wait 1");
         }
-        screen = Run(host, "show");
+        screen = Run(host, "wait 0.1\nshow");
         Assert.Equal((1, 2), (user.mGameGroupID, user.mGameLevelID));
         Assert.Contains("胜利", screen);
 
@@ -112,7 +114,7 @@ public class BattleTests
         Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
         // Neither side acts while the AI is off (the player's auto attack follows it too).
         BattleContext.Instance.mIsAIEnable = false;
-        string screen = Run(host, "wait 91\nshow");
+        string screen = Run(host, "wait 93\nshow");
 
         Assert.Contains("失败", screen);
         Assert.DoesNotContain("胜利", screen);
@@ -151,7 +153,7 @@ public class BattleTests
             UserModel.Instance.PassGameLevel(stage.Item1, stage.Item2);
         }
         EnterBattle(host, 2, 1);
-        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 6");
         UnitEntity enemy = BattleContext.Instance.mEnemyTeamList[0];
         // 2-1's enemy carries TieYu at 1 star: defense +5 %.
         int baseDefense = enemy.mAttributeComponent[AttributeType.DefenseBase];

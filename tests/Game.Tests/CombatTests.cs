@@ -105,7 +105,7 @@ public class CombatTests
         // Above half HP: a soft knock-back away from the attacker, no fall.
         Assert.False(mEnemy.mIsImmuneDamage);
         Assert.True(mEnemy.mPosition.x > x + 0.5f, "knock-back to " + mEnemy.mPosition.x);
-        // One hit per attack: the next attack waits for the 2 s cooldown.
+        // One hit per attack: OnAttack clears mAttackType after the first contact.
         mHost.Execute("wait 1");
         Assert.Equal(925, mEnemy.mAttributeComponent[AttributeType.Hp]);
         Assert.Contains(mEnemy, mContext.mEnemyTeamList);

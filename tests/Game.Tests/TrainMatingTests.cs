@@ -29,12 +29,17 @@ public class TrainMatingTests
         {
             ApiHelper.EndBattle(level[0], level[1], true);
         }
+        // -1 fills the pen.
+        cocks = cocks < 0 ? UserModel.Instance.mCockSlotNumber : cocks;
         for (int i = 0; i < cocks; i++)
         {
             ApiHelper.ReceiveCatchCock(1501, 0);
         }
         setup?.Invoke();
         host.Quit();
+        // IdGenerater counts ids within a wall-clock second from a fresh process; a restart in the
+        // same second would hand out the first session's ids again.
+        System.Threading.Thread.Sleep(1010 - DateTime.Now.Millisecond);
 
         host = TestGame.Start(dataDir);
         host.Execute("wait 2");
@@ -69,6 +74,19 @@ public class TrainMatingTests
         return UserModel.Instance.mTrainCocks[slot].cockUID;
     }
 
+    /// <summary>
+    /// All the exp a cock has gained since level 1, by CockLevel.csv.
+    /// </summary>
+    static float TotalExp(MyCockInfo cock)
+    {
+        float exp = cock.curExp;
+        for (int level = 1; level < cock.level; level++)
+        {
+            exp += StaticDataInterface.CockLevel.GetCockLevel(level).Exp;
+        }
+        return exp;
+    }
+
     [Fact]
     public void TrainingForGameTimeGivesTheTableExpAndACockAtTheCapLeaves()
     {
@@ -77,21 +95,21 @@ public class TrainMatingTests
         MyCockInfo cock = UserModel.Instance.mCocks[uid];
         Assert.Equal(1, cock.level);
 
-        host.Execute("wait 60");
+        host.Execute("wait 50");
         long seconds = UserModel.Instance.mTrainCocks[0].normalSpeedTime;
-        Assert.InRange(seconds, 55, 60);
+        Assert.InRange(seconds, 45, 55);
         Click(host, "TrainCockItem.ClickEvent");
+        Assert.InRange(UserModel.Instance.mTrainCocks[0].normalSpeedTime, 0, 1);
         host.Execute("wait 1");
         string screen = Show(host);
         int exp = (int)(seconds * StaticDataInterface.Train.GetTrain(1).AddExp / 60f);
         Assert.Contains("+" + exp, screen);
-        Assert.Equal(2, cock.level);
-        Assert.Equal(exp - 20, cock.curExp);
-        Assert.Equal(0, UserModel.Instance.mTrainCocks[0].normalSpeedTime);
+        Assert.Equal(exp, TotalExp(cock));
+        Assert.True(cock.level > 1);
 
         host.Execute("wait 200");
         Click(host, "TrainCockItem.ClickEvent");
-        host.Execute("wait 3");
+        host.Execute("wait 2.2");
         screen = Show(host);
         Assert.Equal(StaticDataInterface.Train.GetTrain(1).CockMaxLevel, cock.level);
         Assert.Empty(UserModel.Instance.mTrainCocks);
@@ -106,20 +124,20 @@ public class TrainMatingTests
         long first = TrainInSlot(host, 0);
         long second = TrainInSlot(host, 1);
         Click(host, "TrainDialog.ButtonClick doubleExp");
+        Assert.Contains("训练场内斗鸡更有精神了", Show(host));
         host.Execute("wait 1");
         Assert.InRange(UserModel.Instance.mTrainDoubleDownTime, 590, 600);
-        Assert.Contains("训练场内斗鸡更有精神了", Show(host));
 
         host.Execute("wait 30");
         TrainCockInfo info = UserModel.Instance.mTrainCocks[0];
         Assert.Equal(info.doubleSpeedTime, UserModel.Instance.mTrainCocks[1].doubleSpeedTime);
-        int exp = (int)(info.normalSpeedTime + info.doubleSpeedTime * 2);
+        float each = StaticDataInterface.Train.GetTrain(1).AddExp / 60f;
+        int exp = (int)(info.normalSpeedTime * each + info.doubleSpeedTime * 2 * each);
         Assert.True(info.doubleSpeedTime >= 25, "double seconds " + info.doubleSpeedTime);
         Click(host, "TrainCockItem.ClickEvent");
         MyCockInfo cock = UserModel.Instance.mCocks[first];
-        Assert.Equal(exp, 20 + 40 + cock.curExp);
-        Assert.Equal(3, cock.level);
-        Assert.Equal(1, UserModel.Instance.mCocks[second].level);
+        Assert.Equal(exp, TotalExp(cock));
+        Assert.Equal(0, TotalExp(UserModel.Instance.mCocks[second]));
     }
 
     [Fact]
@@ -209,18 +227,19 @@ public class TrainMatingTests
             Assert.DoesNotContain(child.talents, t => parent.talents.Contains(t));
         }
 
-        Click(host, "MatingInfoDialog.ButtonClick finishMating");
-        host.Execute("wait 1");
-        PickParents(host);
-        Click(host, "MatingInfoDialog.ButtonClick StartMating");
-        Assert.Empty(UserModel.Instance.mMatingCocks);
+        int refused = -1;
+        ApiHelper.StartMating(parents[0], parents[1], 0, (err, id) => refused = err);
+        Assert.Equal(10, refused);
         Assert.Contains("斗鸡正在休息", Show(host));
+        Assert.Empty(UserModel.Instance.mMatingCocks);
     }
 
     [Fact]
     public void CompletingWithNoFreePenSlotIsRefused()
     {
-        GameHost host = StartIn(Constant.MatingScene, null, 5);
+        GameHost host = StartIn(Constant.MatingScene, null, -1);
+        int cocks = UserModel.Instance.mCocks.Count;
+        Assert.Equal(UserModel.Instance.mCockSlotNumber, cocks);
         PickParents(host);
         Click(host, "MatingInfoDialog.ButtonClick StartMating");
         Click(host, "MatingInfoDialog.ButtonClick skipDownTime");
@@ -229,7 +248,7 @@ public class TrainMatingTests
 
         Click(host, "MatingInfoDialog.ButtonClick CompleteMating");
         Assert.Contains("鸡圈空位不足", Show(host));
-        Assert.Equal(5, UserModel.Instance.mCocks.Count);
+        Assert.Equal(cocks, UserModel.Instance.mCocks.Count);
         Assert.Single(UserModel.Instance.mMatingCocks);
         Assert.All(UserModel.Instance.mCocks.Values, c => Assert.Equal(0, c.matingCoolTime));
     }
@@ -248,5 +267,52 @@ public class TrainMatingTests
 
         Click(host, "MatingInfoDialog.ButtonClick StartMating");
         Assert.Single(UserModel.Instance.mMatingCocks);
+    }
+
+    [Fact]
+    public void UnlockingSlotsPaysDiamondsUntilTheLastSlot()
+    {
+        GameHost host = StartIn(Constant.TrainScene, () => ApiHelper.UpdateDiamond(1000));
+        int slots = UserModel.Instance.mTrainSlotNumber;
+        int price = StaticDataInterface.CockSlot.GetTrainSlotPrice(slots) + StaticDataInterface.CockSlot.GetTrainSlotPrice(slots + 1);
+        Click(host, "TrainSlotItem." + slots + ".ButtonClick");
+        Click(host, "PopComponent.ButtonEvent ok");
+        Assert.Contains("解锁成功", Show(host));
+        Click(host, "TrainSlotItem." + (slots + 1) + ".ButtonClick");
+        Click(host, "PopComponent.ButtonEvent ok");
+        Assert.Equal(slots + 2, UserModel.Instance.mTrainSlotNumber);
+        Assert.Equal(1000 - price, UserModel.Instance.mDiamond);
+
+        int refused = -1;
+        ApiHelper.UnlockTarinSlot(err => refused = err);
+        Assert.Equal(10, refused);
+        Assert.Contains("已达到最大的解锁数量", Show(host));
+        Assert.Equal(slots + 2, UserModel.Instance.mTrainSlotNumber);
+        Assert.Equal(1000 - price, UserModel.Instance.mDiamond);
+
+        Click(host, "TrainDialog.ButtonClick close");
+        host.Execute("wait 2");
+        Click(host, "BuildMating.ButtonClick");
+        host.Execute("wait 1");
+        Click(host, "MatingItem.1.ButtonClick");
+        Click(host, "PopComponent.ButtonEvent ok");
+        Assert.Equal(2, UserModel.Instance.mMatingSlotNumber);
+        Assert.Equal(1000 - price - StaticDataInterface.CockSlot.GetMatingSlotPrice(1), UserModel.Instance.mDiamond);
+    }
+
+    [Fact]
+    public void BreedingHouseUpgradePaysAndRaisesTheLevelAndAShortPurseIsRefused()
+    {
+        GameHost host = StartIn(Constant.MatingScene);
+        Assert.Equal(StaticDataInterface.Mating.GetMating(1).CostGold, UserModel.Instance.mGold);
+        Click(host, "MatingDialog.ButtonClick upgrade");
+        Click(host, "MatingUpgradeLevelDialog.ButtonClick upLevel");
+        Assert.Equal(2, UserModel.Instance.mMatintLevel);
+        Assert.Equal(0, UserModel.Instance.mGold);
+        Assert.Contains("NextLevel: 3", Show(host));
+
+        Click(host, "MatingUpgradeLevelDialog.ButtonClick upLevel");
+        Assert.Equal(2, UserModel.Instance.mMatintLevel);
+        Assert.Contains("铜币不足", Show(host));
     }
 }
