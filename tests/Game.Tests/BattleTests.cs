@@ -83,9 +83,13 @@ public class BattleTests
         screen = Run(host, "wait 3\nshow");
         Assert.True(BattleContext.Instance.mIsRunning);
 
+        // The player walks at the enemy (keys D/A, as the stick would) between auto attacks.
         for (int i = 0; i < 95 && Live<GameOverDialog>() == null; i++)
         {
-            host.Execute("wait 1");
+            List<UnitEntity> enemies = BattleContext.Instance.mEnemyTeamList;
+            bool right = enemies.Count == 0 || enemies[0].mPosition.x > BattleContext.Instance.mPlayerUnit.mPosition.x;
+            host.Execute(right ? "key D 0.3" : "key A 0.3");
+            host.Execute("wait 0.7");
         }
         screen = Run(host, "wait 0.1\nshow");
         Assert.Equal((1, 2), (user.mGameGroupID, user.mGameLevelID));
