@@ -10,6 +10,8 @@ public static class TestGame
 
     public static GameHost Start(string dataDir = null, string scene = "StartScene")
     {
+        // One seed a start, so a test's rolls are the same on every run.
+        UnityEngine.Random.InitState(1);
         var host = new GameHost();
         host.Start(dataDir ?? NewDataDir(), true, scene);
         return host;
