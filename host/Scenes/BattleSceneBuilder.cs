@@ -2,9 +2,10 @@
 // start points, config and cock prefab, the battle dialog with its prep and fight parts, the player's
 // stick and buttons, the damage numbers, the battle guide steps) and the battle views that need more
 // than a blank: the cock prefab, the cock models (each with an Animator and its head/foot attack boxes),
-// the effects the code instantiates, the level map dialogs and the result dialog.
+// the effects the code instantiates, the level map dialogs, the result dialog and the normal-attack info.
 // World layout: camera at the origin (size 5); the cocks start at x = -4 (self) and 4 (enemy) on
-// y = -2, the arena borders are x = -8 and 8. Models face left (-x); the self model is mirrored.
+// y = -2, the arena borders are x = -8 and 8 with a solid wall (layer Wall) outside each. Models face
+// left (-x); the self model is mirrored. The cock's body box is solid, its head/foot boxes triggers.
 using System.Collections.Generic;
 using IXNOVIA.Combat;
 using UnityEngine;
@@ -25,6 +26,7 @@ public static partial class SceneBuilders
         && RegisterView(Constant.GameLevelGroupDialog, MakeGameLevelGroupDialog)
         && RegisterView(Constant.GameLevelDialog, MakeGameLevelDialog)
         && RegisterView(Constant.GameOverDialog, MakeGameOverDialog)
+        && RegisterView(Constant.CockNormalAttackDialog, MakeCockNormalAttackDialog)
         && RegisterCockModels();
 
     static bool RegisterCockModels()
@@ -90,6 +92,8 @@ public static partial class SceneBuilders
         Button attack = ButtonNode("NormalAttackButton", fight, null, () => dialog.ButtonClick("NormalAttack"));
         NormalSkillInfo normal = Node<NormalSkillInfo>("NormalSkillInfo", fight);
         dialog.mNormalSkillInfo = normal;
+        normal.mSkillIcon1 = ButtonNode("CurAttack", normal.transform, null, () => normal.ButtonClick("CurAttack")).GetComponent<Image>();
+        normal.mSkillIcon2 = ButtonNode("NextAttack", normal.transform, null, () => normal.ButtonClick("NextAttack")).GetComponent<Image>();
         normal.mNormalAttackSkill = MainSprites("normalAttack_", 3);
         dialog.mFallGuideMask = Node<Image>("FallGuideMask", fight, false);
 
@@ -143,6 +147,8 @@ public static partial class SceneBuilders
         manager.mEnemyStartPosition = BattlePoint("EnemyStart", root.transform, 4);
         manager.mConfigData.mBorderLeft = BattlePoint("BorderLeft", root.transform, -8);
         manager.mConfigData.mBorderRight = BattlePoint("BorderRight", root.transform, 8);
+        BattleWall("WallLeft", manager.mConfigData.mBorderLeft.transform, -1);
+        BattleWall("WallRight", manager.mConfigData.mBorderRight.transform, 1);
         manager.mCockPrefab = Resources.Load<GameObject>(BattleCockPath);
     }
 
@@ -151,6 +157,15 @@ public static partial class SceneBuilders
         GameObject point = Node(name, parent);
         point.transform.position = new Vector3(x, -2, 0);
         return point;
+    }
+
+    /// <summary>A solid wall on layer "Wall" whose inner face is the border (side -1 left, 1 right).</summary>
+    static void BattleWall(string name, Transform border, float side)
+    {
+        GameObject wall = Node(name, border);
+        wall.layer = LayerMask.NameToLayer("Wall");
+        wall.transform.localPosition = new Vector3(side, 0, 0);
+        wall.AddComponent<BoxCollider2D>().size = new Vector2(2, 20);
     }
 
     static GuideItem BattleGuide(string id, GuideCommand trigger = GuideCommand.None, float delay = 0,
@@ -253,6 +268,18 @@ public static partial class SceneBuilders
         dialog.mBattleCockItem = MakeCockItem();
         dialog.mBattleCockItem.transform.SetParent(t, false);
         dialog.mPropsWidgets = BattlePropsWidgets(dialog.mBattleWinRoot.transform, 5);
+        return dialog.gameObject;
+    }
+
+    /// <summary>The normal-attack info: one panel per AttackType from NormalAttack (1) on.</summary>
+    static GameObject MakeCockNormalAttackDialog()
+    {
+        CockNormalAttackDialog dialog = Node<CockNormalAttackDialog>("CockNormalAttackDialog", null);
+        dialog.mAttacks = new GameObject[3];
+        for (int i = 0; i < dialog.mAttacks.Length; i++)
+        {
+            dialog.mAttacks[i] = Node(((AttackType)(i + 1)).ToString(), dialog.transform, false);
+        }
         return dialog.gameObject;
     }
 

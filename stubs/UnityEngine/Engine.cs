@@ -1098,6 +1098,7 @@ namespace StandIn
                     live.Add(b);
                 }
             }
+            BlockBodies(live);
             var now = new HashSet<long>();
             for (int i = 0; i < live.Count; i++)
             {
@@ -1134,6 +1135,52 @@ namespace StandIn
             }
             sOverlaps.Clear();
             sOverlaps.UnionWith(now);
+        }
+
+        /// <summary>
+        /// Unity's solver keeps a dynamic body out of other solid colliders: a body whose own solid box
+        /// moved since the last step (MovePosition or a transform write) into another enabled solid box
+        /// not of its body has that move cut back, on the axis it came in by, so the boxes touch.
+        /// </summary>
+        static void BlockBodies(List<BoxCollider2D> live)
+        {
+            const float eps = 1e-4f;
+            foreach (var box in live)
+            {
+                var body = box.attachedRigidbody;
+                if (box.isTrigger || body == null || body.gameObject != box.gameObject)
+                {
+                    continue;
+                }
+                var t = box.transform;
+                foreach (var other in live)
+                {
+                    if (!body.mStepped || other.isTrigger || (object)other.attachedRigidbody == body)
+                    {
+                        continue;
+                    }
+                    Rect r = box.WorldBox(), o = other.WorldBox();
+                    if (r.xMax <= o.xMin + eps || o.xMax <= r.xMin + eps || r.yMax <= o.yMin + eps || o.yMax <= r.yMin + eps)
+                    {
+                        continue;
+                    }
+                    // Which side each box was on at the last step (the other body may have moved too).
+                    var otherBody = other.attachedRigidbody;
+                    Vector3 d = t.position - body.mStepPosition, cut = Vector3.zero;
+                    Vector3 g = d - (otherBody != null && otherBody.mStepped ? otherBody.transform.position - otherBody.mStepPosition : Vector3.zero);
+                    if (d.x > 0 && r.xMax - g.x <= o.xMin + eps || d.x < 0 && r.xMin - g.x >= o.xMax - eps)
+                    {
+                        cut.x = d.x > 0 ? Math.Max(o.xMin - r.xMax, -d.x) : Math.Min(o.xMax - r.xMin, -d.x);
+                    }
+                    else if (d.y > 0 && r.yMax - g.y <= o.yMin + eps || d.y < 0 && r.yMin - g.y >= o.yMax - eps)
+                    {
+                        cut.y = d.y > 0 ? Math.Max(o.yMin - r.yMax, -d.y) : Math.Min(o.yMax - r.yMin, -d.y);
+                    }
+                    t.position += cut;
+                }
+                body.mStepped = true;
+                body.mStepPosition = t.position;
+            }
         }
 
         static long PairKey(Object a, Object b)

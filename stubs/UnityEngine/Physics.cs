@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's physics components: 2D boxes (their trigger overlaps run in Engine each
-// fixed step), Rigidbody2D.MovePosition moving the transform, and 3D declarations.
+// fixed step), Rigidbody2D.MovePosition moving the transform (a body's own solid box is kept out of
+// other solid boxes each fixed step, see Engine), and 3D declarations.
 using System;
 
 namespace UnityEngine
@@ -43,6 +44,9 @@ namespace UnityEngine
     {
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
+
+        [NonSerialized] internal bool mStepped;
+        [NonSerialized] internal Vector3 mStepPosition;
 
         public void MovePosition(Vector2 position)
         {

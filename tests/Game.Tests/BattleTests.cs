@@ -219,4 +219,125 @@ public class BattleTests
         Assert.Equal("ZhenChi", behavior.mSkill.mSkillData.Id);
         Assert.True(behavior.mSkill.mCooldownTime > 0);
     }
+
+    [Fact]
+    public void StaminaRefillsWithTimeOnlineAndOfflineAndByAdWhenShortOnEntry()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1501);
+        UserModel user = UserModel.Instance;
+        // Spent down to 3 (level 1-1 costs 5): the countdown ran below zero while full, so a point comes on
+        // the next tick, then one each 300 s.
+        ApiHelper.UpdatePhysicalPower(3 - user.mPhysicalPower);
+        Run(host, "wait 1.5");
+        Assert.Equal(4, user.mPhysicalPower);
+        Run(host, "wait 295");
+        Assert.Equal(4, user.mPhysicalPower);
+        Run(host, "wait 15");
+        Assert.Equal(5, user.mPhysicalPower);
+        // Away 1000 s (as a save left that long ago): a point at the countdown's end (~290 s) and one per
+        // full 300 s after it.
+        user.mLastReflashTime -= 1000 * 1000;
+        Run(host, "wait 1");
+        Assert.Equal(8, user.mPhysicalPower);
+
+        // Short on entry: the level is not entered; watching the ad fills stamina to the cap.
+        ApiHelper.UpdatePhysicalPower(2 - user.mPhysicalPower);
+        OpenLevel(host, 1, 1);
+        Run(host, "click GameLevelDialog.ButtonClick fighting\nwait 0.5");
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        Assert.Equal(2, user.mPhysicalPower);
+        Run(host, "click PopComponent.ButtonEvent ok\nwait 1");
+        Assert.Equal(30, user.mPhysicalPower);
+        Run(host, "click GameLevelDialog.ButtonClick fighting\nwait 2");
+        Assert.Equal(Constant.BattleScene, host.SceneName);
+    }
+
+    [Fact]
+    public void TheBattleSpeedStepsThroughItsThreeValuesAndTheChoiceIsKeptForTheNextBattle()
+    {
+        string dir = TestGame.NewDataDir();
+        GameHost host = StartVeteran(dir, 1501);
+        EnterBattle(host, 1, 1);
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        Assert.Equal(1f, BattleContext.Instance.mTimeScale);
+        var speeds = new List<float>();
+        for (int i = 0; i < 4; i++)
+        {
+            Run(host, "click BattleDialog.ButtonClick battleScale");
+            speeds.Add(BattleContext.Instance.mTimeScale);
+        }
+        Assert.Equal(new[] { 1.5f, 2f, 1f, 1.5f }, speeds);
+
+        host.Quit();
+        host = TestGame.Start(dir);
+        Run(host, "wait 1\nclick LoadingComponent.ButtonClickEvent enterGame\nwait 2");
+        EnterBattle(host, 1, 1);
+        Assert.Equal(1f, BattleContext.Instance.mTimeScale);
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        Assert.Equal(1.5f, BattleContext.Instance.mTimeScale);
+    }
+
+    [Fact]
+    public void TheMoraleBoostByAdRaisesTheFighterAndTheStartNoLongerOffersIt()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1501);
+        UserModel.Instance.PassGameLevel(1, 1);
+        EnterBattle(host, 1, 2);
+        UserModel user = UserModel.Instance;
+        long stamina = user.mPhysicalPower;
+        BattleDialog dialog = Live<BattleDialog>();
+        int attack = BattleContext.Instance.mPlayerUnit.mAttributeComponent[AttributeType.AttackPower];
+        // 1501 (power 165) against 1-2's 1502 (167): starting offers the ad first.
+        string screen = Run(host, "click BattleDialog.ButtonClick startMatch\nwait 0.5\nshow");
+        Assert.Contains("当前战斗力较弱", screen);
+        Run(host, "click PopComponent.ButtonEvent ok\nwait 1");
+        Assert.False(BattleContext.Instance.mIsRunning);
+        Assert.Equal(stamina, user.mPhysicalPower);
+        // BoostMorale 10 %: the fighter is made anew with its stats raised; the button goes.
+        Assert.Equal((int)(attack * 1.1f), BattleContext.Instance.mPlayerUnit.mAttributeComponent[AttributeType.AttackPower]);
+        Assert.False(dialog.mBoostMoral.gameObject.activeSelf);
+        Assert.True(dialog.mSelfFightPowerUp.activeSelf);
+
+        screen = Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3\nshow");
+        Assert.DoesNotContain("当前战斗力较弱", screen);
+        Assert.True(BattleContext.Instance.mIsRunning);
+    }
+
+    [Fact]
+    public void LeavingTheBattleAsksFirstAndEndsWithoutAResultAndTheGMSkipWinsIt()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1501);
+        EnterBattle(host, 1, 1);
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        Run(host, "click BattleDialog.ButtonClick exit\nclick PopComponent.ButtonEvent cancel\nwait 1");
+        Assert.Equal(Constant.BattleScene, host.SceneName);
+        Assert.True(BattleContext.Instance.mIsRunning);
+        string screen = Run(host, "click BattleDialog.ButtonClick exit\nclick PopComponent.ButtonEvent ok\nwait 3\nshow");
+        Assert.Equal(Constant.MainScene, host.SceneName);
+        Assert.DoesNotContain("GameOverDialog", screen);
+        Assert.Equal((1, 1), (UserModel.Instance.mGameGroupID, UserModel.Instance.mGameLevelID));
+
+        EnterBattle(host, 1, 1);
+        screen = Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3\nclick BattleDialog.ButtonClick skipBattle\nwait 3\nshow");
+        Assert.Contains("胜利", screen);
+        Assert.Equal((1, 2), (UserModel.Instance.mGameGroupID, UserModel.Instance.mGameLevelID));
+    }
+
+    [Fact]
+    public void TheNormalAttackInfoOpensOnTheCurrentAndNextAttackAndCloses()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1502);
+        EnterBattle(host, 1, 1);
+        // 1502 attacks NormalAttack (1) then JumpAttack (3); before the fight, the first is current.
+        string screen = Run(host, "wait 0.1\nclick NormalSkillInfo.ButtonClick CurAttack\nwait 0.5\nshow");
+        Assert.Contains("CockNormalAttackDialog", screen);
+        CockNormalAttackDialog info = Live<CockNormalAttackDialog>();
+        Assert.Equal(new[] { true, false, false }, info.mAttacks.Select(a => a.activeSelf));
+        screen = Run(host, "click CockNormalAttackDialog.Close\nwait 0.5\nshow");
+        Assert.DoesNotContain("CockNormalAttackDialog", screen);
+
+        Run(host, "click NormalSkillInfo.ButtonClick NextAttack\nwait 0.5");
+        info = Live<CockNormalAttackDialog>();
+        Assert.Equal(new[] { false, false, true }, info.mAttacks.Select(a => a.activeSelf));
+    }
 }
