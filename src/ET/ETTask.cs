@@ -83,77 +83,29 @@ namespace ET
         }
     }
 
+    /// <summary>
+    /// An ETTask that carries a result; completion and Coroutine are the base's.
+    /// </summary>
     [AsyncMethodBuilder(typeof(ETAsyncTaskMethodBuilder<>))]
-    public class ETTask<T> : ICriticalNotifyCompletion
+    public class ETTask<T> : ETTask
     {
-        private AwaiterStatus mStatus;
-        private Action mCallback;
-        private ExceptionDispatchInfo mException;
         private T mResult;
 
-        public bool IsCompleted => mStatus != AwaiterStatus.Pending;
-
-        public ETTask<T> GetAwaiter()
+        public new ETTask<T> GetAwaiter()
         {
             return this;
         }
 
-        public T GetResult()
+        public new T GetResult()
         {
-            mException?.Throw();
+            base.GetResult();
             return mResult;
         }
 
         public void SetResult(T result)
         {
             mResult = result;
-            Complete(AwaiterStatus.Succeeded, null);
-        }
-
-        public void SetException(Exception e)
-        {
-            Complete(AwaiterStatus.Faulted, ExceptionDispatchInfo.Capture(e));
-        }
-
-        private void Complete(AwaiterStatus status, ExceptionDispatchInfo exception)
-        {
-            if (mStatus != AwaiterStatus.Pending)
-            {
-                throw new InvalidOperationException("ETTask already completed");
-            }
-            mStatus = status;
-            mException = exception;
-            Action callback = mCallback;
-            mCallback = null;
-            callback?.Invoke();
-        }
-
-        public void OnCompleted(Action continuation)
-        {
-            UnsafeOnCompleted(continuation);
-        }
-
-        public void UnsafeOnCompleted(Action continuation)
-        {
-            if (IsCompleted)
-            {
-                continuation();
-            }
-            else
-            {
-                mCallback += continuation;
-            }
-        }
-
-        public void Coroutine()
-        {
-            UnsafeOnCompleted(() =>
-            {
-                if (mException != null)
-                {
-                    UnityEngine.Debug.LogException(mException.SourceException);
-                }
-            });
+            SetResult();
         }
     }
 }
