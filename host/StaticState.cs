@@ -1,6 +1,8 @@
 // The game's static state (its singletons, counters and loaded tables), put back as a fresh process
 // would have it. Static fields left alone hold only constants, or state no code changes at run time
-// (RandomData.random, ExpressionHelper.ExpressionParser).
+// (RandomData.random, ExpressionHelper.ExpressionParser). IdGenerater's counter is kept: two real
+// starts lie seconds apart, so their ids never meet, while two starts in one process may fall in
+// the same second.
 using System;
 using System.Reflection;
 
@@ -43,8 +45,6 @@ public static class StaticState
         Set(typeof(MelravanHelper), "DeviceId", "");
         Set(typeof(MelravanHelper), "mIsInited", false);
         Set(typeof(StartScene), "EnterScene", "");
-        Set(typeof(IdGenerater), "mTime", 0L);
-        Set(typeof(IdGenerater), "mValue", (ushort)0);
         foreach (FieldInfo table in typeof(StaticDataInterface).GetFields(BindingFlags.Public | BindingFlags.Static))
         {
             table.SetValue(null, Activator.CreateInstance(table.FieldType));

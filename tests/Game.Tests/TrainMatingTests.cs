@@ -37,9 +37,6 @@ public class TrainMatingTests
         }
         setup?.Invoke();
         host.Quit();
-        // IdGenerater counts ids within a wall-clock second from a fresh process; a restart in the
-        // same second would hand out the first session's ids again.
-        System.Threading.Thread.Sleep(1010 - DateTime.Now.Millisecond);
 
         host = TestGame.Start(dataDir);
         host.Execute("wait 2");
