@@ -1282,11 +1282,11 @@ public class ApiHelper
         }
         //随机抽星
         List<CockTalentInfo> sortList = RandomHelper.RandomSortList<CockTalentInfo>(newCockInfo.talents);
-        int totalStar = curMating.Star;
+        float totalStar = curMating.TalentUpStarProbability;
         for (int i = 0; i < sortList.Count; i++)
         {
-            // Each talent below 3 stars gains one star with chance about Star out of 101, and
-            // never goes past 3.
+            // Each talent below 3 stars gains one star with a chance of about TalentUpStarProbability
+            // percent, and never goes past 3.
             if (sortList[i].talentStar < 3 && RandomHelper.RandomRange(0, 101) <= totalStar)
             {
                 sortList[i].talentStar++;

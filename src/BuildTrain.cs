@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Building view for the training ground: hides its name plate until the player's stage reaches the
+/// Building view for the training ground: hides its name plate until the player's stage has passed the
 /// unlock stage and shows a red badge when any training rooster has filled its time.
 /// </summary>
 public class BuildTrain : MonoBehaviour , IMessageHandler

@@ -232,6 +232,23 @@ public class TrainMatingTests
     }
 
     [Fact]
+    public void BreedingGivesEachTalentBelowThreeStarsAStarByTheHousesUpStarChance()
+    {
+        GameHost host = StartIn(Constant.MatingScene);
+        StaticDataInterface.Mating.GetMating(UserModel.Instance.mMatintLevel).TalentUpStarProbability = 100;
+        List<long> parents = UserModel.Instance.mCocks.Keys.ToList();
+        PickParents(host);
+        Click(host, "MatingInfoDialog.ButtonClick StartMating");
+        Click(host, "MatingInfoDialog.ButtonClick skipDownTime");
+        host.Execute("wait 2");
+        Click(host, "MatingInfoDialog.ButtonClick CompleteMating");
+
+        MyCockInfo child = UserModel.Instance.mCocks.Values.Single(c => !parents.Contains(c.UID));
+        Assert.NotEmpty(child.talents);
+        Assert.All(child.talents, t => Assert.Equal(StaticDataInterface.Cocks.IsExclusiveTalent(child.ID, t.talentID) ? 3 : 2, t.talentStar));
+    }
+
+    [Fact]
     public void CompletingWithNoFreePenSlotIsRefused()
     {
         GameHost host = StartIn(Constant.MatingScene, null, -1);
