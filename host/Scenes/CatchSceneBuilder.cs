@@ -2,7 +2,9 @@
 // the guide steps of the catch tutorial) and the catch views that need more than a blank: the egg
 // prefabs, the runner template, CatchCockInfoDialog (with its guide steps), the upgrade and unlock dialogs.
 // World layout: camera at the origin (size 5); the slingshot's force point at (0,-4), so a pouch pulled
-// to y aims at 2.5 + 1.5*(-4 - y); the guide eggs stand at (0,1.6), the gold egg at (0,2.72).
+// to (x,y) aims at (-1.5x, 2.5 + 1.5*(-4 - y)): with the pouch between the top limit (y -3.2) and the
+// screen's bottom the aim reaches y 1.3 to 4. The runners' points and birth band lie in that reach
+// (y 1.5 to 3.5), with the guide eggs at (0,1.6) and the gold egg at (0,2.72).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -12,9 +14,11 @@ using UnityEngine.UI;
 public static partial class SceneBuilders
 {
     public const string CatchCockItemPath = "Prefab/Catch/CatchCockItem";
+    const string UnlockCockItemPath = "Prefab/Catch/UnlockCockItem";
 
     static readonly bool mRegisteredCatchScene = Register(Constant.CatchScene, BuildCatchScene)
         && RegisterView(CatchCockItemPath, MakeCatchCockItem)
+        && RegisterView(UnlockCockItemPath, () => new GameObject("EggItem").AddComponent<UnlockCockItem>().gameObject)
         && RegisterView("Prefab/Egg/15/Egg15", MakeEgg) && RegisterView("Prefab/Egg/14/Egg14", MakeEgg)
         && RegisterView("Prefab/Egg/13/Egg13", MakeEgg) && RegisterView("Prefab/Egg/GoldEgg/GoldEgg", MakeEgg)
         && RegisterView("Prefab/Effect/ShanXian", () => new GameObject("ShanXian"))
@@ -80,7 +84,7 @@ public static partial class SceneBuilders
 
         Transform sceneBg = Node("SceneBg", null).transform;
         Transform pointRoot = Node("CockPoints", null).transform;
-        float[,] points = { { -1.8f, 0.5f }, { 1.8f, 0.5f }, { -1.2f, -1.5f }, { 1.2f, -1.5f }, { 0, -0.5f } };
+        float[,] points = { { -1.8f, 3.5f }, { 1.8f, 3.5f }, { -1.2f, 1.5f }, { 1.2f, 1.5f }, { 0, 2.5f } };
         for (int i = 0; i < points.GetLength(0); i++)
         {
             WorldNode("Point" + i, pointRoot, points[i, 0], points[i, 1]);
@@ -101,8 +105,8 @@ public static partial class SceneBuilders
             round.mCatchCockIcons[i] = Node<Image>("CatchCockIcon" + i, round.transform);
         }
         round.mCockItem = Resources.Load<GameObject>(CatchCockItemPath);
-        round.mCockBornMinY = WorldNode("CockBornMinY", null, 0, -2f).transform;
-        round.mCockBornMaxY = WorldNode("CockBornMaxY", null, 0, 1f).transform;
+        round.mCockBornMinY = WorldNode("CockBornMinY", null, 0, 1.5f).transform;
+        round.mCockBornMaxY = WorldNode("CockBornMaxY", null, 0, 3.5f).transform;
         round.mCockPointRoot = pointRoot;
         round.mCockItemRoot = cockItemRoot;
         round.mSceneBgRoot = sceneBg;
@@ -271,7 +275,7 @@ public static partial class SceneBuilders
     {
         CatchUnlockCockDialog dialog = new GameObject("CatchUnlockCockDialog").AddComponent<CatchUnlockCockDialog>();
         dialog.mScrollRoot = Node("Content", Node("Scroll", dialog.transform).transform).transform;
-        dialog.mCockItem = Node<UnlockCockItem>("EggItem", dialog.transform).gameObject;
+        dialog.mCockItem = Resources.Load<GameObject>(UnlockCockItemPath);
         return dialog.gameObject;
     }
 }

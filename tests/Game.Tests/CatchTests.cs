@@ -76,8 +76,21 @@ public class CatchTests
         Assert.Equal(3, UserModel.Instance.mCocks.Count);
     }
 
+    /// <summary>
+    /// Shoots at a runner as a player aims: ShootController's aim lies at (-1.5x, -3.5 - 1.5y) of the pouch
+    /// at (x,y), so the pouch goes where that aim falls a little above the runner's feet.
+    /// </summary>
+    static void ShootAt(GameHost host, UnityEngine.Vector3 runner)
+    {
+        UnityEngine.Vector3 pouch = new UnityEngine.Vector3(-runner.x / 1.5f, -(runner.y + 0.3f + 3.5f) / 1.5f, 0);
+        UnityEngine.Vector3 screen = UnityEngine.Camera.main.WorldToScreenPoint(pouch);
+        string at = (int)screen.x + "," + (int)screen.y;
+        Run(host, "click ShootController.OnPointerDown " + at, "click ShootController.OnDrag " + at,
+            "click ShootController.OnPointerUp " + at, "wait 6");
+    }
+
     [Fact]
-    public void PaidRoundCatchesTheGoldEggAndAddsACock()
+    public void PaidRoundCatchesARunningEggAndTheGoldEggAndAddsTheirCocks()
     {
         GameHost host = PastTutorialInHub(TestGame.NewDataDir());
         Assert.Contains("Energy: 30/30", host.Show());
@@ -86,17 +99,34 @@ public class CatchTests
         UnityEngine.Transform runners = UnityEngine.GameObject.Find("CockItems").transform;
         Assert.True(runners.childCount > 0);
         Assert.Equal(1, runners.GetChild(0).Find("EggRoot").childCount);
+        CatchCockItem runner = runners.Cast<UnityEngine.Transform>().Select(t => t.GetComponent<CatchCockItem>())
+            .First(r => System.Math.Abs(r.transform.position.x) < 2.5f);
+        List<string> eggCocks = StaticDataInterface.Egg.GetEgg(runner.EggID).Cock.Split(';').ToList();
+        ShootAt(host, runner.transform.position);
 
-        Run(host, "click CatchDialog.ButtonClick adsEgg", "wait 1",
+        Assert.Single(UserModel.Instance.mCocks);
+        Assert.Contains(UserModel.Instance.mCocks.Values.First().ID.ToString(), eggCocks);
+        Assert.Contains("dialogs: CatchCockInfoDialog", host.Show());
+        Run(host, "click CatchCockInfoDialog.ButtonClick ok", "wait 1",
+            "click CatchDialog.ButtonClick adsEgg", "wait 1",
             "click ShootController.OnPointerDown 540,115", "click ShootController.OnDrag 540,115",
             "click ShootController.OnPointerUp 540,115", "wait 6");
 
         Assert.Equal(25, UserModel.Instance.mCatchEnergy);
-        Assert.Single(UserModel.Instance.mCocks);
-        Assert.Contains(UserModel.Instance.mCocks.Values.First().ID, new[] { 1401, 1402 });
+        Assert.Equal(2, UserModel.Instance.mCocks.Count);
+        Assert.Contains(UserModel.Instance.mCocks.Values.Last().ID, new[] { 1401, 1402 });
         Assert.Contains("dialogs: CatchCockInfoDialog", host.Show());
         Run(host, "click CatchCockInfoDialog.ButtonClick ok", "wait 1");
         Assert.Contains("dialogs: -", host.Show());
+    }
+
+    [Fact]
+    public void EggListShowsEachEggOfTheTable()
+    {
+        GameHost host = PastTutorialInHub(TestGame.NewDataDir());
+        Run(host, "click CatchMainUI.ButtonClick unlockTip", "wait 1");
+        UnityEngine.GameObject dialog = UnityEngine.GameObject.Find("CatchUnlockCockDialog(Clone)");
+        Assert.Equal(StaticDataInterface.Egg.GetAllData().Count, dialog.GetComponentsInChildren<UnlockCockItem>().Length);
     }
 
     [Fact]
