@@ -107,10 +107,8 @@ public class CatchTests
         Assert.Single(UserModel.Instance.mCocks);
         Assert.Contains(UserModel.Instance.mCocks.Values.First().ID.ToString(), eggCocks);
         Assert.Contains("dialogs: CatchCockInfoDialog", host.Show());
-        Run(host, "click CatchCockInfoDialog.ButtonClick ok", "wait 1",
-            "click CatchDialog.ButtonClick adsEgg", "wait 1",
-            "click ShootController.OnPointerDown 540,115", "click ShootController.OnDrag 540,115",
-            "click ShootController.OnPointerUp 540,115", "wait 6");
+        Run(host, "click CatchCockInfoDialog.ButtonClick ok", "wait 1", "click CatchDialog.ButtonClick adsEgg", "wait 1");
+        ShootAt(host, runners.Cast<UnityEngine.Transform>().First(t => t.GetComponent<CatchCockItem>().EggID == Constant.Gold_Egg_ID).position);
 
         Assert.Equal(25, UserModel.Instance.mCatchEnergy);
         Assert.Equal(2, UserModel.Instance.mCocks.Count);
