@@ -12,6 +12,7 @@ namespace IXNOVIA.Combat.Core
         private bool mIsActivated;
         private int mCurLayer;
         private EffectEntity mBuffEffect;
+        private UnitEntity mTargetUnit;
 
         private BuffExpandConfigTalentModifyAttribute mBuffConfig
         {
@@ -44,15 +45,15 @@ namespace IXNOVIA.Combat.Core
 
             Debug.Log("激活天赋："+mBuffAbility.mBuffData.Id);
 
-            BattleManager.Instance.OnTalentStatusChanged?.Invoke(mOwnerUnit.mGroupType == GroupType.SelfTeam,
-                mBuffAbility.mBuffData.Id, true);
-
             var targetUnit = GetTargetUnit(mBuffConfig.mIsSelf);
 
             if (targetUnit == null)
             {
                 return;
             }
+
+            BattleManager.Instance.OnTalentStatusChanged?.Invoke(mOwnerUnit.mGroupType == GroupType.SelfTeam,
+                mBuffAbility.mBuffData.Id, true);
 
             AddEffect(mBuffConfig.mOwnerEffect, mOwnerUnit);
             AddEffect(mBuffConfig.mTargetEffect, targetUnit);
@@ -65,6 +66,7 @@ namespace IXNOVIA.Combat.Core
 
             mIsActivated = true;
             mCurLayer++;
+            mTargetUnit = targetUnit;
 
             // Adds one layer's worth. The undo below recomputes GetValue(mLevel), so mLevel must
             // stay the same between activation and end for the totals to cancel.
@@ -72,11 +74,11 @@ namespace IXNOVIA.Combat.Core
             {
                 if(attr.OperatorType == OperatorType.Increase)
                 {
-                    mOwnerUnit.mAttributeComponent[attr.NumericType] += attr.GetValue(mLevel);
+                    mTargetUnit.mAttributeComponent[attr.NumericType] += attr.GetValue(mLevel);
                 }
                 else if(attr.OperatorType == OperatorType.Reduce)
                 {
-                    mOwnerUnit.mAttributeComponent[attr.NumericType] -= attr.GetValue(mLevel);
+                    mTargetUnit.mAttributeComponent[attr.NumericType] -= attr.GetValue(mLevel);
                 }
                 else
                 {
@@ -102,11 +104,11 @@ namespace IXNOVIA.Combat.Core
             {
                 if (attr.OperatorType == OperatorType.Increase)
                 {
-                    mOwnerUnit.mAttributeComponent[attr.NumericType] -= attr.GetValue(mLevel) * reduceLayer;
+                    mTargetUnit.mAttributeComponent[attr.NumericType] -= attr.GetValue(mLevel) * reduceLayer;
                 }
                 else if (attr.OperatorType == OperatorType.Reduce)
                 {
-                    mOwnerUnit.mAttributeComponent[attr.NumericType] += attr.GetValue(mLevel) * reduceLayer;
+                    mTargetUnit.mAttributeComponent[attr.NumericType] += attr.GetValue(mLevel) * reduceLayer;
                 }
                 else
                 {
