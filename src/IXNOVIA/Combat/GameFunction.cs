@@ -5,13 +5,13 @@ namespace IXNOVIA.Combat
     public class GameFunction
     {
         /// <summary>
-        /// From the EnemyTeam side, self and enemy swap meaning; only one bit is flipped, and
-        /// EnemyTeam is checked first, so a group with both bits becomes SelfTeam alone.
+        /// From the EnemyTeam side, self and enemy swap meaning; a group with both bits stays as it
+        /// is, since swapping both gives the same two teams.
         /// </summary>
         public static GroupType ConverGroup(GroupType unitGroup, GroupType affectGroup)
         {
             // 如果unitGroup是EnemyTeam
-            if (unitGroup == GroupType.EnemyTeam)
+            if (unitGroup == GroupType.EnemyTeam && (affectGroup & (GroupType.SelfTeam | GroupType.EnemyTeam)) != (GroupType.SelfTeam | GroupType.EnemyTeam))
             {
                 // 如果affectGroup包含EnemyTeam，则将EnemyTeam替换为SelfTeam
                 if ((affectGroup & GroupType.EnemyTeam) != 0)
@@ -60,8 +60,7 @@ namespace IXNOVIA.Combat
 
         public static Vector3 ConvertViewToLogicPosition(Vector3 position)
         {
-            // The Z component is always dropped when going from view to logic space.
-            return new Vector3(position.x, position.y, 0);
+            return position;
         }
 
         public static UnitEntity GetUnitWithSkillRelease(UnitFinder unitFinder, UnitEntity attackUnit, UnitEntity attackedUnit)
@@ -121,8 +120,11 @@ namespace IXNOVIA.Combat
                     }
                     break;
                 case DirectionType.UnitDirection:
-                    // Throws if the unit finder resolves to null.
-                    rot = GetUnitWithSkillRelease(directionFinder.mUnitFinder, attackUnit, targetUnit).mUnitViewComponent.GetRotation();
+                    // Without a unit it falls back to the input, as GetPosition does.
+                    UnitEntity directionUnit = GetUnitWithSkillRelease(directionFinder.mUnitFinder, attackUnit, targetUnit);
+                    if (directionUnit == null)
+                        goto case DirectionType.InputDirection;
+                    rot = directionUnit.mUnitViewComponent.GetRotation();
                     break;
                 case DirectionType.TwoDotDirection:
                     rot = MathHelper.GetRotationByDirection( GetPosition(directionFinder.mPositionFinderEnd, attackUnit, targetUnit, point) - GetPosition(directionFinder.mPositionFinderStart, attackUnit, targetUnit, point));

@@ -113,12 +113,11 @@ namespace IXNOVIA.Combat
         }
         public virtual void SetPosition(Vector3 position)
         {
-            transform.position = position;
+            transform.position = GameFunction.ConvertLogicToViewPosition(position);
         }
         public virtual Vector3 GetPosition()
         {
-            // Reports the logic position; SetPosition writes to the transform without converting
-            // back.
+            // Reports the logic position; SetPosition converts it back to the view.
             return GameFunction.ConvertViewToLogicPosition(transform.position);
         }
         public virtual void MovePosition(Vector3 position)
