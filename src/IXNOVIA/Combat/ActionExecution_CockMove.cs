@@ -72,14 +72,15 @@ namespace IXNOVIA.Combat
             var moveDist = mExecutor.mAttributeComponent[AttributeType.MoveSpeed] / 100f * dt;
 
             Vector3 newPos = curPos;
-            // The last step snaps exactly to mTargetX and ends the action, so the unit never
-            // overshoots.
+            // The last step snaps exactly to mTargetX and, with auto stop, ends the action, so the
+            // unit never overshoots.
             if (Mathf.Abs(curDist) <= moveDist)
             {
                 newPos.x = mTargetX;
                 
                 mExecutor.mMotionComponent.MovePosition(newPos);
-                EndExecute();
+                if (mActionData.mIsAutoStop)
+                    EndExecute();
             }
             else
             {
