@@ -10,9 +10,10 @@ namespace IXNOVIA.Combat
         public EffectBase mEffectObj;
         public void InitEffect(EffectConfig effectConfig, UnitEntity creatorUnit, UnitEntity targetUnit, Vector3 position)
         {
+            GameObject effectGameObject = null;
             try
             {
-                GameObject effectGameObject = UnityEngine.Object.Instantiate(effectConfig.EffectRes);
+                effectGameObject = UnityEngine.Object.Instantiate(effectConfig.EffectRes);
                 GameObject effectRoot;
                 // Attached effects sit under the unit's view point. Others go under the battle
                 // root.
@@ -44,6 +45,11 @@ namespace IXNOVIA.Combat
             catch (System.Exception e)
             {
                 Debug.LogError("特效配置错误，检查特效配置" + e.StackTrace);
+                // Without an EffectBase nothing would destroy the copy later.
+                if (mEffectObj == null && effectGameObject != null)
+                {
+                    GameObject.Destroy(effectGameObject);
+                }
             }
 
             // Scheduled even if spawning failed, so the entity is still removed.

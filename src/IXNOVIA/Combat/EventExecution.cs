@@ -35,7 +35,8 @@ namespace IXNOVIA.Combat
                 mActionList.Clear();
             }
     
-            // An action still running without being awaited is ended together with this event.
+            // An awaited action still running is ended together with this event; one started
+            // without waiting runs on by itself.
             if (mCurActionExecution != null)
             {
                 mCurActionExecution.EndExecute();
