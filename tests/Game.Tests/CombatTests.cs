@@ -202,4 +202,81 @@ public class CombatTests
         mHost.Execute("wait 0.55");
         Assert.True(behaviour.mSkill.mCooldownTime <= 0);
     }
+
+    /// <summary>
+    /// A talent that activates at once and adds 30 attack power to its target (the owner, or the
+    /// owner's opponent), with an owner effect whose facing follows the unit finder plus 90 degrees.
+    /// </summary>
+    static BuffDataObject AttackTalent(bool isSelf, EffectConfig ownerEffect)
+    {
+        var talent = new IXNOVIA.Combat.Core.BuffExpandConfigTalentModifyAttribute
+        {
+            mActivateCondition = new TriggerCondiftion { Enable = true, mType = EventExecType.Now },
+            mIsSelf = isSelf,
+            mOwnerEffect = ownerEffect
+        };
+        talent.mAttribteList.Add(new AttributeModifyWithLevel { NumericType = AttributeType.AttackPowerAdd, OperatorType = OperatorType.Increase, Values = new List<int> { 30 } });
+        var data = new BuffDataObject { Id = "TestTalent", DefaultContinueTime = -1 };
+        data.BuffExpandAbilityList.Add(talent);
+        return data;
+    }
+
+    [Fact]
+    public void ATalentAimedAtTheOpponentChangesTheOpponentAndItsEffectFacesTheInputWithoutAUnit()
+    {
+        StartFight();
+        int selfAttack = mSelf.mAttributeComponent[AttributeType.AttackPower];
+        int enemyAttack = mEnemy.mAttributeComponent[AttributeType.AttackPower];
+        var prefab = new GameObject("TestEffect");
+        prefab.AddComponent<EffectNormal>();
+        // A buff's unit finder resolves no unit here, so the facing falls back to the input point.
+        var effect = new EffectConfig { Enable = true, EffectRes = prefab, IsAutoDestory = false };
+        effect.EffectDirection = new DirectionFinder(ActionExcutionReason.Buff)
+        {
+            Enable = true,
+            mDirectionType = DirectionType.UnitDirection,
+            mUnitFinder = new UnitFinder(ActionExcutionReason.Buff),
+            mAngelOffset = 90
+        };
+        BuffAbilityEntity buff = mSelf.AttachBuffAbility(AttackTalent(false, effect));
+        buff.ActivateAbility();
+        Assert.Equal(enemyAttack + 30, mEnemy.mAttributeComponent[AttributeType.AttackPower]);
+        Assert.Equal(selfAttack, mSelf.mAttributeComponent[AttributeType.AttackPower]);
+        EffectNormal shown = mContext.mBattleRoot.GetComponentInChildren<EffectNormal>();
+        Assert.Equal(90f, shown.transform.rotation.eulerAngles.y, 2);
+        // Ending the talent takes the layer back from the same unit.
+        Entity.Destroy(buff);
+        Assert.Equal(enemyAttack, mEnemy.mAttributeComponent[AttributeType.AttackPower]);
+        Assert.Equal(selfAttack, mSelf.mAttributeComponent[AttributeType.AttackPower]);
+    }
+
+    [Fact]
+    public void AnEnemyCastersGroupOfBothTeamsReachesBothCocks()
+    {
+        StartFight();
+        var range = new DamageRangeConfig { mDamageRangeType = DamageRangeType.Circle, mMaxRange = 10 };
+        List<UnitEntity> hit = mContext.GetTargetUnits(range, null, mEnemy.mPosition, 0, GroupType.SelfTeam | GroupType.EnemyTeam, GroupType.EnemyTeam);
+        Assert.Contains(mSelf, hit);
+        Assert.Contains(mEnemy, hit);
+        // One side alone still swaps: the enemy's "self" is the enemy team.
+        Assert.Equal(new[] { mEnemy }, mContext.GetTargetUnits(range, null, mEnemy.mPosition, 0, GroupType.SelfTeam, GroupType.EnemyTeam));
+    }
+
+    [Fact]
+    public void AMoveKeepsTheCocksDepthAndWithoutAutoStopHoldsAtItsTarget()
+    {
+        StartFight();
+        var behaviour = (CustomBehaviorComponent)mSelf.mBehaviorComponent;
+        Transform view = mSelf.mUnitViewComponent.mUnitView.transform;
+        view.position = new Vector3(0, -2, 1);
+        behaviour.Move(-1, 4, false);
+        mHost.Execute("wait 1.5");
+        Assert.Equal(new Vector3(-1, -2, 1), view.position);
+        Assert.Equal(1f, mSelf.mPosition.z);
+        // Still running at its target, so the next input retargets it; StopMove ends it.
+        Assert.True(Entity.IsVaild(behaviour.mCurMoveExecution));
+        behaviour.StopMove();
+        mHost.Execute("wait 0.1");
+        Assert.False(Entity.IsVaild(behaviour.mCurMoveExecution));
+    }
 }
