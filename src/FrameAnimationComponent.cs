@@ -163,9 +163,9 @@ public class FrameAnimationComponent : MonoBehaviour
 
     public void StopAndSetFrame(int index)
     {
-        // Stop clears curSprites, so the PlayFrame after it returns without changing the frame.
-        Stop();
+        // The frame is set before Stop clears curSprites.
         PlayFrame(index);
+        Stop();
     }
 
     public bool IsPlaying()

@@ -10,6 +10,7 @@ public class SampleCockItem : MonoBehaviour
     public Image mCockQuality;
 
     private int mCockID;
+    private int mSelectID;
     private System.Action<int> mCallBack;
 
     // Use this for initialization
@@ -40,10 +41,11 @@ public class SampleCockItem : MonoBehaviour
 
         GameFunction.SetCockInfo(cockID, mCockBg, mCockIcon, mCockName, mCockQuality);
         // Creatures not yet collected are drawn as a faded silhouette with a hidden name and never
-        // show the selection frame.
+        // show the selection frame; a collected one shows it when it is the last one selected.
         if (UserModel.Instance.mSampleCocks.ContainsKey(cockID))
         {
             mCockIcon.color = new Color(1, 1, 1, 1);
+            mSelectFrame.gameObject.SetActive(mCockID == mSelectID);
         }
         else
         {
@@ -57,6 +59,7 @@ public class SampleCockItem : MonoBehaviour
 
     public bool ShowSelect(int id)
     {
+        mSelectID = id;
         mSelectFrame.gameObject.SetActive(mCockID == id);
 
         return mCockID == id;

@@ -3,9 +3,9 @@ using UnityEngine.UI;
 
 #region -- Image Frame animation ----
 /// <summary>
-/// RequireComponent names Sprite, but playback needs a SpriteRenderer on this object.
+/// Plays sprite sequences on the SpriteRenderer of this object.
 /// </summary>
-[AddComponentMenu("Custom/FrameAnimation (UI)"), RequireComponent(typeof(Sprite))]
+[AddComponentMenu("Custom/FrameAnimation (UI)"), RequireComponent(typeof(SpriteRenderer))]
 [DisallowMultipleComponent]
 public class SpriteFrameAnimationComponent : MonoBehaviour
 {
@@ -155,7 +155,7 @@ public class SpriteFrameAnimationComponent : MonoBehaviour
         isPlaying = false;
         curSprites = null;
 
-        // The object is hidden on every stop, so StopAndSetFrame shows no frame.
+        // The object is hidden on every stop; StopAndSetFrame shows it again.
         gameObject.SetActive(false);
 
         if (autoDestroy)
@@ -166,8 +166,9 @@ public class SpriteFrameAnimationComponent : MonoBehaviour
 
     public void StopAndSetFrame(int index)
     {
-        Stop();
         PlayFrame(index);
+        Stop();
+        gameObject.SetActive(true);
     }
 
     public bool IsPlaying()

@@ -16,8 +16,10 @@ public class UIFadeInFadeOut : MonoBehaviour {
     private bool isUpdate;
     void Start ()
 	{
-        // Starts with a fade-out, so the panel hides itself shortly after it loads.
-        HideByFade(null);
+        // Starts with a fade-out, so the panel hides itself shortly after it loads, unless a fade
+        // was already asked for before Start.
+        if (!isUpdate)
+            HideByFade(null);
     }
 
     void FixedUpdate()

@@ -341,4 +341,67 @@ public class MainTests
             Assert.Equal(new[] { 3, 3, 2 }, cock.talents.Select(t => t.talentStar));
         }
     }
+
+    [Fact]
+    public void SampleListFrameFollowsTheSelectedCockWhenAViewIsReused()
+    {
+        GameHost host = StartInMain(setup: () => ApiHelper.ReceiveCatchCock(1502, 0), cocks: 1);
+        host.Execute("click MainDialog.ButtonClick sample");
+        SampleDialog dialog = GameHost.ActiveComponents().OfType<SampleDialog>().Single();
+        var items = GameHost.ActiveComponents().OfType<SampleCockItem>().ToList();
+        int selected = items.FindIndex(item => item.mCockName.text == "芦花鸡");
+        int other = items.FindIndex(item => item.mCockName.text == "麻羽鸡");
+        host.Execute("click SampleCockItem." + selected + ".ButtonClick");
+        Assert.True(items[selected].mSelectFrame.gameObject.activeSelf);
+
+        // The scroll list hands each view another cock as it scrolls: the two views swap cocks.
+        dialog.UpdateItem(selected, other);
+        dialog.UpdateItem(other, selected);
+        Assert.False(items[selected].mSelectFrame.gameObject.activeSelf);
+        Assert.True(items[other].mSelectFrame.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void FrameAnimationsPlayAndStopOnTheAskedFrame()
+    {
+        GameHost host = TestGame.Start();
+        host.Execute("wait 1");
+        UnityEngine.Sprite[] sprites = { new UnityEngine.Sprite(), new UnityEngine.Sprite(), new UnityEngine.Sprite() };
+        SpriteFrameAnimationComponent effect = new UnityEngine.GameObject("Effect").AddComponent<SpriteFrameAnimationComponent>();
+        effect.animations = new[] { new SpriteFrameAnimationComponent.AnimationInfo { name = "boom", sprites = sprites } };
+        FrameAnimationComponent image = new UnityEngine.GameObject("Image").AddComponent<FrameAnimationComponent>();
+        image.animations = new[] { new FrameAnimationComponent.AnimationInfo { name = "boom", sprites = sprites } };
+        effect.Play("boom");
+        image.Play("boom");
+        host.Execute("wait 0.15");
+        UnityEngine.SpriteRenderer renderer = effect.GetComponent<UnityEngine.SpriteRenderer>();
+        Assert.Same(sprites[1], renderer.sprite);
+        Assert.Same(sprites[1], image.GetComponent<UnityEngine.UI.Image>().overrideSprite);
+
+        effect.StopAndSetFrame(2);
+        image.StopAndSetFrame(2);
+        host.Execute("wait 0.5");
+        Assert.Same(sprites[2], renderer.sprite);
+        Assert.True(effect.gameObject.activeSelf);
+        Assert.False(effect.IsPlaying());
+        Assert.Same(sprites[2], image.GetComponent<UnityEngine.UI.Image>().overrideSprite);
+        Assert.False(image.IsPlaying());
+    }
+
+    [Fact]
+    public void PanelShownByFadeBeforeItsFirstFrameStaysShown()
+    {
+        GameHost host = TestGame.Start();
+        host.Execute("wait 1");
+        UnityEngine.GameObject panel = new UnityEngine.GameObject("Panel");
+        panel.SetActive(false);
+        UIFadeInFadeOut fade = panel.AddComponent<UIFadeInFadeOut>();
+        bool shown = false;
+        fade.ShowByFade(() => shown = true);
+        host.Execute("wait 3");
+
+        Assert.True(shown);
+        Assert.True(panel.activeSelf);
+        Assert.Equal(1f, panel.GetComponent<UnityEngine.CanvasGroup>().alpha);
+    }
 }
