@@ -85,11 +85,9 @@ public class CameraAutoFix : MonoBehaviour {
         if (background)
         {
             Vector3 s = background.localScale;
-            // The factor is multiplied by s.x and then by the whole vector, so x grows by s.x
-            // squared times the aspect ratio; it equals 1 only when s.x is 1 and the aspects
-            // match.
-            float temp = s.x * (designAspect / aspect);
-            background.localScale = s * temp;
+            // x and y grow by the ratio of the aspects; z is kept.
+            float temp = designAspect / aspect;
+            background.localScale = new Vector3(s.x * temp, s.y * temp, s.z);
         }
     }
 

@@ -85,7 +85,8 @@ public class TalentWidget : MonoBehaviour
     }
 
     /// <summary>
-    /// The frame grows to full size while fading in over 0.2s, then fades out over 0.3s.
+    /// The frame grows to full size while fading in over 0.2s, then fades out over 0.3s. The
+    /// sequence is kept so OnDestroy can kill it.
     /// </summary>
     public void ShowUnlock()
     {
@@ -94,6 +95,8 @@ public class TalentWidget : MonoBehaviour
         seq.Append(mTalentFrame.DOFade(1, 0.2f));
         seq.Join(mTalentFrame.transform.DOScale(Vector3.one * 1, 0.2f));
         seq.Append(mTalentFrame.DOFade(0, 0.3f));
+
+        mSeqs.Add(seq);
     }
 
     /// <summary>

@@ -27,7 +27,8 @@ public class TipComponent : MonoBehaviour
     //---------Update-------------------------------------------------------//
     void Update()
     {
-        for (int i = 0; i < mTipPrefabObjects.Count; i++)
+        // Backwards, so removing a tip does not skip the one after it.
+        for (int i = mTipPrefabObjects.Count - 1; i >= 0; i--)
         {
             GameObject tipObj = mTipPrefabObjects[i];
             Vector3 ipos = tipObj.transform.localPosition;

@@ -37,7 +37,7 @@ public class TrainCockProgressWidget : MonoBehaviour
     {
         for (int i = 0; i < mSeqList.Count; i++)
         {
-            DOTween.Kill(mSeqList[i]);
+            mSeqList[i].Kill();
         }
 
         mSeqList.Clear();
