@@ -155,6 +155,23 @@ public class CombatTests
     }
 
     [Fact]
+    public void CocksWithNoMomentumStillFallAndStandUpByTheirRolls()
+    {
+        StartFight();
+        Set(mSelf, AttributeType.MomentumBase, 0);
+        Set(mEnemy, AttributeType.MomentumBase, 0);
+        Assert.Equal(0, mEnemy.mAttributeComponent[AttributeType.Momentum]);
+        // As FallenCockStandsUpWhenTheRollSucceeds: FallPR 100 makes the fall certain, StandUpPR 100
+        // the first stand-up roll; no momentum on either side is no edge, not 0 / 0.
+        SetUpHit(400, 100, 100);
+        Assert.True(mEnemy.mIsImmuneDamage, "fallen");
+        mHost.Execute("wait 4");
+        Assert.False(mEnemy.mIsDead);
+        Assert.False(mEnemy.mIsImmuneDamage);
+        Assert.Contains(mEnemy, mContext.mEnemyTeamList);
+    }
+
+    [Fact]
     public void TimedBuffIsUndoneAfterItsTime()
     {
         StartFight();

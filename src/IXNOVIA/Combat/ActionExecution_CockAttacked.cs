@@ -85,8 +85,8 @@ namespace IXNOVIA.Combat
             float discreB = Mathf.Abs(tMomentum - jfMomentum);
             float discreD =  tMomentum + jfMomentum;
             // Signed momentum edge in [-1, 1]. Example: attacker 30 against defender 10 gives
-            // 20/40 = 0.5, or -0.5 if swapped. Two zero momenta divide 0 by 0 and give NaN.
-            float discreR = discreB / discreD;
+            // 20/40 = 0.5, or -0.5 if swapped. Two zero momenta give no edge (0).
+            float discreR = discreD == 0 ? 0f : discreB / discreD;
 
             if (tMomentum < jfMomentum)
             {
@@ -131,7 +131,7 @@ namespace IXNOVIA.Combat
             float jfMomentum = mExecutor.mAttributeComponent[AttributeType.Momentum] * 1f;
             float discreB = Mathf.Abs(tMomentum - jfMomentum);
             float discreD =  tMomentum + jfMomentum;
-            float discreR = discreB / discreD;
+            float discreR = discreD == 0 ? 0f : discreB / discreD;
 
             if (tMomentum < jfMomentum)
             {
