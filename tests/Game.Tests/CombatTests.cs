@@ -172,6 +172,32 @@ public class CombatTests
     }
 
     [Fact]
+    public void PlainUnitViewWithoutAnimationConfigPlaysDeadAndStopsItsBody()
+    {
+        // The combat core's own view with BattleContext's default AI and behaviour: a model with an
+        // Animator and no AnimationConfig.
+        mHost = TestGame.Start();
+        mHost.Execute("wait 2");
+        var context = new GameObject("BattleContext").AddComponent<BattleContext>();
+        var unit = new GameObject("Unit");
+        var body = unit.AddComponent<CapsuleCollider>();
+        var view = unit.AddComponent<GameUnitView>();
+        view.mUnitData = new UnitDataObject { Id = "Unit" };
+        view.mGroupType = GroupType.EnemyTeam;
+        var animator = view.mModelRoot.AddComponent<Animator>();
+        mHost.Execute("wait 0.1");
+        context.StartBattle();
+        UnitEntity entity = view.mUnitEntity;
+        Assert.Contains(entity, context.mEnemyTeamList);
+
+        entity.mIsDead = true;
+        mHost.Execute("wait 0.1");
+        Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Dead"));
+        Assert.False(body.enabled);
+        Assert.DoesNotContain(entity, context.mEnemyTeamList);
+    }
+
+    [Fact]
     public void TimedBuffIsUndoneAfterItsTime()
     {
         StartFight();

@@ -83,9 +83,12 @@ namespace IXNOVIA.Combat
         }
         public override void PlayAnimation(AnimationType animationType, float speed = 1)
         {
-            // Needs both config and animator, and throws if either is missing; the animator state
-            // name must equal the enum name.
-            animationType = mAnimationConfig.ConvertAnimationType(animationType);
+            // Needs the animator; without a config the type is played unconverted. The animator
+            // state name must equal the enum name.
+            if (mAnimationConfig != null)
+            {
+                animationType = mAnimationConfig.ConvertAnimationType(animationType);
+            }
             // Battle time scale is multiplied in so animations follow fight speed.
             mAnimator.speed = speed * BattleContext.Instance.mTimeScale;
             mAnimator.Play(animationType.ToString(), 0);
