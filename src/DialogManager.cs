@@ -33,13 +33,15 @@ public class DialogManager : MonoBehaviour
         
         string[] strs = dialogRes.Split('/');
         string dialogName = strs[strs.Length - 1].Split('.')[0];
+        // Both caches are keyed by the custom key when one is given, else by the path.
+        string dialogKey = customKey ?? dialogRes;
 
-        // A dialog already open under this path is moved to the top and given the new parameters
+        // A dialog already open under this key is moved to the top and given the new parameters
         // instead of a second copy.
-        if (createdDialogs.ContainsKey(dialogRes))
+        if (createdDialogs.ContainsKey(dialogKey))
         {
             Debug.LogError("dialog exist:" + dialogRes);
-            BaseDialog handlerExist = createdDialogs[dialogRes];
+            BaseDialog handlerExist = createdDialogs[dialogKey];
             handlerExist.transform.SetAsLastSibling();
             handlerExist.SetParameter(parameters);
             return;
@@ -47,9 +49,9 @@ public class DialogManager : MonoBehaviour
 
         GameObject dialogObj = null;
         // Loaded prefabs are cached so later opens skip the resource load.
-        if (loadedDialogPrefabs.ContainsKey(dialogRes))
+        if (loadedDialogPrefabs.ContainsKey(dialogKey))
         {
-            dialogObj = loadedDialogPrefabs[dialogRes];
+            dialogObj = loadedDialogPrefabs[dialogKey];
         }
         else
         {

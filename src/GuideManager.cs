@@ -314,15 +314,16 @@ public class GuideManager : CustomBehaviour
             }
         }
         // On the group's last step, mark the group (and any skip group) done and reset progress to
-        // (0,0). Otherwise advance to the next index.
-        if (StaticDataInterface.Guide.IsFinishGuide(mCurGuide.mGuideData.ID, mCurGuide.mGuideData.Index))
+        // (0,0). Otherwise advance to the next index. A step without guide data, skipped by
+        // AddGuide, changes no progress.
+        if (mCurGuide.mGuideData != null && StaticDataInterface.Guide.IsFinishGuide(mCurGuide.mGuideData.ID, mCurGuide.mGuideData.Index))
         {
             ApiHelper.AddFinishedGuideGroupID(mCurGuide.mGuideData.ID);
             if(mCurGuide.mGuideData.SkipGuideGroupID>0)
                 ApiHelper.AddFinishedGuideGroupID(mCurGuide.mGuideData.SkipGuideGroupID);
             ApiHelper.RefreshGuide(0, 0);
         }
-        else
+        else if (mCurGuide.mGuideData != null)
         {
             int nextIndex = mCurGuide.mGuideData.Index + 1;
             ApiHelper.RefreshGuide(mCurGuide.mGuideData.ID, nextIndex);

@@ -34,8 +34,8 @@ public class IDragableScrollViewItem : MonoBehaviour, IBeginDragHandler, IEndDra
     public void OnBeginDrag(PointerEventData eventData)
     {
         Vector2 deltaMove = Vector2.zero;
-        // GetTouch(0) throws when there is no touch, as with mouse input in the editor.
-        deltaMove = Input.GetTouch(0).deltaPosition;
+        // The event's own delta serves touch and mouse alike.
+        deltaMove = eventData.delta;
         // A mainly vertical start drags the item, so the list is expected to scroll horizontally.
         if (Mathf.Abs(deltaMove.x) < Mathf.Abs(deltaMove.y))
         {

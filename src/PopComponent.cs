@@ -63,8 +63,9 @@ public class PopComponent : MonoBehaviour {
             this.cbCancel = cbCancel;
         }
 
-        // Cancel button visibility follows the cbCancel argument as passed.
-        cancelBtn.SetActive (cbCancel != null);
+        // Cancel button visibility follows the stored cancel callback, so a cancel-only call shows
+        // just the OK button.
+        cancelBtn.SetActive (this.cbCancel != null);
     }
 
     /// <summary>

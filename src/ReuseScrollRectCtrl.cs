@@ -279,9 +279,9 @@ public class ReuseScrollRectCtrl : MonoBehaviour
         }
 
         // head and tail mark the first and last data shown. The drag handlers move them around the
-        // ring.
-        headItem = itemStructs[0];
-        tailItem = itemStructs[itemStructs.Count - 1];
+        // ring. With no views both are an empty item at data 0, where the drag handlers stop.
+        headItem = itemStructs.Count > 0 ? itemStructs[0] : new ItemStruct();
+        tailItem = itemStructs.Count > 0 ? itemStructs[itemStructs.Count - 1] : headItem;
     }
 
     private void UpdateUIData(int itemIndex, int dataIndex)

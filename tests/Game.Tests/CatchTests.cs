@@ -224,4 +224,18 @@ public class CatchTests
         Assert.Equal(12, model.mCatchEnergy);
         Assert.Equal(20, model.mCatchEnergyDownTime);
     }
+
+    [Fact]
+    public void AGuideStepWithoutDataIsSkippedAndTheTutorialStillStarts()
+    {
+        GameHost host = TestGame.Start();
+        Run(host, "wait 3");
+        GuideManager.Instance.AddGuide(new GuideItem { mGuideID = "guide100" });
+        Assert.False(GuideManager.Instance.IsGuiding());
+        Assert.Equal((0, 0), (UserModel.Instance.mGuideGroupID, UserModel.Instance.mGuideIndexID));
+
+        Run(host, "click LoadingComponent.ButtonClickEvent enterGame", "wait 3");
+        Assert.True(GuideManager.Instance.IsGuiding());
+        Assert.Contains("蛋诞山里藏着斗鸡蛋！", host.Show());
+    }
 }

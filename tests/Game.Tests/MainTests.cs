@@ -404,4 +404,65 @@ public class MainTests
         Assert.True(panel.activeSelf);
         Assert.Equal(1f, panel.GetComponent<UnityEngine.CanvasGroup>().alpha);
     }
+
+    [Fact]
+    public void ADialogUnderACustomKeyOpensOnceAndAgainAfterClosing()
+    {
+        GameHost host = StartInMain();
+        for (int i = 0; i < 2; i++)
+        {
+            DialogManager.Instance.CreateDialog(Constant.SampleDialog, null, "catalogue");
+            DialogManager.Instance.CreateDialog(Constant.SampleDialog, null, "catalogue");
+            host.Execute("wait 0.1");
+            Assert.Single(GameHost.ActiveComponents().OfType<SampleDialog>());
+            Assert.True(DialogManager.Instance.DestroyDialog("catalogue"));
+            host.Execute("wait 1");
+        }
+        Assert.Empty(GameHost.ActiveComponents().OfType<SampleDialog>());
+    }
+
+    [Fact]
+    public void APopWithOnlyACancelCallbackShowsOneButtonThatRunsIt()
+    {
+        GameHost host = StartInMain();
+        int cancelled = 0;
+        DialogManager.Instance.AddPopDialog("放弃本次操作？", null, () => cancelled++);
+        string screen = Show(host);
+        Assert.Contains("放弃本次操作？", screen);
+        Assert.DoesNotContain("Text: 取消", screen);
+        host.Execute("click PopComponent.ButtonEvent ok");
+        Assert.Equal(1, cancelled);
+    }
+
+    // A list source with nothing to show.
+    class EmptyList : IReuseScrollRect
+    {
+        public UnityEngine.Vector2 GetItemSize() => new UnityEngine.Vector2(100, 100);
+        public UnityEngine.Vector2 GetItemGap() => new UnityEngine.Vector2(10, 10);
+        public int GetAllDataCount() => 0;
+        public int GetEachLineCount() => 3;
+        public System.Collections.Generic.List<UnityEngine.Transform> CreateUIItems(int count) => new System.Collections.Generic.List<UnityEngine.Transform>();
+        public void UpdateItem(int itemIndex, int dataIndex) { }
+    }
+
+    [Fact]
+    public void AnEmptyScrollListBuildsAndScrollsAndAMouseDragPicksUpAnItem()
+    {
+        TestGame.Start().Execute("wait 1");
+        UnityEngine.UI.ScrollRect scroll = new UnityEngine.GameObject("List").AddComponent<UnityEngine.UI.ScrollRect>();
+        scroll.horizontal = false;
+        scroll.content = new UnityEngine.GameObject("Content").transform as UnityEngine.RectTransform;
+        ReuseScrollRectCtrl list = scroll.gameObject.AddComponent<ReuseScrollRectCtrl>();
+        list.InitComponent(new EmptyList());
+        list.ReloadScroll();
+        scroll.onValueChanged.Invoke(new UnityEngine.Vector2(0, 0.5f));
+        scroll.onValueChanged.Invoke(new UnityEngine.Vector2(0, 1f));
+
+        // No touch is down: the drag comes from the mouse, mainly upward, so the item is picked up.
+        IDragableScrollViewItem item = new UnityEngine.GameObject("Item").AddComponent<IDragableScrollViewItem>();
+        item.DragParent = new UnityEngine.GameObject("DragLayer").transform;
+        item.Scroll = scroll;
+        item.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData(null) { delta = new UnityEngine.Vector2(2, 20), pointerEnter = scroll.gameObject });
+        Assert.Same(item.DragParent, item.transform.parent);
+    }
 }
