@@ -28,5 +28,6 @@ public class CockChildItem : MonoBehaviour
         }
 
         mChildIndex.sprite = mChildIndxSprites[childIndex];
+        gameObject.SetActive(true);
     }
 }

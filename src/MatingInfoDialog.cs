@@ -103,9 +103,9 @@ public class MatingInfoDialog : BaseDialog
             mMatingID = matingID;
             UpdateMatingDownTime();
             MessageManager.Instance.EmitMessage(Constant.MSG_UPDATE_MATING);
+            // Logs that the skip-wait video button is shown, since a started breeding exposes it.
+            DataAnalyticsManager.Instance.OnRewardVideoButtonShow(DataConstant.AdPosition_SkipHatchTime);
         });
-        // Logs that the skip-wait video button is shown, since a started breeding exposes it.
-        DataAnalyticsManager.Instance.OnRewardVideoButtonShow(DataConstant.AdPosition_SkipHatchTime);
     }
 
     void CancleMating()

@@ -128,8 +128,8 @@ public class SignInDayItem : MonoBehaviour
 
         if (mLight.gameObject.activeSelf)
         {
-            // mIsPlaying blocks repeat requests while a sign-in is in flight; it is never reset
-            // here, so one request per init.
+            // mIsPlaying blocks repeat requests while a sign-in is in flight; a refused request
+            // clears it, so a later click can try again.
             if (mIsPlaying)
             {
                 return;
@@ -140,6 +140,7 @@ public class SignInDayItem : MonoBehaviour
             {
                 if (errCode != 0)
                 {
+                    mIsPlaying = false;
                     return;
                 }
 

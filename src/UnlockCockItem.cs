@@ -97,7 +97,10 @@ public class UnlockCockItem : MonoBehaviour
             DialogManager.Instance.AddTipDialog("蛋已解锁，会随机出现在蛋诞山呢~");
             return;
         }
-        // catchItem is not null-checked here, unlike in InitItem.
+        if (catchItem == null)
+        {
+            return;
+        }
         DialogManager.Instance.AddTipDialog(string.Format("蛋诞山升级到{0}星才会出现哟~", catchItem.Star));
     }
 }
