@@ -37,10 +37,14 @@ public class CustomBehaviour : MonoBehaviour
             return;
         }
         // Loop over a copy so callbacks can add or remove timers without breaking the loop. The
-        // items are shared, so changes to them still apply.
+        // items are shared, so changes to them still apply; a timer removed meanwhile is skipped.
         Dictionary<long, SchedulerItem> schedulerDict = new Dictionary<long, SchedulerItem>(mSchedulerList);
         foreach (var kv in schedulerDict)
         {
+            if (!mSchedulerList.ContainsKey(kv.Key))
+            {
+                continue;
+            }
             kv.Value.mTime += Time.deltaTime;
             if (kv.Value.mTime >= kv.Value.mIntervalTime)
             {

@@ -41,9 +41,10 @@ public static class FileHelper
         var source = new DirectoryInfo(srcDir);
         var target = new DirectoryInfo(tgtDir);
 
-        // A target at or inside the source (case-insensitive prefix) is refused; copying would
-        // descend into its own output.
-        if (target.FullName.StartsWith(source.FullName, System.StringComparison.CurrentCultureIgnoreCase))
+        // A target at or inside the source (case-insensitive, by whole folder names, so "save_bak"
+        // is not inside "save") is refused; copying would descend into its own output.
+        var separator = Path.DirectorySeparatorChar;
+        if ((target.FullName.TrimEnd(separator) + separator).StartsWith(source.FullName.TrimEnd(separator) + separator, System.StringComparison.CurrentCultureIgnoreCase))
         {
             throw new System.Exception("父目录不能拷贝到子目录！");
         }

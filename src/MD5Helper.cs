@@ -7,7 +7,7 @@ public static class MD5Helper
     {
         byte[] hashBytes;
         // FileMode.Open throws when the file is missing; the whole file is hashed.
-        using (var fileStream = new FileStream(filePath, FileMode.Open))
+        using (var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
         {
             var md5 = new MD5CryptoServiceProvider();
             hashBytes = md5.ComputeHash(fileStream);

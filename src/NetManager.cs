@@ -74,7 +74,7 @@ public class NetManager : CustomBehaviour
 
         using (UnityWebRequest webRequest = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST))
         {
-            byte[] bytes = Encoding.Default.GetBytes(data);
+            byte[] bytes = Encoding.UTF8.GetBytes(data);
             webRequest.uploadHandler = new UploadHandlerRaw(bytes);
             webRequest.downloadHandler = new DownloadHandlerBuffer();
 

@@ -74,7 +74,7 @@ public class SerializeHelper
 
         try
         {
-            using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 var xmlSerializer = new XmlSerializer(typeof(T));
                 value = (T) xmlSerializer.Deserialize(XmlReader.Create(fileStream));
@@ -143,7 +143,7 @@ public class SerializeHelper
     {
         try
         {
-            using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+            using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 IFormatter bf = new BinaryFormatter();
                 // The binder limits which types the stream may create; a refused type throws, is
@@ -348,12 +348,14 @@ public class SerializeHelper
     /// </summary>
     public static void SerializerObject<T>(string filePath, T mapData)
     {
-        FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
-        StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.UTF8);
-        XmlSerializer xmlConvert = new XmlSerializer(mapData.GetType());
-        xmlConvert.Serialize(streamWriter, mapData);
-        streamWriter.Close();
-        fileStream.Close();
+        using (FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
+        {
+            StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.UTF8);
+            XmlSerializer xmlConvert = new XmlSerializer(mapData.GetType());
+            xmlConvert.Serialize(streamWriter, mapData);
+            streamWriter.Close();
+            fileStream.Close();
+        }
     }
 
     /// <summary>
@@ -361,10 +363,12 @@ public class SerializeHelper
     /// </summary>
     public static T DeSerializerObject<T>(string filePath)
     {
-        FileStream fileStream = new FileStream(filePath, FileMode.Open);
-        XmlSerializer xmlConvert = new XmlSerializer(typeof(T));
-        T data = (T) xmlConvert.Deserialize(XmlReader.Create(fileStream));
-        fileStream.Close();
-        return data;
+        using (FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+        {
+            XmlSerializer xmlConvert = new XmlSerializer(typeof(T));
+            T data = (T) xmlConvert.Deserialize(XmlReader.Create(fileStream));
+            fileStream.Close();
+            return data;
+        }
     }
 }

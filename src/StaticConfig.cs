@@ -60,8 +60,8 @@ public class StaticConfig
             return 0;
         }
 
-        // float.Parse uses the current culture, so "0.5" can fail under a comma-decimal locale.
-        return float.Parse(data);
+        // The table writes decimals with a point, whatever the device's locale.
+        return float.Parse(data, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public int GetIntDataById(string id)

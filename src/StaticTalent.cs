@@ -84,7 +84,7 @@ public class StaticTalent
         while (true)
         {
             int start = description.IndexOf('{');
-            int end = description.IndexOf('}');
+            int end = description.IndexOf('}', start + 1);
             if (start == -1 || end == -1)
             {
                 return description;

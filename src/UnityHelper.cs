@@ -83,9 +83,9 @@ public class UnityHelper
             max = list.Count;
         }
 
-        // Picks from index 0 up to max, exclusive; max -1 means the whole list, e.g. max 3 on ten
+        // Picks from index min up to max, exclusive; max -1 means the whole list, e.g. max 3 on ten
         // items picks among the first three. A max above Count throws.
-        var index = RandomRange(0, max);
+        var index = RandomRange(min, max);
         return list[index];
     }
 
@@ -255,7 +255,7 @@ public class UnityHelper
         {
             Transform child = transform.GetChild(i);
             Image cimage = child.gameObject.GetComponent<Image>();
-            if (cimage != null)
+            if (cimage != null && child.childCount == 0)
             {
                 Tweener tweener = cimage.DOFade(0, time);
                 Sequence sequence = DOTween.Sequence();
@@ -276,7 +276,7 @@ public class UnityHelper
 
             if (child.childCount > 0)
             {
-                // Recursion covers grandchildren; each level fades its own direct children.
+                // Recursion covers the child's own Image and its children.
                 SetObjectFadeOut(child.gameObject, time, callBack);
             }
         }

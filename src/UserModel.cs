@@ -711,9 +711,9 @@ public class UserModel : DataModel, IMessageHandler
 				break;
 			}
 			mCocks[cockUID].level += 1;
-			// When limitLevel is not given it is -1, so every level-up zeroes the experience and
-			// no leftover carries to the next level.
-			if (mCocks[cockUID].level >= limitLevel)
+			// Reaching limitLevel zeroes the experience; without a limit (-1) the leftover carries
+			// to the next level.
+			if (limitLevel != -1 && mCocks[cockUID].level >= limitLevel)
 			{
 				mCocks[cockUID].curExp = 0;
 			}

@@ -169,9 +169,9 @@ public class WorldTimeManager : CustomBehaviour, IMessageHandler
         if (!Config.NTP_CHECK_ENBALE)
         {
             mOffsetTime = 0;
+            mIsGetNetworkSuccess = true;
             mWorldTimeValid = true;
             mGetingNetTimeCount = 0;
-            mIsGetNetworkSuccess = true;
             return;
         }
         var ntpServer = obj as string;
@@ -185,13 +185,15 @@ public class WorldTimeManager : CustomBehaviour, IMessageHandler
             // The socket's family must match the resolved address, or Connect fails on IPv6-only
             // hosts.
             var addressFamily = addresses[0].AddressFamily == AddressFamily.InterNetworkV6 ? AddressFamily.InterNetworkV6 : AddressFamily.InterNetwork;
-            Socket socket = new Socket(addressFamily, SocketType.Dgram, ProtocolType.Udp);
-            socket.ReceiveTimeout = 9 * 1000;
-            socket.Connect(ipEndPoint);
+            using (Socket socket = new Socket(addressFamily, SocketType.Dgram, ProtocolType.Udp))
+            {
+                socket.ReceiveTimeout = 9 * 1000;
+                socket.Connect(ipEndPoint);
 
-            socket.Send(ntpData);
-            socket.Receive(ntpData);
-            socket.Close();
+                socket.Send(ntpData);
+                socket.Receive(ntpData);
+                socket.Close();
+            }
 
             ulong intPart = (ulong)ntpData[40] << 24 | (ulong)ntpData[41] << 16 | (ulong)ntpData[42] << 8 | (ulong)ntpData[43];
             ulong fractPart = (ulong)ntpData[44] << 24 | (ulong)ntpData[45] << 16 | (ulong)ntpData[46] << 8 | (ulong)ntpData[47];
@@ -215,9 +217,10 @@ public class WorldTimeManager : CustomBehaviour, IMessageHandler
                 mOffsetTime = calcloffsetTime;
             }
 
+            // Success is set before the valid flag, which ends the main thread's wait.
+            mIsGetNetworkSuccess = true;
             mWorldTimeValid = true;
             mGetingNetTimeCount -= 1;
-            mIsGetNetworkSuccess = true;
         }
         catch
         {

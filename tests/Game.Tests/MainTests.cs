@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 using Xunit.Abstractions;
@@ -100,6 +101,41 @@ public class MainTests
         Assert.Contains("斗鸡等级不能超过玩家等级", Show(host));
         Assert.Equal(2, cock.level);
         Assert.Equal(1, UserModel.Instance.mProps[201]);
+    }
+
+    [Fact]
+    public void ExpWithoutALevelLimitCarriesOverALevelUp()
+    {
+        StartInMain(cocks: 1);
+        MyCockInfo cock = Cock(0);
+
+        UserModel.Instance.AddCockExp(cock.UID, 30);
+
+        Assert.Equal(2, cock.level);
+        Assert.Equal(10f, cock.curExp);
+    }
+
+    [Fact]
+    public void CockStatsReadTheConfigDecimalsUnderACommaDecimalLocale()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        GameHost host = StartInMain(cocks: 1);
+        MyCockInfo cock = Cock(0);
+        try
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            cock.ClearRealData();
+            int hp = (int)cock.GetRealData().hp;
+            cock.ClearRealData();
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            host.Execute("click MainDialog.ButtonClick myCocks");
+
+            Assert.Contains("mCockHp: " + hp + "\n", Show(host));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

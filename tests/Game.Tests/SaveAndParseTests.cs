@@ -28,6 +28,52 @@ public class SaveAndParseTests
         Assert.Equal("T1", back.talents[0].talentID);
     }
 
+    // Root may open a read-only file for writing, so only an ordinary user's run shows the fault.
+    [Fact]
+    public void ReadOnlyFilesAreReadHashedAndDeserialized()
+    {
+        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ro-" + Path.GetRandomFileName())).FullName;
+        string xml = Path.Combine(dir, "list.xml");
+        string bin = Path.Combine(dir, "list.bin");
+        var list = new List<string> { "a", "b" };
+        Assert.True(SerializeHelper.XmlSerialize(xml, list));
+        Assert.True(SerializeHelper.BinarySerilize(bin, list));
+        string hash = MD5Helper.FileMD5(xml);
+        File.SetAttributes(xml, FileAttributes.ReadOnly);
+        File.SetAttributes(bin, FileAttributes.ReadOnly);
+
+        Assert.Equal(list, SerializeHelper.XmlDeserialize<List<string>>(xml));
+        Assert.Equal(list, SerializeHelper.DeSerializerObject<List<string>>(xml));
+        Assert.Equal(list, SerializeHelper.BinaryDeSerilalize<List<string>>(bin));
+        Assert.Equal(hash, MD5Helper.FileMD5(xml));
+    }
+
+    [Fact]
+    public void CopyDirectoryCopiesToASiblingNamedLikeTheSourceButNotIntoItself()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "copy-" + Path.GetRandomFileName());
+        string save = Path.Combine(dir, "save");
+        Directory.CreateDirectory(Path.Combine(save, "sub"));
+        File.WriteAllText(Path.Combine(save, "sub", "a.txt"), "a");
+
+        FileHelper.CopyDirectory(save, save + "_bak");
+
+        Assert.Equal("a", File.ReadAllText(Path.Combine(dir, "save_bak", "sub", "a.txt")));
+        Assert.ThrowsAny<System.Exception>(() => FileHelper.CopyDirectory(save, Path.Combine(save, "sub", "copy")));
+    }
+
+    [Fact]
+    public void RandomItemPicksFromMinUpToMax()
+    {
+        UnityEngine.Random.InitState(1);
+        var list = new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
+        for (int i = 0; i < 50; i++)
+        {
+            Assert.InRange(UnityHelper.RandomItem(list, 5), 5, 9);
+            Assert.InRange(UnityHelper.RandomItem(list, 2, 4), 2, 3);
+        }
+    }
+
     [Fact]
     public void CsvReaderTakesColumnsFromLineTwoAndRowsFromLineFour()
     {
