@@ -58,9 +58,13 @@ public class SchedulerManager : CustomBehaviour
         if (schedulerList.Count == 0)
             return;
         // A copy lets callbacks add or remove entries. A callback removed by an earlier one in the
-        // same frame still runs this frame.
+        // same frame is skipped.
         foreach (var item in new Dictionary<Action, SchedulerItem>(schedulerList))
         {
+            if (!schedulerList.ContainsKey(item.Key))
+            {
+                continue;
+            }
 
             item.Value.mTime += Time.deltaTime;
             if (item.Value.mTime >= item.Value.mIntervalTime)

@@ -32,8 +32,8 @@ public class Static_Cock_t
 
 	/// <summary>
 	/// Numeric cells that are exactly empty become 0; any other text goes to int.Parse or
-	/// float.Parse, which throw on whitespace or non-numeric text and use the current culture for
-	/// the decimal separator.
+	/// float.Parse, which throw on whitespace or non-numeric text; decimals take a point whatever
+	/// the device's culture.
 	/// </summary>
 	public Static_Cock_t(ref Dictionary<string,string> rValueSet ) 
 	{
@@ -68,11 +68,11 @@ public class Static_Cock_t
 		// A blank crit chance or crit damage reads as 0f, so a missing cell silently disables
 		// crits rather than failing.
 		if (CritProbability_str == ""){this.CritProbability = 0f;}
-		else {this.CritProbability = float.Parse(CritProbability_str);}
+		else {this.CritProbability = float.Parse(CritProbability_str, System.Globalization.CultureInfo.InvariantCulture);}
 
 		string CritDamage_str = rValueSet["CritDamage"];
 		if (CritDamage_str == ""){this.CritDamage = 0f;}
-		else {this.CritDamage = float.Parse(CritDamage_str);}
+		else {this.CritDamage = float.Parse(CritDamage_str, System.Globalization.CultureInfo.InvariantCulture);}
 
 		string Speed_str = rValueSet["Speed"];
 		if (Speed_str == ""){this.Speed = 0;}
@@ -80,7 +80,7 @@ public class Static_Cock_t
 
 		string CoolTime_str = rValueSet["CoolTime"];
 		if (CoolTime_str == ""){this.CoolTime = 0f;}
-		else {this.CoolTime = float.Parse(CoolTime_str);}
+		else {this.CoolTime = float.Parse(CoolTime_str, System.Globalization.CultureInfo.InvariantCulture);}
 
 		string Attack1_str = rValueSet["Attack1"];
 		if (Attack1_str == ""){this.Attack1 = 0;}

@@ -123,7 +123,7 @@ public class Static_Gamelevel_t
 		// DropProbability is a float; a blank cell gives 0f, meaning no drop.
 		string DropProbability_str = rValueSet["DropProbability"];
 		if (DropProbability_str == ""){this.DropProbability = 0f;}
-		else {this.DropProbability = float.Parse(DropProbability_str);}
+		else {this.DropProbability = float.Parse(DropProbability_str, System.Globalization.CultureInfo.InvariantCulture);}
 
 		string Remark_str = rValueSet["Remark"];
 		this.Remark = Remark_str;

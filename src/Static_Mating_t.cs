@@ -32,11 +32,11 @@ public class Static_Mating_t
 
 		string TalentUpStarProbability_str = rValueSet["TalentUpStarProbability"];
 		if (TalentUpStarProbability_str == ""){this.TalentUpStarProbability = 0f;}
-		else {this.TalentUpStarProbability = float.Parse(TalentUpStarProbability_str);}
+		else {this.TalentUpStarProbability = float.Parse(TalentUpStarProbability_str, System.Globalization.CultureInfo.InvariantCulture);}
 
 		string TalentInherit_str = rValueSet["TalentInherit"];
 		if (TalentInherit_str == ""){this.TalentInherit = 0f;}
-		else {this.TalentInherit = float.Parse(TalentInherit_str);}
+		else {this.TalentInherit = float.Parse(TalentInherit_str, System.Globalization.CultureInfo.InvariantCulture);}
 
 		string MaxTelentCount_str = rValueSet["MaxTelentCount"];
 		if (MaxTelentCount_str == ""){this.MaxTelentCount = 0;}

@@ -116,21 +116,21 @@ public class MainTests
     }
 
     [Fact]
-    public void CockStatsReadTheConfigDecimalsUnderACommaDecimalLocale()
+    public void CockStatsReadTheTableAndConfigDecimalsUnderACommaDecimalLocale()
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
-        GameHost host = StartInMain(cocks: 1);
-        MyCockInfo cock = Cock(0);
         try
         {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            GameHost host = StartInMain(cocks: 1);
+            MyCockInfo cock = Cock(0);
+            host.Execute("click MainDialog.ButtonClick myCocks");
+            string shown = Show(host);
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             cock.ClearRealData();
-            int hp = (int)cock.GetRealData().hp;
-            cock.ClearRealData();
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            host.Execute("click MainDialog.ButtonClick myCocks");
 
-            Assert.Contains("mCockHp: " + hp + "\n", Show(host));
+            Assert.Contains("mCockHp: " + (int)cock.GetRealData().hp + "\n", shown);
+            Assert.Equal(1.5f, StaticDataInterface.Cocks.GetCock(cock.ID).CoolTime);
         }
         finally
         {
