@@ -77,7 +77,9 @@ public class BattleAnim: MonoBehaviour
         // roundIndex is 1-based; 0 or a value past the sprite count throws.
         mReadyRound.sprite = mReadyRoundSprite[roundIndex - 1];
         mReadyRound.transform.localPosition = Vector3.zero;
+        mReadyRound.gameObject.SetActive(true);
         mStartIcon.transform.localScale = Vector3.zero;
+        mStartIcon.color = new Color(1, 1, 1, 1);
         Vector3 oriReadyRoundPos = mReadyRound.transform.localPosition;
         Vector3 tarReadyRoundPos = mReadyRound.transform.localPosition - new Vector3(1050, 0, 0);
         // Starts 1050 to the right of centre, eases in to centre, then leaves 1050 to the left,

@@ -183,10 +183,10 @@ public class BattleManager : CustomBehaviour
         if (stc == null)
         {
             Debug.LogError(string.Format("数据找不到斗鸡id：{0}", cockInfo.ID));
+            GameObject.Destroy(cockGo);
+            return null;
         }
 
-        // stc is used even when the lookup failed, so a missing cock id throws here right after
-        // the error log.
         var raw = ResourceManager.Instance.LoadResource<GameObject>($"Prefab/Cock/{stc.Model}");
 
 

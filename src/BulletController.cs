@@ -76,8 +76,8 @@ public class BulletController : BaseDialog
         mCallBack = callBack;
         // Keeps the bullet's own z so the tween stays in its depth plane.
         mTargetPosition = new Vector3(targetPosition.x, targetPosition.y, transform.position.z);
-        float angle = Vector3.Angle(transform.position, mTargetPosition);
-        if (mTargetPosition.x < 0)
+        float angle = Vector3.Angle(Vector3.up, mTargetPosition - transform.position);
+        if (mTargetPosition.x > transform.position.x)
             angle = -angle;
         transform.localEulerAngles = new Vector3(0, 0, angle);
         // Pausing here freezes the chickens through the message below; only FarCamera sets Playing
@@ -176,5 +176,7 @@ public class BulletController : BaseDialog
 
         if (mCallBack != null)
             mCallBack(mTargetPosition, 1 / mCameraSizeScale, FarCamera);
+        else
+            FarCamera();
     }
 }

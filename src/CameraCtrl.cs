@@ -54,7 +54,7 @@ public class CameraCtrl : MonoBehaviour
         // Uses the battle's own time delta, so the camera pauses and slows with the battle.
         var diff1Speed = CameraMoveSpeed * BattleContext.Instance.mTimeDelta;
 
-        if (Mathf.Abs(diff1) < diff1Speed)
+        if (Mathf.Abs(diff1) <= diff1Speed)
         {
             realPosition.x = mCenterX;
         }
@@ -72,7 +72,7 @@ public class CameraCtrl : MonoBehaviour
         var diff2 = mCameraSize - Camera.main.orthographicSize;
         var diff2Speed = CameraSizeChangeSpeed * BattleContext.Instance.mTimeDelta;
 
-        if (Mathf.Abs(diff2) < diff2Speed)
+        if (Mathf.Abs(diff2) <= diff2Speed)
         {
             Camera.main.orthographicSize = mCameraSize;
         }

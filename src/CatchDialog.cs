@@ -247,9 +247,13 @@ public class CatchDialog : MonoBehaviour,IMessageHandler
 
         ApiHelper.CatchEgg(hitCock.EggID, mIsHasGuide, (errCode, cockUID) =>
          {
-             // On a failed catch the shot's callBack is not invoked here.
+             // On a failed catch the shot's callBack still runs, so shooting resumes.
              if (errCode != 0)
+             {
+                 if (callBack != null)
+                     callBack();
                  return;
+             }
 
              StartCoroutine(hitCock.Hited());
 

@@ -31,7 +31,7 @@ public class CatchEggAnim : MonoBehaviour
         UnityHelper.UpdateSprite(string.Format("EggIcon/egg_{0}", eggID), mEggIcon);
         mEggIcon.SetNativeSize();
 
-        mCricle.color = GameFunction.GetColorByQuality(eggID);
+        mCricle.color = GameFunction.GetColorByQuality(quality);
 
         // Hidden until the catch clip finishes.
         mOpenEggAnim.gameObject.SetActive(false);

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class CustomAIComponent : AIComponent
 {
-    public AIActionType mLastAIActionType;
+    public AIActionType mLastAIActionType = AIActionType.None;
 
     /// <summary>
     /// 实际执行的指令
@@ -158,7 +158,7 @@ public class CustomAIComponent : AIComponent
         }
 
         //在非“无”状态下，相同状态减少权重(非站立)
-        if (mLastAIActionType != AIActionType.Stand)
+        if (mLastAIActionType != AIActionType.Stand && mLastAIActionType != AIActionType.None)
         { 
             // The last choice is halved so the same action rarely repeats twice in a row.
             weightDic[mLastAIActionType] = (int)(weightDic[mLastAIActionType] * 0.5f);
@@ -173,9 +173,9 @@ public class CustomAIComponent : AIComponent
 
         //最终决策结果为攻击 || 首次开局
         var aIActionType = RandomHelper.RandomItemByWeights(new List<AIActionType>(weightDic.Keys), new List<int>(weightDic.Values));
-        // mLastAIActionType starts at the enum default, assumed to be Stand; after Stand the next
-        // action is always a normal attack, even if its weight was 0.
-        if (mLastAIActionType == AIActionType.Stand)
+        // mLastAIActionType starts at None, so only the first action is forced to a normal attack,
+        // even if its weight was 0.
+        if (mLastAIActionType == AIActionType.None)
         {
             aIActionType = AIActionType.NormalAttack;
         }

@@ -87,6 +87,7 @@ public class NormalSkillInfo : MonoBehaviour
         if(mSkillIndex != vIndex)
         {
             mSkillIndex = vIndex;
+            mCurSkills = GetNormalSkills();
             mSkillIcon1.overrideSprite = mNormalAttackSkill[mCurSkills[vIndex] - 1];
             // With two slots, (vIndex + 1) % 2 picks the other one: 0 gives 1 and 1 gives 0.
             int vNextIndex = (vIndex + 1) % 2;

@@ -340,4 +340,81 @@ public class BattleTests
         info = Live<CockNormalAttackDialog>();
         Assert.Equal(new[] { false, false, true }, info.mAttacks.Select(a => a.activeSelf));
     }
+
+    [Fact]
+    public void ACockMissingFromTheDataIsNotCreatedAndLeavesNoHalfMadeCock()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1501);
+        EnterBattle(host, 1, 1);
+        int cocks = GameHost.ActiveComponents().OfType<CustomGameUnitView>().Count();
+        Assert.Null(BattleManager.Instance.CreateEnemyCock(new CockInfo { ID = 9999 }));
+        Run(host, "wait 0.5");
+        Assert.Equal(cocks, GameHost.ActiveComponents().OfType<CustomGameUnitView>().Count());
+        Assert.Single(BattleContext.Instance.mEnemyTeamList);
+    }
+
+    [Fact]
+    public void TheCameraStaysOnItsTargetWhileTheBattleClockStands()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1501);
+        EnterBattle(host, 1, 1);
+        // The battle camera's follow, on a canvas as the scene would hold it.
+        GameObject canvas = new GameObject("CameraCanvas");
+        canvas.AddComponent<Canvas>();
+        canvas.AddComponent<CameraCtrl>();
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        BattleContext.Instance.mIsAIEnable = false;
+        Run(host, "wait 3");
+        Vector3 position = Camera.main.transform.position;
+        float size = Camera.main.orthographicSize;
+        // Time stopped (as while an ad plays) with the camera settled on its target.
+        Time.timeScale = 0;
+        Run(host, "wait 0.2");
+        Time.timeScale = 1;
+        Run(host, "wait 0.2");
+        Assert.True(BattleContext.Instance.mIsRunning);
+        Assert.Equal(position, Camera.main.transform.position);
+        Assert.Equal(size, Camera.main.orthographicSize);
+    }
+
+    [Fact]
+    public void TheAttackIconsFollowTheNextAttackWhenFirstShownInTheFight()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1502);
+        EnterBattle(host, 1, 1);
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        Assert.True(BattleContext.Instance.mIsRunning);
+        // A copy of the widget comes up only now, in the running fight.
+        NormalSkillInfo info = Object.Instantiate(Live<NormalSkillInfo>().gameObject).GetComponent<NormalSkillInfo>();
+        info.transform.SetParent(Live<BattleAnim>().mBattleRoot.transform);
+        PlayerController player = BattleManager.Instance.mPlayerController;
+        for (int i = 0; i < 20 && player.mNormalAttackIndex == 0; i++)
+        {
+            Run(host, "key D 0.3\nwait 0.2");
+        }
+        BattleContext.Instance.mIsAIEnable = false;
+        Run(host, "wait 2");
+        // 1502 attacks NormalAttack (1) then JumpAttack (3).
+        int index = player.mNormalAttackIndex;
+        Assert.Equal(1, index);
+        Assert.Same(info.mNormalAttackSkill[2], info.mSkillIcon1.overrideSprite);
+        Assert.Same(info.mNormalAttackSkill[0], info.mSkillIcon2.overrideSprite);
+    }
+
+    [Fact]
+    public void ARoundFightAfterTheMatchStartShowsItsBannerAndStartIcon()
+    {
+        GameHost host = StartVeteran(TestGame.NewDataDir(), 1501);
+        EnterBattle(host, 1, 1);
+        Run(host, "click BattleDialog.ButtonClick startMatch\nwait 3");
+        BattleAnim anim = Live<BattleAnim>();
+        Assert.Equal(0f, anim.mStartIcon.color.a);
+        int calls = 0;
+        anim.StartRoundFight(2, () => calls++, () => calls++);
+        Run(host, "wait 0.5");
+        Assert.True(anim.mReadyRound.gameObject.activeInHierarchy);
+        Assert.Equal(1f, anim.mStartIcon.color.a);
+        Run(host, "wait 3");
+        Assert.Equal(2, calls);
+    }
 }

@@ -238,4 +238,49 @@ public class CatchTests
         Assert.True(GuideManager.Instance.IsGuiding());
         Assert.Contains("蛋诞山里藏着斗鸡蛋！", host.Show());
     }
+
+    [Fact]
+    public void PlayResumesAfterAShotWithNoCallbackAndAfterAFailedCatch()
+    {
+        GameHost host = PastTutorialInHub(TestGame.NewDataDir());
+        Run(host, "click CatchMainUI.ButtonClick startCatch", "wait 1");
+        BulletController bullet = GameHost.ActiveComponents().OfType<BulletController>().First();
+        bullet.InitBullet();
+        bullet.EmitBullet(new UnityEngine.Vector3(1, 2, 0));
+        Run(host, "wait 4");
+        Assert.Equal(CatchProgressType.Playing, RunningManager.Instance.mCatchProgressType);
+        Assert.True(bullet.IsCanEmit());
+
+        // A catch level missing from Catch.csv makes the catch itself fail for the gold egg that was hit.
+        Run(host, "click CatchDialog.ButtonClick adsEgg", "wait 1");
+        UserModel.Instance.mCatchLevel = 99;
+        UnityEngine.Transform runners = UnityEngine.GameObject.Find("CockItems").transform;
+        ShootAt(host, runners.Cast<UnityEngine.Transform>().First(t => t.GetComponent<CatchCockItem>().EggID == Constant.Gold_Egg_ID).position);
+        Assert.Empty(UserModel.Instance.mCocks);
+        Assert.Equal(CatchProgressType.Playing, RunningManager.Instance.mCatchProgressType);
+        Assert.True(bullet.IsCanEmit());
+    }
+
+    [Fact]
+    public void TheStoneHeadsFromTheSlingToTheAimAndTheEggCircleTakesTheCocksQuality()
+    {
+        GameHost host = PastTutorialInHub(TestGame.NewDataDir());
+        Run(host, "click CatchMainUI.ButtonClick startCatch", "wait 1");
+        BulletController bullet = GameHost.ActiveComponents().OfType<BulletController>().First();
+        UnityEngine.Vector3 sling = bullet.transform.parent.position;
+        ShootAt(host, new UnityEngine.Vector3(3, 0, 0));
+        UnityEngine.Vector3 flight = bullet.transform.position - sling;
+        float heading = UnityEngine.Vector3.SignedAngle(UnityEngine.Vector3.up, flight, UnityEngine.Vector3.forward);
+        Assert.True(flight.x > 1);
+        Assert.InRange(UnityEngine.Mathf.DeltaAngle(bullet.transform.localEulerAngles.z, heading), -1f, 1f);
+
+        // The gold egg's cock is of quality 14; the egg's own ID (-1) has a colour of its own.
+        Run(host, "click CatchDialog.ButtonClick adsEgg", "wait 1");
+        UnityEngine.Transform runners = UnityEngine.GameObject.Find("CockItems").transform;
+        ShootAt(host, runners.Cast<UnityEngine.Transform>().First(t => t.GetComponent<CatchCockItem>().EggID == Constant.Gold_Egg_ID).position);
+        int quality = StaticDataInterface.Cocks.GetCock(UserModel.Instance.mCocks.Values.Single().ID).Quality;
+        CatchCockInfoDialog dialog = GameHost.ActiveComponents().OfType<CatchCockInfoDialog>().First();
+        Assert.Equal((UnityEngine.Color)GameFunction.GetColorByQuality(quality), dialog.mCatchEggAnim.mCricle.color);
+        Assert.NotEqual((UnityEngine.Color)GameFunction.GetColorByQuality(Constant.Gold_Egg_ID), dialog.mCatchEggAnim.mCricle.color);
+    }
 }
