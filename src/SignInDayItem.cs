@@ -29,7 +29,7 @@ public class SignInDayItem : MonoBehaviour
     {
         if (mSeq != null)
         {
-            DOTween.Kill(mSeq);
+            mSeq.Kill();
         }
 
         mSeq = null;
@@ -147,7 +147,7 @@ public class SignInDayItem : MonoBehaviour
                 // Stops the idle glow loop before the collect animation replaces it.
                 if (mSeq != null)
                 {
-                    DOTween.Kill(mSeq);
+                    mSeq.Kill();
                 }
 
                 mSeq = DOTween.Sequence();
