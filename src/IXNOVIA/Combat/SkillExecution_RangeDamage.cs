@@ -1,147 +1,184 @@
-using System;
-using DG.Tweening;
+using IXNOVIA.Combat;
 using ET;
-using Sirenix.OdinInspector;
 using UnityEngine;
 
 namespace IXNOVIA.Combat
 {
     /// <summary>
-    /// Area hit: after a delay, damages the AI target only if it is within range along x of
-    /// mStartPosition.
+    /// Runs one area-damage action per entry in mDamages, each after its own delay. The skill ends
+    /// once the longest delay has passed.
     /// </summary>
-    [Action("范围伤害", 1, typeof(ActionExecution_CockRangeDamage))]
-    public class Action_CockRangeDamage : ActionBase
+    public class SkillExecution_RangeDamage : SkillExecution
     {
-        public EffectConfig mAttackedEffect;
-        public EffectConfig mAttackPointEffect;
-        public Vector3 mStartPosition;
-        public BuffDataObject mAddBuffData;
-        public float mBuffDuration;
-        public float mDamageRange = 1;
-        public float mDamageCheckDelay = 0.2f;
-        public int mDamage = 1;
+        private SkillConfig_RangeDamage mSkillConfig;
+        protected ExecutionEntity mCurExecutionEntity;
 
-        public Action_CockRangeDamage() : base(ActionExcutionReason.Behavior)
-        {
-        }
-    }
+        /// <summary>
+        /// The as-cast yields null for any other view type; StopAnimation checks for that before
+        /// use.
+        /// </summary>
+        private CustomGameUnitView mGameUnitView => mExecutor.mUnitViewComponent.mUnitView as CustomGameUnitView;
 
-    public class ActionExecution_CockRangeDamage : ActionExecutionEntity
-    {
-        public Action_CockRangeDamage mActionData
+        #region Override Methodss
+
+        public override void Awake(object initData = null)
         {
-            get { return mData.mIncomingData as Action_CockRangeDamage; }
+            base.Awake(initData);
+            mSkillConfig = mSkillAbility.mSkillData.SkillTemplateConfig as SkillConfig_RangeDamage;
         }
 
-        private CustomAIComponent mAIComponent => mExecutor.mAIComponent as CustomAIComponent;
-        
-        protected override void Executing()
+        public override void OnDestroy()
         {
-            if (mActionData.mAttackPointEffect != null && mActionData.mAttackPointEffect.Enable)
-            {
-                var effect = Entity.CreateWithParent<EffectEntity>(Entity.Master, mActionData.mAttackPointEffect);
-                effect.InitEffect(mActionData.mAttackPointEffect, mExecutor, mExecutor.mAIComponent.mTargetUnit,
-                    mActionData.mStartPosition);
-            }
-
-            CheckDamage().Coroutine();
+            // Clears the looping release status so it does not outlive the skill.
+            StopAnimation();
+            base.OnDestroy();
         }
 
-        private async ETTask CheckDamage()
+        protected override void SkillExecuting()
         {
-            // With a delay of zero or less, the check happens in the same call.
-            if (mActionData.mDamageCheckDelay > 0)
+            // Loop and OnceRelease play once at skill start. EveryRelease plays per hit in
+            // DelayCreateDamage instead.
+            if (mSkillConfig.mReleaseAnimation == ReleaseAnimationType.Loop)
             {
-                await WaitAsync(mActionData.mDamageCheckDelay);
+                PlayAnimation(true);
+            }
+            else if (mSkillConfig.mReleaseAnimation == ReleaseAnimationType.OnceRelease)
+            {
+                PlayAnimation(false);
             }
 
-            // The distance must be strictly below the range, so a target exactly at the range edge
-            // is not hit.
-            if (GetTargetDest() < mActionData.mDamageRange)
+            if (mSkillConfig.mIsAddBuff)
             {
-                ExecAttack();
-            }
-            
-            // The action ends whether or not anything was hit.
-            EndExecute();
-        }
-
-        private float GetTargetDest()
-        {
-            var target = mAIComponent.mTargetUnit;
-            // With no target, the method returns a distance larger than any range, so no hit
-            // happens.
-            if (target == null)
-                return long.MaxValue;
-
-            // 无敌
-            if (target.mIsImmuneDamage)
-                return long.MaxValue;
-            
-            // Only horizontal distance counts. Height differences are ignored.
-            return Mathf.Abs(mActionData.mStartPosition.x - target.mPosition.x);
-        }
-
-        protected EffectEntity AddEffect(EffectConfig effectConfig, UnitEntity targetUnit, Vector3 position)
-        {
-            if (effectConfig == null || !effectConfig.Enable)
-            {
-                return null;
-            }
-
-            Entity entity;
-            // Non-attached effects go under the master entity. Attached effects follow the target
-            // unit.
-            if (!effectConfig.IsAttachUnit)
-            {
-                entity = Entity.Master;
-            }
-            else
-            {
-                entity = targetUnit;
-            }
-
-            var effect = Entity.CreateWithParent<EffectEntity>(entity, effectConfig);
-            effect.InitEffect(effectConfig, targetUnit, targetUnit, position);
-
-            return effect;
-        }
-
-        private void ExecAttack()
-        {
-            (mAIComponent.mTargetUnit.mBehaviorComponent as CustomBehaviorComponent)
-                .OnAttacked(AttackType.SkillAttack, mActionData.mDamage, mExecutor);
-            // A buff is added only when buff data is set and the target is a UnitEntity.
-            if (mActionData.mAddBuffData != null)
-            {
-                var buffTarget = mAIComponent.mTargetUnit as UnitEntity;
-                if (buffTarget != null)
+                if (mSkillConfig.mAddBuffData != null)
                 {
-                    BuffAbilityEntity buffAbility = buffTarget.AttachBuffAbility(mActionData.mAddBuffData);
-                    buffAbility.mCasterUnit = mExecutor;
-                    // Without a skill ability, the buff keeps its own default level.
-                    if (mExecData.mSkillAbilityEntity != null)
+                    if (mSkillConfig.mIsSelfAddBuff)
                     {
-                        buffAbility.mLevel = mExecData.mSkillAbilityEntity.mLevel;
+                        // The self-buff is applied once here; a target buff goes to each unit hit below.
+                        BuffAbilityEntity buffAbilityEntity = mExecutor.AttachBuffAbility(mSkillConfig.mAddBuffData);
+                        buffAbilityEntity.mCasterUnit = mExecutor;
+                        buffAbilityEntity.mLifeTime = mSkillConfig.mBuffDuration;
+                        buffAbilityEntity.ActivateAbility();
                     }
-
-                    // A duration of zero keeps the buff's own lifetime.
-                    if (mActionData.mBuffDuration != 0)
-                    {
-                        buffAbility.mLifeTime = mActionData.mBuffDuration;
-                    }
-
-                    // Caster, level and lifetime must all be set before activation.
-                    buffAbility.ActivateAbility();
                 }
             }
 
-            if (mActionData.mAttackedEffect != null && mActionData.mAttackedEffect.Enable)
+            // Not awaited, so SkillExecuting returns before any damage is created.
+            AsyncSkillExecuting().Coroutine();
+        }
+
+        protected override void PlayAnimation()
+        {
+            if (mSkillConfig.mReleaseAnimation == ReleaseAnimationType.Loop)
             {
-                var effect = Entity.CreateWithParent<EffectEntity>(Entity.Master, mActionData.mAttackedEffect);
-                effect.InitEffect(mActionData.mAttackedEffect, mExecutor, mExecutor.mAIComponent.mTargetUnit,
-                    mExecutor.mAIComponent.mTargetUnit.mPosition);
+                PlayAnimation(true);
+            }
+            else if (mSkillConfig.mReleaseAnimation == ReleaseAnimationType.OnceRelease)
+            {
+                PlayAnimation(false);
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// All hits start at once and this waits out the longest delay plus 0.1s, e.g. delays 0.2
+        /// and 0.5 wait 0.6s. If every delay is 0 the skill ends right away.
+        /// </summary>
+        private async ETTask AsyncSkillExecuting()
+        {
+            // 计算最大延迟时间
+            float maxDelay = 0f;
+            for (int i = 0; i < mSkillConfig.mDamages.Count; i++)
+            {
+                var config = mSkillConfig.mDamages[i];
+
+                // 更新最大延迟时间
+                if (config.mDelayTime > maxDelay)
+                {
+                    maxDelay = config.mDelayTime;
+                }
+
+                DelayCreateDamage(config).Coroutine();
+            }
+
+            // 等待所有伤害创建完成（最大延迟时间 + 缓冲时间）
+            if (maxDelay > 0)
+            {
+                await WaitAsync(maxDelay + 0.1f);
+            }
+
+            EndExecuteWithSkillAfter().Coroutine();
+        }
+
+        private async ETTask DelayCreateDamage(RangeDamageConfig config)
+        {
+            if (config.mDelayTime > 0)
+            {
+                await WaitAsync(config.mDelayTime);
+            }
+
+            // 技能释放动画
+            if (mSkillConfig.mReleaseAnimation == ReleaseAnimationType.EveryRelease)
+            {
+                PlayAnimation(false);
+            }
+
+            Action_CockRangeDamage action = new Action_CockRangeDamage();
+
+            action.mAttackedEffect = mSkillConfig.mAttackedEffect;
+            action.mAttackPointEffect = mSkillConfig.mAttackPointEffect;
+            action.mDamageRange = mSkillConfig.mDamageRange;
+            action.mDamageCheckDelay = mSkillConfig.mDamageCheckDelay;
+
+            if (mSkillConfig.mIsAddBuff)
+            {
+                if (!mSkillConfig.mIsSelfAddBuff)
+                {
+                    action.mAddBuffData = mSkillConfig.mAddBuffData;
+                    action.mBuffDuration = mSkillConfig.mBuffDuration;
+                }
+            }
+
+            // Read when the hit fires, so attack changes during the delay count; truncated, e.g.
+            // 150 * 1.25 = 187.5 gives 187.
+            float damage1 = mExecutor.mAttributeComponent[AttributeType.AttackPower] * mSkillConfig.mDamageRate;
+            action.mDamage = (int)damage1;
+
+            Vector3 startPosition = mExecutor.mPosition;
+            // Only x is offset, by a fixed amount or a random one within the configured range.
+            if (config.mIsFixX)
+            {
+                startPosition.x += config.mOffsetX;
+            }
+            else
+            {
+                startPosition.x += RandomHelper.RandomRange(config.mOffsetXRange.Start, config.mOffsetXRange.End);
+            }
+            action.mStartPosition = startPosition;
+
+            action.mExcutorUnit.mSpecifyUnit = mExecutor;
+
+            // The AI target is read at hit time, not at skill start.
+            action.CreateExecution(new ExecData()
+                { mBehaviorExcutorUnit = mExecutor, mBehaviorInputUnit = mExecutor.mAIComponent.mTargetUnit })
+                .BeginExecute().Coroutine();
+        }
+
+        private void PlayAnimation(bool loop)
+        {
+            if (loop)
+            {
+                mGameUnitView.SetReleaseSkillStatus(true);
+            }
+
+            mGameUnitView.TriggerRelease();
+        }
+
+        private void StopAnimation()
+        {
+            if (mGameUnitView != null)
+            {
+                mGameUnitView.SetReleaseSkillStatus(false);
             }
         }
     }
