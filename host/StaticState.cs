@@ -38,7 +38,7 @@ public static class StaticState
         Set(typeof(GameSavemanager), "instance", null);
         Set(typeof(IAPManager), "instance", null);
         Set(typeof(MessageManager), "_instance", null);
-        Set(typeof(ResourceManager), "_inanager", null);
+        Set(typeof(ResourceManager), "_instance", null);
         Set(typeof(CustomBehaviour), "UniqueID", 1L);
         Set(typeof(IXNOVIA.Combat.Entity), "UniqueID", 1L);
         Set(typeof(IXNOVIA.Combat.ActionBase), "UniqueID", 0L);

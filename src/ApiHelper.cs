@@ -1282,12 +1282,12 @@ public class ApiHelper
         }
         //随机抽星
         List<CockTalentInfo> sortList = RandomHelper.RandomSortList<CockTalentInfo>(newCockInfo.talents);
-        float totalStar = curMating.TalentUpStarProbability;
+        float upStarProbability = curMating.TalentUpStarProbability;
         for (int i = 0; i < sortList.Count; i++)
         {
             // Each talent below 3 stars gains one star with a chance of about TalentUpStarProbability
             // percent, and never goes past 3.
-            if (sortList[i].talentStar < 3 && RandomHelper.RandomRange(0, 101) <= totalStar)
+            if (sortList[i].talentStar < 3 && RandomHelper.RandomRange(0, 101) <= upStarProbability)
             {
                 sortList[i].talentStar++;
             }

@@ -46,14 +46,14 @@ public class CacthUpgradeLevelDialog : BaseDialog
         // upgrade button are hidden and nothing further is filled in.
         if (StaticDataInterface.Catch.IsMaxLevel(cueLevel))
         {
-            Transform daggerIcon = mNextLevel.transform.parent;
-            daggerIcon.gameObject.SetActive(false);
-            daggerIcon = mNextGroup.transform.parent;
-            daggerIcon.gameObject.SetActive(false);
-            daggerIcon = mMaxCockLevel.transform.parent;
-            daggerIcon.gameObject.SetActive(false);
-            daggerIcon = mAddEnergy.transform.parent;
-            daggerIcon.gameObject.SetActive(false);
+            Transform hiddenRow = mNextLevel.transform.parent;
+            hiddenRow.gameObject.SetActive(false);
+            hiddenRow = mNextGroup.transform.parent;
+            hiddenRow.gameObject.SetActive(false);
+            hiddenRow = mMaxCockLevel.transform.parent;
+            hiddenRow.gameObject.SetActive(false);
+            hiddenRow = mAddEnergy.transform.parent;
+            hiddenRow.gameObject.SetActive(false);
             mUnlockEgg.SetActive(false);
             mUnlockCock.SetActive(false);
             GameObject goldIcon = mCostGold.transform.parent.parent.gameObject;
@@ -69,20 +69,20 @@ public class CacthUpgradeLevelDialog : BaseDialog
         }
 
         Static_Catch_t nexCatchStatic = StaticDataInterface.Catch.GetCatch(cueLevel + 1);
-        Transform diggerNext = mNextLevel.transform.parent;
-        diggerNext.gameObject.SetActive(true);
+        Transform nextRow = mNextLevel.transform.parent;
+        nextRow.gameObject.SetActive(true);
         mNextLevel.text = string.Format("{0}", cueLevel + 1);
 
-        diggerNext = mNextGroup.transform.parent;
-        diggerNext.gameObject.SetActive(true);
+        nextRow = mNextGroup.transform.parent;
+        nextRow.gameObject.SetActive(true);
         mNextGroup.text = string.Format("{0}", nexCatchStatic.MaxGrowUp);
 
-        diggerNext = mMaxCockLevel.transform.parent;
-        diggerNext.gameObject.SetActive(true);
+        nextRow = mMaxCockLevel.transform.parent;
+        nextRow.gameObject.SetActive(true);
         mMaxCockLevel.text = string.Format("{0}", nexCatchStatic.MaxLevel);
 
-        diggerNext = mAddEnergy.transform.parent;
-        diggerNext.gameObject.SetActive(true);
+        nextRow = mAddEnergy.transform.parent;
+        nextRow.gameObject.SetActive(true);
         // Shows only the energy gain, e.g. a limit going from 100 to 120 displays "+20".
         mAddEnergy.text = string.Format("+{0}", nexCatchStatic.EnergyLimit - curCatchStatic.EnergyLimit);
 

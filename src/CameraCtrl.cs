@@ -85,43 +85,41 @@ public class CameraCtrl : MonoBehaviour
 
     private void UpdateCameraTarget()
     {
-        // Names are swapped: left tracks the largest x and right the smallest, so left - right is
-        // the spread.
-        float left = float.MinValue;
+        float maxX = float.MinValue;
 
-        float right = float.MaxValue;
+        float minX = float.MaxValue;
 
         foreach (var unit in BattleContext.Instance.mSelfTeamList)
         {
-            if (unit.mPosition.x > left)
+            if (unit.mPosition.x > maxX)
             {
-                left = unit.mPosition.x;
+                maxX = unit.mPosition.x;
             }
 
-            if (unit.mPosition.x < right)
+            if (unit.mPosition.x < minX)
             {
-                right = unit.mPosition.x;
+                minX = unit.mPosition.x;
             }
         }
 
         foreach (var unit in BattleContext.Instance.mEnemyTeamList)
         {
-            if (unit.mPosition.x > left)
+            if (unit.mPosition.x > maxX)
             {
-                left = unit.mPosition.x;
+                maxX = unit.mPosition.x;
             }
 
-            if (unit.mPosition.x < right)
+            if (unit.mPosition.x < minX)
             {
-                right = unit.mPosition.x;
+                minX = unit.mPosition.x;
             }
         }
 
-        mCenterX = (left + right) / 2;
+        mCenterX = (maxX + minX) / 2;
 
         // Half the spread plus 2 units of margin on each side, scaled by aspect; a spread of 6 at
         // 1.78 gives 8.9, raised to the 9.6 minimum.
-        mCameraSize = (left - right + 4f) * 0.5f * mCameraFixSize;
+        mCameraSize = (maxX - minX + 4f) * 0.5f * mCameraFixSize;
         mCameraSize = MathHelper.CompareNumber(9.6f, 20, mCameraSize);
     }
 }

@@ -121,11 +121,11 @@ public class CatchCockItem : BaseDialog, IMessageHandler
         PlayAppearEffect();
     }
 
-    public void InitGuideEgg(int eggID, int guideIndex)
+    public void InitGuideEgg(int showEggID, int guideEggID)
     {
-        // In guide mode EggID holds the guide index, not an egg id.
-        EggID = guideIndex;
-        CreateEgg(String.Format("Prefab/Egg/{0}/egg{1}", eggID, eggID));
+        // In guide mode EggID holds the guide egg's own id; the show id only picks the prefab.
+        EggID = guideEggID;
+        CreateEgg(String.Format("Prefab/Egg/{0}/egg{1}", showEggID, showEggID));
         CreateSelectFlag();
         mAnimatorHelper.Play("Idle");
     }

@@ -194,13 +194,13 @@ public class CatchDialog : MonoBehaviour,IMessageHandler
         mButtonAdsEgg.SetActive(false);
     }
 
-    private void AddGuideEgg(int guideIndex,int eggID)
+    private void AddGuideEgg(int guideEggID,int showEggID)
     {
         GameObject cockItem = GameObject.Instantiate(mCockItem);
         cockItem.transform.SetParent(mCockItemRoot);
         cockItem.transform.localScale = Vector3.one;
         cockItem.transform.position = new Vector3(mGuideEggPoint.position.x, mGuideEggPoint.position.y, 0);
-        cockItem.GetComponent<CatchCockItem>().InitGuideEgg(eggID, guideIndex);
+        cockItem.GetComponent<CatchCockItem>().InitGuideEgg(showEggID, guideEggID);
     }
 
     public void ShootCallBack(Vector3 pos, float cameraScale, Action callBack)

@@ -76,13 +76,13 @@ public class CustomAIComponent : AIComponent
 
     public void ExecNextAction()
     {
-        //行为是否可以攻击
-        bool isEnableAttack = !mOwnerUnit.mIsEnableAttack || mOwnerUnit.mAttackComponent.mAttackIntervalTime > 0;
+        //行为是否不能攻击
+        bool isAttackBlocked = !mOwnerUnit.mIsEnableAttack || mOwnerUnit.mAttackComponent.mAttackIntervalTime > 0;
         //检查AI释放技能的蓝量
         bool isOwnerCanSkill = (mBehaviorComponent.mSkill != null && mBehaviorComponent.mSkill.mCooldownTime <= 0);
 
         // Peeks at the next attack in the sequence without advancing the index.
-        var lastNormalAttackType = mBehaviorComponent.mNormalAttackList[mNormalAttackIndex];
+        var nextNormalAttackType = mBehaviorComponent.mNormalAttackList[mNormalAttackIndex];
 
         var enemyAttackType = (mTargetUnit.mBehaviorComponent as CustomBehaviorComponent).mAttackType;
         //敌人位置
@@ -118,20 +118,20 @@ public class CustomAIComponent : AIComponent
         }
 
         //普通攻击权重
-        if (isEnableAttack || distTarget > 2.5f)
+        if (isAttackBlocked || distTarget > 2.5f)
         {
             weightDic[AIActionType.NormalAttack] = 0;
         }
 
         //根据攻击类型 攻击距离影响攻击权重
-        if (lastNormalAttackType == AttackType.NormalAttack && distTarget > 1f)
+        if (nextNormalAttackType == AttackType.NormalAttack && distTarget > 1f)
         {
             // A plain normal attack needs the gap within 1; other attack types allow up to 2.5.
             weightDic[AIActionType.NormalAttack] = 0;
         }
 
         //前进权重
-        if ((!isEnableAttack || isOwnerCanSkill) && (distTarget > 2.5f || (lastNormalAttackType == AttackType.NormalAttack && distTarget > 1f)))
+        if ((!isAttackBlocked || isOwnerCanSkill) && (distTarget > 2.5f || (nextNormalAttackType == AttackType.NormalAttack && distTarget > 1f)))
         {
             //不能攻击-在范围外
             weightDic[AIActionType.MoveForward] *= 6;
@@ -152,7 +152,7 @@ public class CustomAIComponent : AIComponent
         }
 
         //可以攻击时在攻击范围内增加普通攻击权重
-        if (!isEnableAttack && distTarget <= 2)
+        if (!isAttackBlocked && distTarget <= 2)
         {
             weightDic[AIActionType.NormalAttack] *= 6;
         }

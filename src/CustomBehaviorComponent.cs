@@ -280,23 +280,23 @@ public class CustomBehaviorComponent : BehaviorComponent
         }
 
         int totalDamage = mOwnerUnit.mAttributeComponent[AttributeType.AttackPower];
-        float attackPower = 0;
+        float attackTypeBonus = 0;
         if (this.mAttackType == AttackType.NormalAttack)
         {
             // Attribute percentages are stored as whole numbers. For example, AttackPower 100 with
             // NormalAttackDamage 20 gives 100 * (1 + 0.2) = 120.
-            attackPower = mOwnerUnit.mAttributeComponent[AttributeType.NormalAttackDamage] / 100.0f;
+            attackTypeBonus = mOwnerUnit.mAttributeComponent[AttributeType.NormalAttackDamage] / 100.0f;
         }
         else if (this.mAttackType == AttackType.HeavyAttack)
         {
-            attackPower = mOwnerUnit.mAttributeComponent[AttributeType.HeavyAttackDamage] / 100.0f;
+            attackTypeBonus = mOwnerUnit.mAttributeComponent[AttributeType.HeavyAttackDamage] / 100.0f;
         }
         else if (this.mAttackType == AttackType.JumpAttack)
         {
             // Jump attacks reuse the HeavyAttackDamage bonus.
-            attackPower = mOwnerUnit.mAttributeComponent[AttributeType.HeavyAttackDamage] / 100.0f;
+            attackTypeBonus = mOwnerUnit.mAttributeComponent[AttributeType.HeavyAttackDamage] / 100.0f;
         }
-        totalDamage = (int)(totalDamage * (1+attackPower));
+        totalDamage = (int)(totalDamage * (1+attackTypeBonus));
         (mAIComponent.mTargetUnit.mBehaviorComponent as CustomBehaviorComponent).OnAttacked(mAttackType, totalDamage, mOwnerUnit);
         mAttackType = AttackType.None;
 

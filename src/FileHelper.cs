@@ -8,10 +8,10 @@ public static class FileHelper
     /// </summary>
     public static void GetAllFiles(List<string> files, string dir)
     {
-        var dirInfo = Directory.GetFiles(dir);
-        foreach (var fileInfo in dirInfo)
+        var filePaths = Directory.GetFiles(dir);
+        foreach (var filePath in filePaths)
         {
-            files.Add(fileInfo);
+            files.Add(filePath);
         }
         
         foreach (var childDir in Directory.GetDirectories(dir))

@@ -13,16 +13,16 @@ public partial class ResourceManager
 
     public Dictionary<string, Type> mSpecialLoadCalssType = new Dictionary<string, Type>(); //特殊资源本地加载的类型
 
-    private static ResourceManager _inanager = null;
+    private static ResourceManager _instance = null;
     public static ResourceManager Instance
     {
         get
         {
-            if (_inanager == null)
+            if (_instance == null)
             {
-                _inanager = new ResourceManager();
+                _instance = new ResourceManager();
             }
-            return _inanager;
+            return _instance;
         }
     }
 

@@ -41,7 +41,7 @@ public class StaticAuctionCard
     /// <summary>
     /// Returns null when the ID is absent.
     /// </summary>
-    public Static_AuctionCard_t GetTrain(int id)
+    public Static_AuctionCard_t GetAuctionCard(int id)
     {
         if (mDatas.ContainsKey(id))
         {

@@ -40,7 +40,7 @@ public class StaticAuctionCardTip
     /// <summary>
     /// Returns null when the ID is absent.
     /// </summary>
-    public Static_AuctionCardTip_t GetTrain(int id)
+    public Static_AuctionCardTip_t GetAuctionCardTip(int id)
     {
         if (mDatas.ContainsKey(id))
         {

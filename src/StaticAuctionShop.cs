@@ -45,7 +45,7 @@ public class StaticAuctionShop
         return mDatas;
     }
 
-    public Static_AuctionShop_t GetTrain(int id)
+    public Static_AuctionShop_t GetAuctionShop(int id)
     {
         if (mDatas.ContainsKey(id))
         {

@@ -46,13 +46,13 @@ public class StaticDailyTaskReward
     }
 
     /// <summary>
-    /// The argument is an account level despite its name. Returns null when no row has that level.
+    /// Returns null when no row has that account level.
     /// </summary>
-    public Static_DailyTaskReward_t GetDailyTaskReward(int groupID)
+    public Static_DailyTaskReward_t GetDailyTaskReward(int accountLevel)
     {
-        if (mDatas.ContainsKey(groupID))
+        if (mDatas.ContainsKey(accountLevel))
         {
-            return mDatas[groupID];
+            return mDatas[accountLevel];
         }
 
         return null;

@@ -11,8 +11,8 @@ public class StaticEgg
     {
         CSVReader reader = new CSVReader();
         string fileName = "Egg.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         // Replaces the table, so a repeated Init drops old rows. Dictionary.Add throws on a
         // duplicate ID.

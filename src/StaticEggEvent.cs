@@ -10,8 +10,8 @@ public class StaticEggEvent
     {
         CSVReader reader = new CSVReader();
         string fileName = "EggEvent.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         // Replaces the table on each Init. A duplicate ID throws from Dictionary.Add and aborts
         // loading.
@@ -32,7 +32,7 @@ public class StaticEggEvent
     {
         return mDatas.Count;
     }
-    public Static_EggEvent_t GetTrain(int id)
+    public Static_EggEvent_t GetEggEvent(int id)
     {
         if (mDatas.ContainsKey(id))
         {

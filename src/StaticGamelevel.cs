@@ -12,8 +12,8 @@ public class StaticGamelevel
     {
         CSVReader reader = new CSVReader();
         string fileName = "Gamelevel.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         mDatas = new List<Static_Gamelevel_t>();
         for (int i = 0; i < rowCount; i ++)

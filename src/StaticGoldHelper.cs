@@ -10,8 +10,8 @@ public class StaticGoldHelper
     {
         CSVReader reader = new CSVReader();
         string fileName = "GoldHelper.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         mDatas = new Dictionary<int, Static_GoldHelper_t>();
         for (int i = 0; i < rowCount; i++)
@@ -31,7 +31,7 @@ public class StaticGoldHelper
     {
         return mDatas.Count;
     }
-    public Static_GoldHelper_t GetTrain(int group)
+    public Static_GoldHelper_t GetGoldHelper(int group)
     {
         if (mDatas.ContainsKey(group))
         {

@@ -14,8 +14,8 @@ public class StaticGuide
     {
         CSVReader reader = new CSVReader();
         string fileName = "Guide.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         mDatas = new Dictionary<string, Static_Guide_t>();
         for (int i = 0; i < rowCount; i++)

@@ -11,8 +11,8 @@ public class StaticProps
     {
         CSVReader reader = new CSVReader();
         string fileName = "Props.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         mDatas = new Dictionary<int, Static_Props_t>();
         for (int i = 0; i < rowCount; i++)

@@ -10,8 +10,8 @@ public class StaticSignIn
     {
         CSVReader reader = new CSVReader();
         string fileName = "SignIn.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         mDatas = new Dictionary<int, Static_SignIn_t>();
         for (int i = 0; i < rowCount; i++)

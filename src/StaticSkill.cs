@@ -9,8 +9,8 @@ public class StaticSkill
     {
         CSVReader reader = new CSVReader();
         string fileName = "Skill.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         mDatas = new Dictionary<string, Static_Skill_t>();
         for (int i = 0; i < rowCount; i ++)

@@ -11,8 +11,8 @@ public class StaticTalent
     {
         CSVReader reader = new CSVReader();
         string fileName = "Talent.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         mDatas = new Dictionary<string, Static_Talent_t>();
         for (int i = 0; i < rowCount; i ++)

@@ -9,8 +9,8 @@ public class StaticTrain {
         {
         CSVReader reader = new CSVReader();
         string fileName = "Train.csv";
-        string path = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
-        reader.LoadCSVFile(path);
+        string content = ResourceManager.Instance.LoadResourceEditText("CSV/" + fileName);
+        reader.LoadCSVFile(content);
         int rowCount = reader.GetRowCount();
         // Replaces the table on each Init. A duplicate Level throws and aborts loading.
         mDatas = new Dictionary<int, Static_Train_t>();

@@ -94,10 +94,10 @@ namespace IXNOVIA.Combat
             }
             
             float dam = damage * 1f / mExecutor.mAttributeComponent[AttributeType.MaxHP];
-            float standUpPR = mExecutor.mAttributeComponent[AttributeType.FallPR] / 100f;
+            float fallPR = mExecutor.mAttributeComponent[AttributeType.FallPR] / 100f;
             // Damage is scaled so that a hit of 10% of max HP counts as 1. Example: edge 0.5,
             // averaged hp 0.4, damage 0.1 and FallPR 0 give 1.5 * 0.6 * 1 = 0.9.
-            float prob = (1 + discreR) * (1 - hp) * (dam / 0.1f) + standUpPR;
+            float prob = (1 + discreR) * (1 - hp) * (dam / 0.1f) + fallPR;
 
             if (RandomHelper.RandomRange(0f, 1f) <= prob)
             {
@@ -166,14 +166,14 @@ namespace IXNOVIA.Combat
             mGameUnitView.PlayAttackedEffect();
             mGameUnitView.TriggerFall();
 
-            Vector3 vector3 = mExecutor.mPosition;
+            Vector3 targetPos = mExecutor.mPosition;
             // Pushed away from the fighter's own side: SelfTeam slides toward negative x, every
             // other group toward positive x.
-            vector3.x += mConfigData.mAttackedMaxLen * (mExecutor.mGroupType != GroupType.SelfTeam ? 1 : -1);
-            vector3.y = mConfigData.mDefautUnitY;
+            targetPos.x += mConfigData.mAttackedMaxLen * (mExecutor.mGroupType != GroupType.SelfTeam ? 1 : -1);
+            targetPos.y = mConfigData.mDefautUnitY;
             // The move speed is the reciprocal of the slide time, so the curve finishes in
             // mAttackedFallSlideTime seconds.
-            mMoveExecution = ExecMoveCurve(vector3, mConfigData.mAttackedCurve, 1f / mConfigData.mAttackedFallSlideTime);
+            mMoveExecution = ExecMoveCurve(targetPos, mConfigData.mAttackedCurve, 1f / mConfigData.mAttackedFallSlideTime);
 
             if (mExecutor.mGroupType == GroupType.EnemyTeam)
             {
@@ -236,11 +236,11 @@ namespace IXNOVIA.Combat
             mGameUnitView.PlayAttackedEffect();
             mGameUnitView.TriggerAttacked();
             
-            Vector3 vector3 = mExecutor.mPosition;
-            vector3.x += mConfigData.mSoftAttackedMaxLen * (mExecutor.mGroupType != GroupType.SelfTeam ? 1 : -1);
-            vector3.y = mConfigData.mDefautUnitY;
+            Vector3 targetPos = mExecutor.mPosition;
+            targetPos.x += mConfigData.mSoftAttackedMaxLen * (mExecutor.mGroupType != GroupType.SelfTeam ? 1 : -1);
+            targetPos.y = mConfigData.mDefautUnitY;
             // The knockback curve always completes in 0.3 seconds, whatever the config.
-            mMoveExecution = ExecMoveCurve(vector3, mConfigData.mAttackedCurve, 1f / 0.3f);
+            mMoveExecution = ExecMoveCurve(targetPos, mConfigData.mAttackedCurve, 1f / 0.3f);
 
             await WaitAsync(mConfigData.mSoftAttackedTime);
             

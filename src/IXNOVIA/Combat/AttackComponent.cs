@@ -19,8 +19,8 @@ namespace IXNOVIA.Combat
             {
                 // Speed factor is 1 + AttackSpeed/100. For example, 50 gives 1.5, so a 2 s
                 // cooldown ends after about 1.33 s.
-                float moveRate = mOwnerUnit.mAttributeComponent[AttributeType.AttackSpeed] / 100f + 1f;
-                mAttackIntervalTime -= dt * moveRate;
+                float attackSpeedRate = mOwnerUnit.mAttributeComponent[AttributeType.AttackSpeed] / 100f + 1f;
+                mAttackIntervalTime -= dt * attackSpeedRate;
             }
         }
         public void SetCoolTime(float interval)

@@ -81,7 +81,7 @@ namespace IXNOVIA.Combat
             }
             // Creates the first type whose attribute name matches, using a parameterless
             // constructor. First throws when no type matches.
-            BuffExpandAbilityConfigBase triggerData = Activator.CreateInstance(
+            BuffExpandAbilityConfigBase expandAbilityConfig = Activator.CreateInstance(
                 typeof(BuffExpandAbilityConfigBase).Assembly.GetTypes()
                     .Where(x => !x.IsAbstract)
                     .Where(x => typeof(BuffExpandAbilityConfigBase).IsAssignableFrom(x))
@@ -89,7 +89,7 @@ namespace IXNOVIA.Combat
                     .Where(x => x.GetCustomAttribute<BuffAttribute>().Type == TypeName)
                     .First()) as BuffExpandAbilityConfigBase;
 
-            BuffExpandAbilityList.Add(triggerData);
+            BuffExpandAbilityList.Add(expandAbilityConfig);
             // Resets the selector so the same entry is not added twice by accident.
             TypeName = "(添加Buff)";
         }

@@ -62,7 +62,7 @@ namespace IXNOVIA.Combat
 
             //设置当前方向
             MathHelper.SetRotation(this.gameObject, curOri);
-            Vector3 curPos = MathHelper.GetDirectionByRotation(curOri);
+            Vector3 curDir = MathHelper.GetDirectionByRotation(curOri);
 
 
             float speed = mBulletConfig.mBulletSpeed * BattleContext.Instance.mTimeDelta;
@@ -75,7 +75,7 @@ namespace IXNOVIA.Combat
             }
             else
             {
-                this.transform.position += curPos.normalized * speed;
+                this.transform.position += curDir.normalized * speed;
 
                 mMoveLength += speed;
                 if (mMoveLength > mMaxDestance)

@@ -80,9 +80,9 @@ namespace IXNOVIA.Combat
             
             if (mEffect != null)
             {
-                Vector3 vector3 = mEffect.transform.position;
-                vector3.x += mMoveSpeed * dt;
-                mEffect.transform.position = vector3;
+                Vector3 pos = mEffect.transform.position;
+                pos.x += mMoveSpeed * dt;
+                mEffect.transform.position = pos;
                 
                 // mAttacked limits each projectile to one hit, even when it is not destroyed on
                 // hit.

@@ -51,12 +51,12 @@ namespace IXNOVIA.Combat
                 mGameUnitView.StartHeadAttackCheck(false);
             }
 
-            Vector3 vector3 = mExecutor.mPosition;
+            Vector3 targetPos = mExecutor.mPosition;
             // Lunges toward the opponent: SelfTeam moves toward positive x, the opposite of the
             // knockback direction.
-            vector3.x += mConfigData.mHeavyAttackMaxLen * (mExecutor.mGroupType == GroupType.SelfTeam ? 1 : -1);
-            vector3.y = mConfigData.mDefautUnitY;
-            mMoveExecution = ExecMoveCurve(vector3, mConfigData.mHeavyAttackCurve);
+            targetPos.x += mConfigData.mHeavyAttackMaxLen * (mExecutor.mGroupType == GroupType.SelfTeam ? 1 : -1);
+            targetPos.y = mConfigData.mDefautUnitY;
+            mMoveExecution = ExecMoveCurve(targetPos, mConfigData.mHeavyAttackCurve);
             
             // If wind-up plus recovery is not less than the total, this wait is zero or negative
             // and the speed below is infinite or negative.

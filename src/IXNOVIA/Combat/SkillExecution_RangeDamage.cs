@@ -141,8 +141,8 @@ namespace IXNOVIA.Combat
 
             // Read when the hit fires, so attack changes during the delay count; truncated, e.g.
             // 150 * 1.25 = 187.5 gives 187.
-            float damage1 = mExecutor.mAttributeComponent[AttributeType.AttackPower] * mSkillConfig.mDamageRate;
-            action.mDamage = (int)damage1;
+            float damage = mExecutor.mAttributeComponent[AttributeType.AttackPower] * mSkillConfig.mDamageRate;
+            action.mDamage = (int)damage;
 
             Vector3 startPosition = mExecutor.mPosition;
             // Only x is offset, by a fixed amount or a random one within the configured range.
