@@ -65,8 +65,7 @@ public class GuideItem
 
     IEnumerable<string> SelectGroupType()
     {
-        List<string> guideid = new List<string>();
-        return guideid;
+        return new List<string>();
     }
     
     public void OnGroupChanged()

@@ -115,8 +115,7 @@ public class MelravanHelper
     /// </summary>
     public static string FetchAgeLimitTips()
     {
-        var tips = LGSDKDevKit.DevKitBaseService.FetchAgeLimitTips();
-        return tips;
+        return LGSDKDevKit.DevKitBaseService.FetchAgeLimitTips();
     }
 
     public static void OpenUserProtocol()

@@ -80,7 +80,7 @@ public class SampleDialog : BaseDialog , IReuseScrollRect
         mCockItemList.Clear();
         for (int i = 0; i < count; i++)
         {
-            GameObject go = (GameObject)GameObject.Instantiate(mCockItem);
+            GameObject go = GameObject.Instantiate(mCockItem);
             go.transform.SetParent(mScrollRoot.transform);
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = new Vector3(0, 0, 0);

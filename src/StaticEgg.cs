@@ -111,7 +111,7 @@ public class StaticEgg
     public List<int> GetCanCatchMaxQualityCocks(int catchLevel)
     {
         List<int> cocks = GetUnlockCocks(catchLevel);
-        int maxQuality = (int)Constant.Cock_Quality_Min;
+        int maxQuality = Constant.Cock_Quality_Min;
         for (int i = 0; i < cocks.Count; i++)
         {
             Static_Cock_t cockData = StaticDataInterface.Cocks.GetCock(cocks[i]);

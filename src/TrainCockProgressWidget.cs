@@ -121,7 +121,7 @@ public class TrainCockProgressWidget : MonoBehaviour
     {
         // Random horizontal scatter of up to 150 units either side.
         float offsetX = RandomHelper.RandomRange(-150, 150);
-        Text exp = (Text)Instantiate(this.mExp);
+        Text exp = Instantiate(this.mExp);
         exp.transform.SetParent(mExpRoot);
         exp.transform.localScale = Vector3.one;
         exp.transform.localPosition = new Vector3(offsetX, 0, 0);

@@ -246,7 +246,7 @@ public class TrainDialog : BaseDialog , IMessageHandler
 
     private void AddTrainCockEffect(TrainCockItem trainCock)
     {
-        GameObject effect = (GameObject)GameObject.Instantiate(mTrainCockSlider);
+        GameObject effect = GameObject.Instantiate(mTrainCockSlider);
         effect.transform.SetParent(mTrainEffect);
         // The progress bar prefab is shown at 40% scale.
         effect.transform.localScale = new Vector3(0.4f, 0.4f, 1);

@@ -112,10 +112,10 @@ namespace IXNOVIA.Combat
         {
             (mAIComponent.mTargetUnit.mBehaviorComponent as CustomBehaviorComponent)
                 .OnAttacked(AttackType.SkillAttack, mActionData.mDamage, mExecutor);
-            // A buff is added only when buff data is set and the target is a UnitEntity.
+            // A buff is added only when buff data is set and there is a target.
             if (mActionData.mAddBuffData != null)
             {
-                var buffTarget = mAIComponent.mTargetUnit as UnitEntity;
+                var buffTarget = mAIComponent.mTargetUnit;
                 if (buffTarget != null)
                 {
                     BuffAbilityEntity buffAbility = buffTarget.AttachBuffAbility(mActionData.mAddBuffData);

@@ -68,8 +68,7 @@ namespace IXNOVIA.Combat
         /// <returns></returns>
         private AnimationTime GetAnimationTimeConfig(AnimationType animationType)
         {
-            var result = mAnimationTimes.Find((e) => e.mAnimationType == animationType);
-            return result;
+            return mAnimationTimes.Find((e) => e.mAnimationType == animationType);
         }
         /// <summary>
         /// Maps the DefaultAttack and DefaultRelease placeholders to this model's configured types;

@@ -91,26 +91,26 @@ namespace IXNOVIA.Combat
             {
                 return;
             }
-            long finalPropIdx = (int)numericType / 10;
+            int finalPropIdx = (int)numericType / 10;
 
-            int baseAttribute = (int)finalPropIdx * 10 + 1;
-            int addAttribute = (int)finalPropIdx * 10 + 2;
-            int percentPlus = (int)finalPropIdx * 10 + 3;
-            int lastAdd = (int)finalPropIdx * 10 + 4;
-            int percentPlusLast = (int)finalPropIdx * 10 + 5;
+            int baseAttribute = finalPropIdx * 10 + 1;
+            int addAttribute = finalPropIdx * 10 + 2;
+            int percentPlus = finalPropIdx * 10 + 3;
+            int lastAdd = finalPropIdx * 10 + 4;
+            int percentPlusLast = finalPropIdx * 10 + 5;
             // The final id must already be a key (Setup adds every AttributeType), or this indexer
             // throws.
-            int oldValue = NumericDic[(int)finalPropIdx];
+            int oldValue = NumericDic[finalPropIdx];
             // Integer math truncates at each percent step. For example, base 100, add 20, 10%,
             // late add 5, 0% gives 120*110/100 = 132, then 137.
             int newValue = ((GetByKey(baseAttribute) + GetByKey(addAttribute)) * (100 + GetByKey(percentPlus)) / 100 + GetByKey(lastAdd)) * (100 + GetByKey(percentPlusLast)) / 100;
-            NumericDic[(int)finalPropIdx] = newValue;
-            if ((int)finalPropIdx == 1005)
+            NumericDic[finalPropIdx] = newValue;
+            if (finalPropIdx == 1005)
             {
                 // 100 / max(value, 20). A value of 50 gives 2; anything below 20 gives 5.
                 mAttackInterval = 100f / (newValue < 20 ? 20 : newValue);
             }
-            else if ((int)finalPropIdx == 1001)
+            else if (finalPropIdx == 1001)
             {
                 // A rise adds the same amount to Hp through CompareNumber with 0 and MaxHP. A drop
                 // only lowers Hp when Hp exceeds the new value.

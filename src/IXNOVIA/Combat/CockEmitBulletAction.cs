@@ -58,8 +58,7 @@ namespace IXNOVIA.Combat
             mEffect = Object.Instantiate(mActionData.mBulletRes);
             mEffect.transform.SetParent(BattleContext.Instance.mBattleRoot.transform);
             
-            Vector3 vector3 = mActionData.mStartPosition;
-            mEffect.transform.position = vector3;
+            mEffect.transform.position = mActionData.mStartPosition;
             mEffect.transform.localScale = Vector3.one * mActionData.mScale;
         }
 

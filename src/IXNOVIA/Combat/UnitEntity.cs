@@ -268,8 +268,7 @@ namespace IXNOVIA.Combat
         /// <returns></returns>
         private T AttachAbility<T>(object configObject) where T : AbilityEntity         // 约束限定为 AbilityEntity 以及子类
         {
-            var ability = Entity.CreateWithParent<T>(this, configObject);
-            return ability;
+            return Entity.CreateWithParent<T>(this, configObject);
         }
         /// <summary>
         /// 挂载技能
