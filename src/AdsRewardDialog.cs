@@ -82,7 +82,7 @@ public class AdsRewardDialog : BaseDialog
                  {
                      ApiHelper.ReceiveAdsReward((errCode) =>
                      {
-                         if (errCode != 0) return;
+                         if (errCode != (int)ReturnType.SUCCESS) return;
 
                          DialogManager.Instance.DestroyDialog(this);
                      });

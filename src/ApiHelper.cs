@@ -11,7 +11,7 @@ public class ApiHelper
         UserModel.Instance.AddUserExp(addExp);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     #endregion
@@ -53,7 +53,7 @@ public class ApiHelper
         }
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
 
         MessageManager.Instance.EmitMessage(Constant.MSG_UPDATE_GOLD);
@@ -88,7 +88,7 @@ public class ApiHelper
         }
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
 
         MessageManager.Instance.EmitMessage(Constant.MSG_UPDATE_DIAMOND);
@@ -114,7 +114,7 @@ public class ApiHelper
         UserModel.Instance.UpdatePhysicalPower(physical);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
         MessageManager.Instance.EmitMessage(Constant.MSG_UPDATE_PHYSCAL_POWER);
     }
@@ -146,7 +146,7 @@ public class ApiHelper
             UpdateGold(count, null);
             if (callBack != null)
             {
-                callBack(0);
+                callBack((int)ReturnType.SUCCESS);
             }
             return;
         }
@@ -155,7 +155,7 @@ public class ApiHelper
             UpdateDiamond(count, null);
             if (callBack != null)
             {
-                callBack(0);
+                callBack((int)ReturnType.SUCCESS);
             }
             return;
         }
@@ -183,7 +183,7 @@ public class ApiHelper
         UserModel.Instance.UpdateProps(propsID, count);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     /// <summary>
@@ -217,7 +217,7 @@ public class ApiHelper
 
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
 
@@ -242,13 +242,13 @@ public class ApiHelper
         // own error code on.
         ApiHelper.UpdateDiamond(-price, errCode =>
         {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 if (callBack != null) { callBack(errCode); }
                 return;
             }
             UserModel.Instance.UnlockCockSlot();
-            if (callBack != null) { callBack(0); }
+            if (callBack != null) { callBack((int)ReturnType.SUCCESS); }
         });
     }
     /// <summary>
@@ -297,7 +297,7 @@ public class ApiHelper
         //更新每日任务
         UserModel.Instance.UpdateDailyTask(TaskType.FeedingCookOnce);
 
-        if (callBack != null) { callBack(0); }
+        if (callBack != null) { callBack((int)ReturnType.SUCCESS); }
     }
     /// <summary>
     /// 出售斗鸡
@@ -338,7 +338,7 @@ public class ApiHelper
         UserModel.Instance.SellCock(cockUId);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     #endregion
@@ -396,7 +396,7 @@ public class ApiHelper
 
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     /// <summary>
@@ -433,7 +433,7 @@ public class ApiHelper
         // Stamina is taken before the battle starts, so a battle never starts unpaid.
         ApiHelper.UpdatePhysicalPower(-staticData.CostPhysical, errCode =>
         {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 if (callBack != null)
                 {
@@ -444,7 +444,7 @@ public class ApiHelper
             UserModel.Instance.StartBattle(groupID, levelID);
             if (callBack != null)
             {
-                callBack(0);
+                callBack((int)ReturnType.SUCCESS);
             }
         });
     }
@@ -488,7 +488,7 @@ public class ApiHelper
         UserModel.Instance.PassGameLevel(groupID, levelID);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
 
@@ -534,7 +534,7 @@ public class ApiHelper
         }
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     #endregion
@@ -591,7 +591,7 @@ public class ApiHelper
         UserModel.Instance.UpdateSignIn();
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
 
@@ -669,7 +669,7 @@ public class ApiHelper
         UserModel.Instance.ReceiveDialyTaskReward(rewardIndex);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     #endregion
@@ -746,7 +746,7 @@ public class ApiHelper
         DataAnalyticsManager.Instance.UpgradeBuild(DataConstant.BuildType_Catch, UserModel.Instance.mCatchLevel);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     public static void EntryCatch(System.Action<int> callBack = null)
@@ -777,7 +777,7 @@ public class ApiHelper
         DataAnalyticsManager.Instance.CatchData(0);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     /// <summary>
@@ -801,7 +801,7 @@ public class ApiHelper
         RecoverCatchEnergy();
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     /// <summary>
@@ -860,7 +860,7 @@ public class ApiHelper
         DataAnalyticsManager.Instance.CatchData(2);
         ReceiveCatchCock(cockID, maxGrowingCount, (errCode, cockUID) =>
         {
-            if (errCode == 0)
+            if (errCode == (int)ReturnType.SUCCESS)
             {
                 UserModel.Instance.UpdateDailyTask(TaskType.CatchCockOnce);
             }
@@ -961,7 +961,7 @@ public class ApiHelper
 
         if (callBack != null)
         {
-            callBack(0, info.UID);
+            callBack((int)ReturnType.SUCCESS, info.UID);
         }
     }
 
@@ -983,13 +983,13 @@ public class ApiHelper
         }
         ApiHelper.UpdateDiamond(-price, errCode =>
         {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 if (callBack != null) { callBack(10); }
                 return;
             }
             UserModel.Instance.UnlockMatingSlot();
-            if (callBack != null) { callBack(0); }
+            if (callBack != null) { callBack((int)ReturnType.SUCCESS); }
         });
     }
 
@@ -1068,7 +1068,7 @@ public class ApiHelper
         DataAnalyticsManager.Instance.UpgradeBuild(DataConstant.BuildType_Mating, UserModel.Instance.mMatintLevel);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
 
@@ -1138,7 +1138,7 @@ public class ApiHelper
         long matingID = UserModel.Instance.AddMatingCock(cockUID1, cockUID2, index);
         if (callBack != null)
         {
-            callBack(0, matingID);
+            callBack((int)ReturnType.SUCCESS, matingID);
         }
     }
     /// <summary>
@@ -1160,7 +1160,7 @@ public class ApiHelper
         UserModel.Instance.RemoveMatingCock(matingID);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     public static void CompleteMating(long matingID, System.Action<int, long> callBack = null)
@@ -1302,7 +1302,7 @@ public class ApiHelper
 
         if (callBack != null)
         {
-            callBack(0, newCockInfo.UID);
+            callBack((int)ReturnType.SUCCESS, newCockInfo.UID);
         }
     }
 
@@ -1341,13 +1341,13 @@ public class ApiHelper
         }
         ApiHelper.UpdateDiamond(-price, errCode =>
         {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 if (callBack != null) { callBack(10); }
                 return;
             }
             UserModel.Instance.UnlockTarinSlot();
-            if (callBack != null) { callBack(0); }
+            if (callBack != null) { callBack((int)ReturnType.SUCCESS); }
         });
     }
     /// <summary>
@@ -1424,7 +1424,7 @@ public class ApiHelper
         DataAnalyticsManager.Instance.UpgradeBuild(DataConstant.BuildType_Train, UserModel.Instance.mTrainLevel);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     /// <summary>
@@ -1476,7 +1476,7 @@ public class ApiHelper
         UserModel.Instance.PutOnTrainCock(index, cockUID);
         if (callBack != null)
         {
-            callBack(0, detCockUID);
+            callBack((int)ReturnType.SUCCESS, detCockUID);
         }
     }
 
@@ -1547,7 +1547,7 @@ public class ApiHelper
 
         if (callBack != null)
         {
-            callBack(0, addExp);
+            callBack((int)ReturnType.SUCCESS, addExp);
         }
     }
     /// <summary>
@@ -1572,7 +1572,7 @@ public class ApiHelper
         UserModel.Instance.UpdateDoubleExpTime(time);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     #endregion
@@ -1588,7 +1588,7 @@ public class ApiHelper
         UserModel.Instance.UpdateGuide(groupID, guideIndx);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
     public static void AddFinishedGuideGroupID(int groupId, System.Action<int> callBack = null)
@@ -1596,7 +1596,7 @@ public class ApiHelper
         UserModel.Instance.AddFinishedGuideGroupID(groupId);
         if (callBack != null)
         {
-            callBack(0);
+            callBack((int)ReturnType.SUCCESS);
         }
     }
 

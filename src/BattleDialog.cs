@@ -400,7 +400,7 @@ public class BattleDialog : BaseDialog, IReuseScrollRect
         int levelID = RunningManager.Instance.GameLevelID;
         ApiHelper.StartBattle(groupID, levelID, delegate (int errCode)
         {
-            if (errCode != 0) return;
+            if (errCode != (int)ReturnType.SUCCESS) return;
             // Guards against a second start when the button is hit again before the server
             // replies.
             if (mIsStartBattle) return;
@@ -460,7 +460,7 @@ public class BattleDialog : BaseDialog, IReuseScrollRect
         ApiHelper.EndBattle(groupID, levelID, isWin, delegate (int errCode)
         {
             // On a server error no result popup appears and the battle stays paused.
-            if (errCode != 0) return;
+            if (errCode != (int)ReturnType.SUCCESS) return;
             StartCoroutine(ShowBattleResult(isWin, groupID, levelID, mMyCockUid));
         });
     }

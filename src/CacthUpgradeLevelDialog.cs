@@ -135,7 +135,7 @@ public class CacthUpgradeLevelDialog : BaseDialog
             case "upgradeLevelCatch":
                 ApiHelper.UpgradeLevelCatch((errCode) =>
                 {
-                    if (errCode != 0)
+                    if (errCode != (int)ReturnType.SUCCESS)
                         return;
 
                     // The UI is rebuilt from UserModel, which is assumed to already hold the new

@@ -248,7 +248,7 @@ public class CatchDialog : MonoBehaviour,IMessageHandler
         ApiHelper.CatchEgg(hitCock.EggID, mIsHasGuide, (errCode, cockUID) =>
          {
              // On a failed catch the shot's callBack still runs, so shooting resumes.
-             if (errCode != 0)
+             if (errCode != (int)ReturnType.SUCCESS)
              {
                  if (callBack != null)
                      callBack();

@@ -53,7 +53,7 @@ public class CatchEnergyNotEnoughDialog : BaseDialog
 
                 ApiHelper.UseCatchEnergyProps(mPropsID,(errCode) =>
                 {
-                    if (errCode != 0)
+                    if (errCode != (int)ReturnType.SUCCESS)
                         return;
 
                     DialogManager.Instance.DestroyDialog(this);

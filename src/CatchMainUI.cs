@@ -111,7 +111,7 @@ public class CatchMainUI : BaseDialog, IMessageHandler
             return;
         }
         ApiHelper.EntryCatch((errCode) => {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 return;
             }

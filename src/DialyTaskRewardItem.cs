@@ -111,7 +111,7 @@ public class DialyTaskRewardItem : MonoBehaviour
     {
         AudioManager.Instance.PlayDefaultClickSound();
         ApiHelper.ReceiveDialyTaskReward(this.mIndex, (errCode) => {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 return;
             }

@@ -138,7 +138,7 @@ public class GameLevelDialog : BaseDialog
         }
 
         ApiHelper.EntryBattle(this.mGroupId, this.mLevelId, (errCode) => {
-            if(errCode != 0)
+            if(errCode != (int)ReturnType.SUCCESS)
             {
                 return;
             }

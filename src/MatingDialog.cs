@@ -82,7 +82,7 @@ public class MatingDialog : BaseDialog, IMessageHandler
                 ApiHelper.UnlockMatingSlot(delegate (int errCode)
                 {
                     // Any nonzero error code leaves the slots unchanged.
-                    if (errCode != 0) { return; }
+                    if (errCode != (int)ReturnType.SUCCESS) { return; }
                     DialogManager.Instance.AddTipDialog("解锁成功");
                     // Re-inits from the unlocked slot onward so it and the still-locked slots
                     // redraw with the new slot count.

@@ -94,7 +94,7 @@ public class MatingInfoDialog : BaseDialog
         int index = (int)GetParameter("index");
         ApiHelper.StartMating(mLeftMatingInfoItem.CockUID(), mRightMatingInfoItem.CockUID(), index, (errCode,matingID)=> 
         {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 return;
             }
@@ -116,7 +116,7 @@ public class MatingInfoDialog : BaseDialog
             // prompt.
             ApiHelper.CancleMating(mMatingID, (errCode) =>
             {
-                if (errCode != 0)
+                if (errCode != (int)ReturnType.SUCCESS)
                 {
                     return;
                 }
@@ -137,7 +137,7 @@ public class MatingInfoDialog : BaseDialog
     {
         ApiHelper.CompleteMating(mMatingID, (errCode,cockUID)=> 
         {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 return;
             }
@@ -244,7 +244,7 @@ public class MatingInfoDialog : BaseDialog
                 {
                     ApiHelper.SkipMatingTime(mMatingID, (errCode) => 
                     {
-                        if (errCode != 0)
+                        if (errCode != (int)ReturnType.SUCCESS)
                         {
                             return;
                         }

@@ -88,7 +88,7 @@ public class MatingUpgradeLevelDialog : BaseDialog
             case "upLevel":
                 ApiHelper.UpgradeMating((errCode) =>
                 {
-                    if (errCode != 0)
+                    if (errCode != (int)ReturnType.SUCCESS)
                     {
                         return;
                     }

@@ -140,16 +140,16 @@ public class SampleDialog : BaseDialog , IReuseScrollRect
         mCockMomentum.text = string.Format("{0}", st_Cock.Momentum);
         mCockDefense.text = string.Format("{0}", st_Cock.Defense);
 
-        // Only gain types 1 to 3 set a label; any other value leaves the previous text.
+        // Only the three gain types set a label; any other value leaves the previous text.
         switch (st_Cock.GainType)
         {
-            case 1:
+            case (int)GainType.Catch:
                 mCatchType.text = "蛋诞山";
                 break;
-            case 2:
+            case (int)GainType.Mating:
                 mCatchType.text = "繁育屋";
                 break;
-            case 3:
+            case (int)GainType.SignIn:
                 mCatchType.text = "签到";
                 break;
         }

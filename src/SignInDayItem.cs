@@ -138,7 +138,7 @@ public class SignInDayItem : MonoBehaviour
 
             ApiHelper.SignIn((int errCode) =>
             {
-                if (errCode != 0)
+                if (errCode != (int)ReturnType.SUCCESS)
                 {
                     mIsPlaying = false;
                     return;

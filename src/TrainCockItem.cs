@@ -295,7 +295,7 @@ public class TrainCockItem : BaseDialog
         // resting.
         ApiHelper.ReceiveTrainCockExp(mCockID, (errCode, addExp) =>
         {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 return;
             }

@@ -184,7 +184,7 @@ public class TrainDialog : BaseDialog , IMessageHandler
             {
                 ApiHelper.UnlockTarinSlot((int errCode) =>
                 {
-                    if (errCode != 0)
+                    if (errCode != (int)ReturnType.SUCCESS)
                     {
                         return;
                     }
@@ -223,7 +223,7 @@ public class TrainDialog : BaseDialog , IMessageHandler
     {
         ApiHelper.PutOnTrainCock(index, cockUID, (int errCode, long removeCockUID) =>
         {
-            if (errCode != 0)
+            if (errCode != (int)ReturnType.SUCCESS)
             {
                 return;
             }
@@ -277,7 +277,7 @@ public class TrainDialog : BaseDialog , IMessageHandler
             {
                 ApiHelper.TrainCockDoubleExp((int errCode) =>
                 {
-                    if (errCode != 0)
+                    if (errCode != (int)ReturnType.SUCCESS)
                     {
                         return;
                     }

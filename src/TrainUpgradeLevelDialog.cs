@@ -106,7 +106,7 @@ public class TrainUpgradeLevelDialog : BaseDialog
                 ApiHelper.UpgradeLevelTrain((int errCode) =>
                 {
                     // On a failed request the dialog is left as it was.
-                    if (errCode != 0)
+                    if (errCode != (int)ReturnType.SUCCESS)
                     {
                         return;
                     }

@@ -87,7 +87,7 @@ namespace IXNOVIA.Combat
         public void Update(AttributeType numericType)
         {
             //万位以上的属性是属性基础值
-            if ((int)numericType < 10000)
+            if (numericType < AttributeType.Max)
             {
                 return;
             }
@@ -105,12 +105,12 @@ namespace IXNOVIA.Combat
             // late add 5, 0% gives 120*110/100 = 132, then 137.
             int newValue = ((GetByKey(baseAttribute) + GetByKey(addAttribute)) * (100 + GetByKey(percentPlus)) / 100 + GetByKey(lastAdd)) * (100 + GetByKey(percentPlusLast)) / 100;
             NumericDic[finalPropIdx] = newValue;
-            if (finalPropIdx == 1005)
+            if (finalPropIdx == (int)AttributeType.AttackSpeed)
             {
                 // 100 / max(value, 20). A value of 50 gives 2; anything below 20 gives 5.
                 mAttackInterval = 100f / (newValue < 20 ? 20 : newValue);
             }
-            else if (finalPropIdx == 1001)
+            else if (finalPropIdx == (int)AttributeType.MaxHP)
             {
                 // A rise adds the same amount to Hp through CompareNumber with 0 and MaxHP. A drop
                 // only lowers Hp when Hp exceeds the new value.
